@@ -1,0 +1,328 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LumenWorks.Framework.IO.Csv;
+using P31RestKit;
+
+
+public partial class Battlefield : MonoBehaviour
+{
+	/// <summary>
+	/// Raised once the advancement phase ends; EndCombatContinueTapped starts that phase through
+	/// _advance.
+	/// </summary>
+	public static event Action AdvancementPhaseFinishedEvent;
+	public static event Action<Card> CardSuccessfullyUsedEvent;
+	public GameObject troopBucketGO;
+	public GameObject zonePrefab;
+
+	/// <summary>
+	/// Seal objects per team; SealLane appends a new object on each call, so the same team can hold
+	/// several.
+	/// </summary>
+	public Dictionary<Team, List<GameObject>> tubeSeals;
+
+	Dictionary<LaneID, Dictionary<ZoneID, Zone>> _zones;
+	Dictionary<LaneID, Dictionary<Team, List<string>>> _activeEffects;
+	List<TroopSprite> _casualties;
+	Dictionary<LaneID, List<TroopSprite>> _validTargets;
+	bool _isReady;
+
+
+	#region Properties
+	public Dictionary<LaneID, Dictionary<Team, List<string>>> activeEffects
+	{
+		set { _activeEffects = value; }
+	}
+
+
+	public List<TroopSprite> casualties
+	{
+		set { _casualties = value; }
+	}
+
+
+	public Dictionary<LaneID, List<TroopSprite>> validTargets
+	{
+		set { _validTargets = value; }
+	}
+
+
+	public bool isReady
+	{
+		set { _isReady = value; }
+	}
+	#endregion
+
+
+	#region Events
+	public void OnEnable()
+	{
+		// Listen for the TurnStartedEvent
+		TurnCounter.TurnStartedEvent += TurnStartedEventHandler;
+	}
+
+
+	public void OnDisable()
+	{
+		// Stop listening for the TurnStartedEvent
+		TurnCounter.TurnStartedEvent -= TurnStartedEventHandler;
+	}
+	#endregion
+
+
+	#region Event handlers
+	public void TurnStartedEventHandler()
+	{
+		// Find the card that was used
+		Card card;
+		// The card is processed only when one was actually used; a turn with no used card does
+		// nothing here.
+		if( get_cardThatWasUsed( out card ) == true )
+		{
+			// Process the card
+			processCard( card );
+		}
+	}
+	#endregion
+
+
+	#region Initialization
+	/// <summary>
+	/// Reset creates these same collections again, so a fresh scene and a reloaded one both start
+	/// with empty per-team seal lists and per-lane target lists.
+	/// </summary>
+	public void Awake()
+	{
+		// Instantiate our Dictionaries and Lists since our Reset method is unable to because the Awake
+		// method will come after it in the Script Execution Order
+		tubeSeals = new Dictionary<Team, List<GameObject>>();
+		tubeSeals[Team.Human] = new List<GameObject>();
+		tubeSeals[Team.Enemy] = new List<GameObject>();
+
+		_validTargets = new Dictionary<LaneID, List<TroopSprite>>();
+		_validTargets[LaneID.Hallway] = new List<TroopSprite>();
+		_validTargets[LaneID.Tube] = new List<TroopSprite>();
+		_casualties = new List<TroopSprite>();
+	}
+
+
+	public void Start()
+	{
+		// Create zones
+		for( int i = 0; i < (int)LaneID.Length; i++ )
+		{
+			LaneID laneID = (LaneID)i;
+
+			// Create the zones for the lanes
+			if( laneID == LaneID.Hallway )
+			{
+				// Create the Hallway zones
+				for( int j = 0; j < 6; j++ )
+				{
+					ZoneID zoneID = (ZoneID)j;
+					Zone zone = _makeZone( laneID, zoneID, zonePrefab, _zonesContainerGO.scrollablesGO ).GetComponent<Zone>();
+					_zones[laneID][zoneID] = zone;
+					_updateHallwayZoneOrderFor( laneID, zoneID );
+
+					// Temporary indented debugging code
+					if( DebugMenu.debug == true ) zone.gameObject.FindChild( "Health Zone Text" ).GetComponent<tk2dTextMesh>().text = j.ToString();
+				}
+			}
+			else if( laneID == LaneID.Tube )
+			{
+				// Create the Tube All zone
+				ZoneID zoneID = ZoneID.Zero;
+				// The Tube has a single zone, ZoneID.Zero, which is stretched to cover the whole
+				// lane.
+				GameObject zoneGO = _makeZone( laneID, zoneID, zonePrefab, _zonesContainerGO.scrollablesGO );
+
+				// Moves the zone down to y = -460 and triples its width. The border is stretched
+				// 20 times in height to match.
+				zoneGO.transform.localPosition = new Vector3( zoneGO.transform.localPosition.x, -460, zoneGO.transform.localPosition.z );
+				zoneGO.transform.localScale = new Vector3( 3, 1, 1 );
+				zoneGO.FindChild( "Border" ).GetComponent<tk2dSlicedSprite>().scale = new Vector3( 1, 20, 1 );
+
+				Zone zone = zoneGO.GetComponent<Zone>();
+				// The FX sit 271 units above the zone, at -460 + 271 = -189.
+				zone.fxGO.transform.localPosition = new Vector3( zone.fxGO.transform.localPosition.x, -460 + 271, zone.fxGO.transform.localPosition.z );
+
+				_zoneIDByLaneID[laneID] = zoneID;
+				_zones[laneID][zoneID] = zone;
+
+				// The speed flag is saved before the tube entrance move starts.
+				SaveLoad.SaveBool( "speedState", true );
+				StartCoroutine( _moveToTubeEntrace( zone, troopSpriteGO.GetComponent<TroopSprite>() ) );
+			}
+		}
+		
+		
+		// Initialize our copy of the field from the player's actual field
+		for( int i = 0; i < (int)LaneID.Length; i++ )
+		{
+			LaneID laneID = (LaneID)i;
+			HashSet<ZoneID> zoneIDs = _field.GetZonesWith( laneID );
+			foreach( ZoneID zoneID in zoneIDs )
+			{
+				// Initialize the FieldValue
+				_field.SetAll( GetFieldValuesIn( laneID, zoneID ), laneID, zoneID );
+
+				// Instantiate the troopSpriteGOs
+				HashSet<TroopSprite.Type> types = _field.GetTypesWith( laneID, zoneID );
+				foreach( TroopSprite.Type type in types )
+				{
+
+					int amount = _field.Get( type, laneID, zoneID );
+
+					// Make them go for broke!
+					Affinity homeAffinity = TroopSprite.GetOppositeAffinityFor( zoneID );
+
+					// Creates one sprite per unit of troops in the zone, so an amount of zero
+					// creates none.
+					for( int j = 0; j < amount; j++ )
+					{
+						GameObject entityGO = StandardInstantiate( troopSpriteGO, _troopSprites( laneID ) );
+						entityGO.GetComponent<TroopSprite>().SetType( type, 3, homeAffinity );
+
+						// Position the new TroopSprite
+						Vector3 localPosition = new Vector3( 0, _jitter( 0, 20 ), 0 );
+						Zone zone = _zones[laneID][zoneID];
+						entityGO.GetComponent<TroopSprite>().zoneGO = zone.gameObject;
+						// _slotTroop takes the position by ref and may change it, so the position
+						// is assigned only after this call.
+						_slotTroop( entityGO.GetComponent<TroopSprite>(), ref localPosition );
+						entityGO.transform.localPosition = localPosition;
+					}
+				}
+			}
+		}
+	}
+
+
+	/// <summary>
+	/// Runs before a saved game is restored. It replaces whatever Awake built, leaving every list
+	/// empty.
+	/// </summary>
+	public void Reset()
+	{
+		this.isReady = false;
+
+		// Instantiate our Dictionaries and Lists since the Awake method will come before our Reset method in the Script Execution Order
+		// so the Awake instantiations will be overwritten after the game is loaded
+		tubeSeals = new Dictionary<Team, List<GameObject>>();
+		tubeSeals[Team.Human] = new List<GameObject>();
+		tubeSeals[Team.Enemy] = new List<GameObject>();
+
+		_validTargets = new Dictionary<LaneID, List<TroopSprite>>();
+		_validTargets[LaneID.Hallway] = new List<TroopSprite>();
+		_validTargets[LaneID.Tube] = new List<TroopSprite>();
+		_casualties = new List<TroopSprite>();
+	}
+
+
+	public void SaveState( ES2Writer writer )
+	{
+		// Stores the opposite of the debug flag under "speedState".
+		writer.Write( !DebugMenu.debug, "speedState" );
+	}
+
+
+	public void RestoreState( ES2Reader reader )
+	{
+		// Restore the speed state
+		bool speedState = reader.Read<bool>( "speedState" );
+		// The saved value is applied first and then toggled, so the saved flag sets the state that
+		// ToggleSpeed works from.
+		CombatScene.speedStateEnabled = speedState;
+		CombatScene.ToggleSpeed();
+	}
+	#endregion
+
+
+	#region Data Capture
+	void UpdatePushStats( ref Dictionary<LaneID, Dictionary<Team, int>> pushCounts, ref Dictionary<LaneID, Dictionary<Team, List<TroopSprite>>> pushers, ref Dictionary<LaneID, Dictionary<Team, TroopSprite>> rearPushers )
+	{
+	}
+	#endregion
+	
+		
+	#region Tube Control
+	/// <summary>
+	/// Only the Tube can be sealed. Asking to seal the Hallway returns without any effect.
+	/// </summary>
+	public void SealLane( LaneID laneID, Team affectedTeam )
+	{
+		switch( laneID )
+		{
+			case LaneID.Hallway:
+				return;
+				
+			case LaneID.Tube:
+				Debug.Log( affectedTeam + " - Seal Tube!" );
+				
+				Zone zone = _zones[LaneID.Tube][ZoneID.Zero];
+				Zone.DeactivateFX( zone );
+		
+				// Create and show a seal over the tube entrace
+				GameObject tubeSealGO = StandardInstantiate( tubeSealPrefab, _zonesContainerGO.scrollablesGO );
+				float resizedPositionY = -460 + ( (826 / 2 ) * ( 2 / 3 ) );
+				tubeSealGO.transform.localPosition = new Vector3( 0, resizedPositionY, -0.3f );
+				tubeSealGO.transform.localRotation = Quaternion.Euler( 0, 0, 180 );
+	
+				Debug.Log( "BEFORE: " + string.Join( ", ", tubeSeals[affectedTeam].Select( v => v.name ).ToArray() ) );
+				// Each seal is recorded under the team it affects, not the team that placed it.
+				tubeSeals[affectedTeam].Add( tubeSealGO );
+				Debug.Log( "AFTER: " + string.Join( ", ", tubeSeals[affectedTeam].Select( v => v.name ).ToArray() ) );
+		
+				// The fuse is blown and the tube buttons are disabled, so the sealed lane cannot
+				// be used again from the status panel.
+				CombatScene.BlowFuseCircuit();
+				_systemStatusGO.BroadcastMessage( "DisableAllTubeButtons" );
+		
+				// Hide our troop sprite
+				zone.troopSpriteGO.SetActive( false );
+		
+				// Hide the entire trapped troublemaker turret
+				GameObject turretGO = GameObject.Find( "esg_enemy_turret" );
+				turretGO.FindChild( "pnl_esg_enemy_turret" ).SetActive( false );
+				turretGO.FindChild( "Emitter" ).SetActive( false );
+
+				// Analytics (uninitialized analytics tracker issue was causing this to crash)
+				try
+				{
+					P31RestKit.Analytics.CharacterMetric.CharacterEliminatedCharacterMetric( zone.homeAffinity.ToString(), zone.troopSpriteGO.GetComponent<TroopSprite>().type.ToString(), laneID, zone.troopSpriteGO.GetComponent<TroopSprite>().eulaIdentificationNumber, "none", "trap", laneID, "tax audit trap circuit" );
+				}
+				catch {}
+				break;
+		}
+	}
+	#endregion
+	
+	
+	#region Debugging
+	public void DebugZoneOccupants()
+	{
+			for( int i = 0; i < (int)LaneID.Length; i++ )
+			{
+					LaneID laneID = (LaneID)i;
+					for( int j = 0; j < (int)ZoneID.Length; j++ )
+					{
+							ZoneID zoneID = (ZoneID)j;
+							// This logs how many troop types each zone holds, not how many troops.
+							HashSet<TroopSprite.Type> types = _entityZone.GetTypesWith( laneID, zoneID );
+							Debug.Log( "DEBUGGING: " + laneID + ", " + zoneID + " - TroopSprite Count: " + types.Count );
+					}
+			}
+	}
+	#endregion
+	
+	
+	public void EndCombatContinueTapped()
+	{
+		// Targeted zones are cleared before the advance starts, so none of the old markers remain
+		// during the move.
+		CombatScene.ClearTargetedZones();
+		StartCoroutine( _advance() );
+	}
+}

@@ -1,0 +1,71 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+
+public class Bootstrap : MonoBehaviour {
+
+	/// <summary>
+	/// Starts the closing transition; the title scene loads only once it has finished.
+	/// </summary>
+	public void ReloadQuit()
+	{
+		StartCoroutine( ReloadQuitting() );
+	}
+
+
+    /// <summary>
+    /// Resumes the interrupted session through SceneSwitcher and then hides the reload prompt.
+    /// </summary>
+    public void ReloadContinue()
+    {
+        Debug.Log("Re1");
+		
+		SceneSwitcher.Proceed();
+		
+		_reloadGO.SetActive( false );
+    }
+	
+	/// <summary>
+	/// Used when the session was cut off after a victory. It goes through the combat scene's own
+	/// continue path and then hides the prompt.
+	/// </summary>
+	public void ReloadContinueVictory()
+	{
+		CombatScene.ContinueTapped();
+		
+		_reloadGO.SetActive( false );
+	}
+
+
+	IEnumerator ReloadQuitting()
+	{
+		GameObject backPanelGO = TransitionController.back;
+		GameObject frontPanelGO = TransitionController.front;
+		
+		Vector3 originPosition = new Vector3( 0, 0.2f, 0 );
+		Vector3 targetPosition = new Vector3( 0, 0, 0 );
+		
+		float journeyTime = 0.25f;
+		float startTime = Time.time;
+		
+		while( frontPanelGO.transform.localPosition.z != targetPosition.z )
+		{
+			// The fraction reaches 1 after 0.25 s. Vector3.Slerp clamps values above 1 to the
+			// target.
+			float fracComplete = ( Time.time - startTime ) / journeyTime;
+			
+			frontPanelGO.transform.localPosition = Vector3.Slerp( originPosition, targetPosition, fracComplete );
+			
+			yield return null;
+		}
+		
+		// Snaps to the exact target so the slide does not end slightly off after the last frame.
+		frontPanelGO.transform.localPosition = targetPosition;
+		
+		Application.LoadLevel( SceneSwitcher.titleSceneName );
+	}
+	
+	
+	GameObject _reloadGO;
+}

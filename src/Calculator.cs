@@ -1,0 +1,599 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LumenWorks.Framework.IO.Csv;
+using P31RestKit;
+
+
+public partial class Calculator : MonoBehaviour
+{
+	public static event Action ClearTappedEvent;
+	public static event Action<NumeralButton> NumeralTappedEvent;
+	public static event Action<UIStateToggleBtn> MathButtonTappedEvent;
+	
+	UnityEngine.Object _numeralPrefab;
+	/// <summary>
+	/// Nine numeral slots in a 3x3 grid. Length is also used as the "nothing selected" marker in
+	/// saves.
+	/// </summary>
+	public enum CardSlot { TopLeft, TopCenter, TopRight, MiddleLeft, MiddleCenter, MiddleRight, BottomLeft, BottomCenter, BottomRight, Length }
+	string _currentOperation;
+
+
+	bool _isCalculord;
+	bool _isMultiCalculord;
+	bool _isOverloaded;
+	int _numeralsUsedThisOperation;
+	int _numeralsUsedThisTurn;
+	GameObject _selectedNumeralGO;
+
+	Dictionary<CardSlot, GameObject> _cardSlotGOs;
+	GameObject _operand1GO;
+	
+	int _spawningNumerals;
+	
+	/// <summary>
+	/// The deck holds the numerals themselves. The draw pile holds ints that RestoreState also uses
+	/// as slot indices.
+	/// </summary>
+	List<string> _deck;          // All card numerals (the full deck)
+	List<int> _drawPile;         // Drawn from this pile when dealing cards
+	CardSlot _maxPosition;
+
+
+	#region Properties
+	public bool isCalculord
+	{
+		set { _isCalculord = value; }
+	}
+	
+	
+	public bool isDoubleCalculord
+	{
+		set { _isMultiCalculord = value; }
+	}
+	
+	
+	public bool isOverloaded
+	{
+		set { _isOverloaded = value; }
+	}
+	
+	
+	public int numeralsUsedThisOperation
+	{
+		set { _numeralsUsedThisOperation = value; }
+	}
+	
+	
+	public int numeralsUsedThisTurn
+	{
+		set { _numeralsUsedThisTurn = value; }
+	}
+	
+	
+	public GameObject selectedNumeralGO
+	{
+		set { _selectedNumeralGO = value; }
+	}
+	
+	
+	CardSlot maxPosition
+	{
+		set { _maxPosition = value; }
+	}
+	#endregion
+
+
+	#region Events
+	public void OnEnable()
+	{
+		// Listen for the TurnStartedEvent
+		TurnCounter.TurnStartedEvent += TurnStartedEventHandler;
+
+		// Listen for the CardSuccessfullyUsedEvent
+		Battlefield.CardSuccessfullyUsedEvent += CardSuccessfullyUsedEventHandler;
+	}
+
+
+	public void OnDisable()
+	{
+		// Stop listening for the TurnStartedEvent
+		TurnCounter.TurnStartedEvent -= TurnStartedEventHandler;
+
+		// Stop listening for the CardSuccessfullyUsedEvent
+		Battlefield.CardSuccessfullyUsedEvent -= CardSuccessfullyUsedEventHandler;
+	}
+	#endregion
+
+
+	#region Initialization
+	public void Awake()
+	{
+		// Pre-heat the tk2dSpriteAnimator
+		tk2dSpriteAnimator animator = selectedCalculatorMarkHumian.GetComponent<tk2dSpriteAnimator>();
+		animator.Stop();
+		animator.Play();
+	}
+
+
+	public void Reset()
+	{
+		// Load the current deck
+		string deckName = SaveLoad.LoadString( SaveKeys.playeprCurrentDeckName, DefaultDeckName );
+		LoadPlayerPrefDeck( deckName );
+		Debug.Log( "DECK CALCULATOR: " + Time.time );
+		
+		_numeralPrefab = ResourceCache.ResourceWith( "Numerals/sprt_numeral" );
+		_operand1GO = _numberSpaceGO.FindChild( "Operand 1" );
+		
+		// Slot positions come from the scene objects "Card 1" to "Card 9", in row order from the
+		// top left.
+		_cardSlotGOs = new Dictionary<CardSlot, GameObject>();
+		_cardSlotGOs[CardSlot.TopLeft] = _numberSpaceGO.FindChild( "Card 1" );
+		_cardSlotGOs[CardSlot.TopCenter] = _numberSpaceGO.FindChild( "Card 2" );
+		_cardSlotGOs[CardSlot.TopRight] = _numberSpaceGO.FindChild( "Card 3" );
+		
+		_cardSlotGOs[CardSlot.MiddleLeft] = _numberSpaceGO.FindChild( "Card 4" );
+		_cardSlotGOs[CardSlot.MiddleCenter] = _numberSpaceGO.FindChild( "Card 5" );
+		_cardSlotGOs[CardSlot.MiddleRight] = _numberSpaceGO.FindChild( "Card 6" );
+		
+		_cardSlotGOs[CardSlot.BottomLeft] = _numberSpaceGO.FindChild( "Card 7" );
+		_cardSlotGOs[CardSlot.BottomCenter] = _numberSpaceGO.FindChild( "Card 8" );
+		_cardSlotGOs[CardSlot.BottomRight] = _numberSpaceGO.FindChild( "Card 9" );
+	}
+
+
+	public void SaveState( ES2Writer writer )
+	{
+		// Writes the selected slot, or CardSlot.Length when nothing is selected or the selected
+		// object is gone.
+		writer.Write( _selectedNumeralGO ? _selectedNumeralGO.GetComponent<NumeralButton>().cardSlot : CardSlot.Length, "selectedNumeralGO" );
+
+		int drawPileIndex = 0;
+		for( int i = 0; i < (int)CardSlot.Length; i++ )
+		{
+			CardSlot cardSlot = (CardSlot)i;
+			// A null flag is written for every slot. The numeral, state and lock keys are written
+			// only for occupied slots, and RestoreState reads them under the same condition.
+			writer.Write( _cardSlotGOs[cardSlot] == null, "cardSlotGONull-" + cardSlot );
+			if( _cardSlotGOs[cardSlot] != null )
+			{
+				NumeralButton numeralButton = _cardSlotGOs[cardSlot].GetComponent<NumeralButton>();
+				writer.Write( numeralButton.card, "numeral-" + cardSlot );
+				writer.Write( numeralButton.state, "cardSlotGO-" + cardSlot );
+				writer.Write( numeralButton.locked, "locked-" + cardSlot );
+			}
+			
+			// Write our draw pile
+			drawPileIndex = (int)cardSlot;
+			// Each slot writes the draw pile entry at its own index, so the draw pile must hold at
+			// least nine entries.
+			writer.Write( _drawPile[drawPileIndex], "drawPile-" + drawPileIndex );
+		}
+	}
+
+
+	public void RestoreState( ES2Reader reader )
+	{
+		CardSlot selectedCardSlot = (CardSlot)reader.Read<int>( "selectedNumeralGO" );
+		// Restores the selection before the slots are rebuilt. CardSlot.Length means nothing was
+		// selected.
+		if( selectedCardSlot != CardSlot.Length ) // (If you had a numeral selected when you saved...)
+		{
+			TapNumeralButton( selectedCardSlot );
+		}
+		
+		_numeralPrefab = ResourceCache.ResourceWith( "Numerals/sprt_numeral" );
+		tk2dSprite numeralSprite = ( _numeralPrefab as GameObject ).FindChild( "sprite" ).GetComponent<tk2dSprite>();
+		
+		int drawPileIndex = 0;
+		for( int i = 0; i < (int)CardSlot.Length; i++ )
+		{
+			CardSlot cardSlot = (CardSlot)i;
+			bool cardSlotGONull = reader.Read<bool>( "cardSlotGONull-" + cardSlot );
+			if( cardSlotGONull == false )
+			{
+				// Instantiate the numeral button prefab for this slot
+				GameObject numeralButtonGO = Debugging.ThrowingInstantiate( _numeralPrefab, Vector3.zero, Quaternion.identity ) as GameObject;
+				Vector3 position = _cardSlotGOs[cardSlot].transform.position;
+				_cardSlotGOs[cardSlot] = numeralButtonGO;
+				numeralButtonGO.transform.parent = _numberSpaceGO.transform;
+				numeralButtonGO.transform.position = position;
+				
+				// Load the properties of the NumeralButton
+				NumeralButton numeralButton = numeralButtonGO.GetComponent<NumeralButton>();
+				numeralButton.card = reader.Read<int>( "numeral-" + cardSlot );
+				numeralButton.cardSlot = cardSlot;
+				numeralButton.state = reader.Read<NumeralButton.State>( "cardSlotGO-" + cardSlot );
+				numeralButton.locked = reader.Read<bool>( "locked-" + cardSlot );
+				
+				// Set the text of the numberLabel
+				tk2dTextMesh numberLabel = numeralButtonGO.FindChild( "number_label" ).GetComponent<tk2dTextMesh>();
+				numberLabel.text = numeralButton.card.ToString();
+
+				// Position the character label
+				foreach( Transform child in _deckNumeralsGO.transform )
+				{
+					foreach( Transform grandchild in child )
+					{
+						NumeralButton numeralButtonGrandchild = grandchild.gameObject.GetComponent<NumeralButton>();
+						int grandchildCharacter = _getCharacterForNumeral( numeralButtonGrandchild.card );
+						if( grandchildCharacter != NumeralButton.permanentlyDisabledCharacter )
+						{
+							if( numeralButtonGrandchild.locked == false )
+							{
+								grandchild.gameObject.SetActive( false );
+							}
+						}
+					}
+				}
+	
+				tk2dSpriteAnimator animator = numeralButton.characterAnimator;
+				int character = _getCharacterForNumeral( numeralButton.card );
+				// Characters below 0 and at or above _characters.Length get no icon. Their
+				// character animator is stopped instead.
+				if( character >= 0 && character < _characters.Length ) // Skip blanks mapped to negative numbers and numbers never to be shown (saved for last)
+				{
+					numeralButtonGO.FindChild( "label" ).SetActive( true );
+					animator.transform.parent.localScale = new Vector3(1.53f, 3, 1 );
+										
+					// Play the appropriate animation
+					switch( character )
+					{
+						case 0:
+							animator.Play( "AnimHumiaIconAlpha" );
+							break;
+						
+						case 1:
+							animator.Play( "AnimHumiaIconBeta" );
+							break;
+						
+						case 2:
+							animator.Play( "AnimHumiaIconGamma" );
+							break;
+						
+						case 3:
+							animator.Play( "AnimEnemyCircleIcon" );
+							break;
+						
+						case 4:
+							animator.Play( "AnimEnemyTriangleIcon" );
+							break;
+						
+						case 5:
+							animator.Play( "AnimEnemySquareIcon" );
+							break;
+						
+						case 6:
+							animator.Play( "AnimHumiaIconAlphaBeta" );
+							break;
+						
+						case 7:
+							animator.Play( "AnimHumiaIconBetaGamma" );
+							break;
+						
+						case 8:
+							animator.Play( "AnimHumiaIconAlphaGamma" );
+							break;
+						
+						case 9:
+							animator.Play( "AnimHumiaIconAll" );
+							break;
+					}
+
+					if( character == 6 || character == 7 || character == 8 )
+					{
+						Debugging.GetComponent<tk2dSprite>( _cardSlotGOs[cardSlot] ).color = new Color( 255f / 255, 255f / 255, 255 / 255 );
+					}
+					else if( character == 9 )
+					{
+						// Character 9 adds a scrambler fed with the card value and offsets the
+						// multi label by (-8, 0, -40) from the slot.
+						tk2dSpriteScrambler spriteScrambler = _cardSlotGOs[cardSlot].FindChild( "sprite" ).AddComponent<tk2dSpriteScrambler>();
+						spriteScrambler.turnedOn = numeralButton.card;
+						tk2dSprite multiLabel = numeralButtonGO.FindChild( "Multi_Label" ).GetComponent<tk2dSprite>();
+						multiLabel.transform.position = _cardSlotGOs[cardSlot].transform.position - new Vector3( 8, 0, 40 );
+						tk2dSpriteAnimator allMultiAnimator = multiLabel.GetComponent<tk2dSpriteAnimator>();
+						allMultiAnimator.Play();
+					}
+					else
+					{
+						Debugging.GetComponent<tk2dSprite>( _cardSlotGOs[cardSlot] ).color = new Color( 255f / 255, 255f / 255, 255 / 255 );
+					}
+	
+					// && binds tighter than ||, so this matches 0-2 or 6-9, and never the enemy
+					// shapes 3-5.
+					if( character >=0 && character < 3 || character == 6 || character == 7 || character == 8 || character == 9 )
+					{
+						animator.transform.localScale = new Vector3( 1.4f, 1.4f, 1 );
+	
+						tk2dSpriteScrambler spriteScrambler = animator.gameObject.GetComponent<tk2dSpriteScrambler>();
+						if( spriteScrambler != null )
+						{
+							spriteScrambler.turnedOn = numeralButton.card;
+						}
+					}
+	
+					// The bravo skin recolour applies only to single Humia characters 0-2, and
+					// only when both saved values are positive.
+					int bravoSelectedCards = ES2.Load<int>( "bravo" );
+					int multiMask = (int)SaveLoad.LoadInt( SaveKeys.playerprBravoSkin );
+					if( bravoSelectedCards > 0 && multiMask > 0 && character >= 0 && character < 3 )
+					{
+						tk2dSpriteCollectionData collection = ResourceCache.ResourceWith( "STREAMED_MM4:QuaroRio_Update_Collection/sprnumerals_clr" ) as tk2dSpriteCollectionData;
+						int allMask = 0;
+						// Builds a mask of the three lowest bits: 1 + 2 + 4 = 7.
+						for( int j = 0; j < 3; j++ )
+						{
+							allMask += Mathf.FloorToInt(Mathf.Pow(2,j));
+						}
+	
+						// The checks run from the full mask down to single bits, so a value
+						// holding several colours takes the widest match. For example, 3 matches
+						// AB before it can reach A or B.
+						if( (multiMask & allMask) == allMask ) //7
+						{
+							tk2dSprite sprite = Debugging.GetComponent<tk2dSprite>( _cardSlotGOs[cardSlot] );
+							if (numeralSprite != null)
+							{
+								sprite.SwitchCollectionAndSprite( collection, "numeral_grey_7" ); numeralSprite.color = new Color(0/255f,209/255f,255/255f,1);
+								tk2dSprite border = _cardSlotGOs[cardSlot].gameObject.Children().First().GetComponent<tk2dSprite>();
+								border.SwitchCollectionAndSprite( collection, "numeral_brd_7" );
+							}
+							tk2dSpriteScrambler spriteScrambler = animator.gameObject.GetComponent<tk2dSpriteScrambler>();
+							if( spriteScrambler != null )
+							{
+								tk2dSpriteScramblerManager.Instance.UpdateManagedItems( animator.gameObject.GetComponent<tk2dUIItem>() );
+							}
+						}
+						else if( (multiMask & (int)CombatScene.SkinCardMulticolorMask.AB) == (int)CombatScene.SkinCardMulticolorMask.AB ) // AB //3
+						{
+							tk2dSprite sprite = Debugging.GetComponent<tk2dSprite>( _cardSlotGOs[cardSlot] );
+							if (numeralSprite != null)
+							{
+								sprite.SwitchCollectionAndSprite( collection, "numeral_grey_6" );
+								numeralSprite.color = new Color(255/255f, 157/255f, 0/255f,1);
+								tk2dSprite border = _cardSlotGOs[cardSlot].gameObject.Children().First().GetComponent<tk2dSprite>();
+								border.SwitchCollectionAndSprite( collection, "numeral_brd_6" );
+							}
+							tk2dSpriteScrambler spriteScrambler = animator.gameObject.GetComponent<tk2dSpriteScrambler>();
+							if( spriteScrambler != null )
+							{
+								tk2dSpriteScramblerManager.Instance.UpdateManagedItems( animator.gameObject.GetComponent<tk2dUIItem>() );
+							}
+						}
+						else if( (multiMask & (int)CombatScene.SkinCardMulticolorMask.BC) == (int)CombatScene.SkinCardMulticolorMask.BC ) // BC //6
+						{
+							tk2dSprite sprite = Debugging.GetComponent<tk2dSprite>( _cardSlotGOs[cardSlot] );
+							if (numeralSprite != null)
+							{
+								sprite.SwitchCollectionAndSprite( collection, "numeral_grey_5" );
+								numeralSprite.color = new Color(248/255f, 69/255f, 170/255f,1);
+								tk2dSprite border = _cardSlotGOs[cardSlot].gameObject.Children().First().GetComponent<tk2dSprite>();
+								border.SwitchCollectionAndSprite( collection, "numeral_brd_5" );
+							}
+							tk2dSpriteScrambler spriteScrambler = animator.gameObject.GetComponent<tk2dSpriteScrambler>();
+							if( spriteScrambler != null )
+							{
+								tk2dSpriteScramblerManager.Instance.UpdateManagedItems( animator.gameObject.GetComponent<tk2dUIItem>() );
+							}
+						}
+						else if( (multiMask & (int)CombatScene.SkinCardMulticolorMask.AC) == (int)CombatScene.SkinCardMulticolorMask.AC ) // AC //5
+						{
+							tk2dSprite sprite = Debugging.GetComponent<tk2dSprite>( _cardSlotGOs[cardSlot] );
+							if (numeralSprite != null)
+							{
+								sprite.SwitchCollectionAndSprite( collection, "numeral_grey_4" );
+								numeralSprite.color = new Color(182/255f, 56/255f, 224/255f,1);
+								tk2dSprite border = _cardSlotGOs[cardSlot].gameObject.Children().First().GetComponent<tk2dSprite>();
+								border.SwitchCollectionAndSprite( collection, "numeral_brd_4" );
+							}
+							tk2dSpriteScrambler spriteScrambler = animator.gameObject.GetComponent<tk2dSpriteScrambler>();
+							if( spriteScrambler != null )
+							{
+								tk2dSpriteScramblerManager.Instance.UpdateManagedItems( animator.gameObject.GetComponent<tk2dUIItem>() );
+							}
+						}
+						else if( (multiMask & (int)CombatScene.SkinCardMulticolorMask.A) == (int)CombatScene.SkinCardMulticolorMask.A ) // A //1
+						{
+							tk2dSprite sprite = Debugging.GetComponent<tk2dSprite>( _cardSlotGOs[cardSlot] );
+							if (numeralSprite != null)
+							{
+								sprite.SwitchCollectionAndSprite( collection, "numeral_grey_1" );
+								numeralSprite.color = new Color(255/255f, 209/255f, 0/255f,1);
+								tk2dSprite border = _cardSlotGOs[cardSlot].gameObject.Children().First().GetComponent<tk2dSprite>();
+								border.SwitchCollectionAndSprite( collection, "numeral_brd_1" );
+							}
+							tk2dSpriteScrambler spriteScrambler = animator.gameObject.GetComponent<tk2dSpriteScrambler>();
+							if( spriteScrambler != null )
+							{
+								tk2dSpriteScramblerManager.Instance.UpdateManagedItems( animator.gameObject.GetComponent<tk2dUIItem>() );
+							}
+						}
+						else if( (multiMask & (int)CombatScene.SkinCardMulticolorMask.B) == (int)CombatScene.SkinCardMulticolorMask.B ) // B //2
+						{
+							tk2dSprite sprite = Debugging.GetComponent<tk2dSprite>( _cardSlotGOs[cardSlot] );
+							if (numeralSprite != null)
+							{
+								sprite.SwitchCollectionAndSprite( collection, "numeral_grey_2" );
+								numeralSprite.color = new Color(255/255f, 93/255f, 211/255f,1);
+								tk2dSprite border = _cardSlotGOs[cardSlot].gameObject.Children().First().GetComponent<tk2dSprite>();
+								border.SwitchCollectionAndSprite( collection, "numeral_brd_2" );
+							}
+							tk2dSpriteScrambler spriteScrambler = animator.gameObject.GetComponent<tk2dSpriteScrambler>();
+							if( spriteScrambler != null )
+							{
+								tk2dSpriteScramblerManager.Instance.UpdateManagedItems( animator.gameObject.GetComponent<tk2dUIItem>() );
+							}
+						}
+						else if( (multiMask & (int)CombatScene.SkinCardMulticolorMask.C) == (int)CombatScene.SkinCardMulticolorMask.C ) // C //4
+						{
+							tk2dSprite sprite = Debugging.GetComponent<tk2dSprite>( _cardSlotGOs[cardSlot] );
+							if (numeralSprite != null)
+							{
+								sprite.SwitchCollectionAndSprite( collection, "numeral_grey_3" );
+								numeralSprite.color = new Color(142/255f, 19/255f, 180/255f,1);
+								tk2dSprite border = _cardSlotGOs[cardSlot].gameObject.Children().First().GetComponent<tk2dSprite>();
+								border.SwitchCollectionAndSprite( collection, "numeral_brd_3" );
+							}
+							tk2dSpriteScrambler spriteScrambler = animator.gameObject.GetComponent<tk2dSpriteScrambler>();
+							if( spriteScrambler != null )
+							{
+								tk2dSpriteScramblerManager.Instance.UpdateManagedItems( animator.gameObject.GetComponent<tk2dUIItem>() );
+							}
+						}
+					}
+	
+					numeralButton._deck = deck;
+					numeralButton._deckNumerals = _deckNumeralsGO;
+					numeralButton._addSign = _equationContainerGO.Children().FirstOrDefault( c => c.name == "Add sign" );
+					numeralButton._subtractSign = _equationContainerGO.Children().FirstOrDefault( c => c.name == "Subtract sign" );
+	
+				}
+				else
+				{
+					_characterAnim.Stop();
+				}
+
+				// Select the the ith card slot to indicate which one is selected
+				int ithCardSlot = reader.Read<int>( "numeral-" + cardSlot );
+				if( ithCardSlot == (int)CardSlot.Length )
+				{
+					continue;
+				}
+	
+				// Grab a reference to the card slot's NumeralButton so that we can select it.
+				CardSlot ithCardSlotEnum = (CardSlot)_drawPile[ithCardSlot];
+				GameObject ithCardSlotGO = _cardSlotGOs[ithCardSlotEnum];
+				ithCardSlotGO.GetComponent<NumeralButton>().TapAction();
+			}
+			
+			// Restore our draw pile
+			drawPileIndex = (int)cardSlot;
+			_drawPile[drawPileIndex] = reader.Read<int>( "drawPile-" + drawPileIndex );
+		}
+	}
+	#endregion
+
+
+	public void LoadPlayerPrefDeck( string deckName )
+	{
+	}
+
+
+	void AddLockedNumerals()
+	{
+	}
+
+
+	void CopyDeckAsDrawPile()
+	{
+	}
+
+
+	public void Deal()
+	{
+	}
+
+
+	public void Purge( CardSlot cardSlot )
+	{
+	}
+
+
+	public void ClearTapped()
+	{
+	}
+
+
+	public void AddTapped()
+	{
+	}
+
+
+	public void SubtractTapped()
+	{
+	}
+
+
+	public void MultiplyTapped()
+	{
+	}
+
+
+	public void TapNumeralButton( CardSlot cardSlot )
+	{
+	}
+
+
+	public void NumeralTapped( GameObject go )
+	{
+	}
+
+
+	public void EnableNumeralInSlot( CardSlot cardSlot )
+	{
+	}
+
+
+	public void DisableNumeralInSlot( CardSlot cardSlot )
+	{
+	}
+
+
+	public void ResetNumeralInSlot( CardSlot cardSlot )
+	{
+	}
+
+
+	public void PurgeHiddenNumeralInSlot( CardSlot cardSlot )
+	{
+	}
+
+
+	public void EnableAllNumerals()
+	{
+	}
+
+
+	public void DisableAllNumerals()
+	{
+	}
+
+
+	public void ResetAllNumerals()
+	{
+	}
+
+
+	public void PurgeAllHiddenNumerals()
+	{
+	}
+
+
+	public void PurgeAllNumerals()
+	{
+	}
+
+
+	public void TurnStartedEventHandler()
+	{
+	}
+
+
+	public void ClearSelectedNumeral()
+	{
+	}
+
+
+	public void CardSuccessfullyUsedEventHandler( Card card )
+	{
+	}
+
+
+	public void Overload()
+	{
+	}
+}

@@ -1,0 +1,248 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+
+public partial class CardHand : MonoBehaviour
+{
+	public Team team;
+	public enum CardSlot { TopLeft, TopCenter, TopRight, BottomLeft, BottomCenter, BottomRight, Length }
+
+
+	Dictionary<CardSlot, GameObject> _cardSlotGOs;
+	int _cardsUsedThisTurn;
+
+
+	List<PackedSprite> _cardHolograms;
+
+
+	#region Properties
+	public int cardsUsedThisTurn
+	{
+		set { _cardsUsedThisTurn = value; }
+	}
+
+
+	public List<PackedSprite> cardHolograms
+	{
+		set { _cardHolograms = value; }
+	}
+	#endregion
+
+
+	#region Initialization
+	public void Awake()
+	{
+	}
+
+
+	public void Reset()
+	{
+	}
+
+
+	public void SaveState( ES2Writer writer )
+	{
+		// The key includes the team, for example "cardsUsedThisTurn-Human", so both hands can be
+		// saved in one file without clashing.
+		writer.Write( _cardsUsedThisTurn, "cardsUsedThisTurn" + "-" + team );
+	}
+
+
+	public void RestoreState( ES2Reader reader )
+	{
+		_cardsUsedThisTurn = reader.Read<int>( "cardsUsedThisTurn" + "-" + team );
+	}
+	#endregion
+
+	
+	/// <summary>
+	/// Deals the card sitting in the slot's own GameObject, with the animation played.
+	/// </summary>
+	public void DealCard( CardSlot cardSlot )
+	{
+		// Deal to indicated position
+		DealCard( _cardSlotGOs[cardSlot], cardSlot );
+	}
+	
+	
+	/// <summary>
+	/// The card is always looked up by cardSlot. The cardGO argument is not read here.
+	/// </summary>
+	public void DealCard( GameObject cardGO, CardSlot cardSlot, bool animate = true )
+	{
+		CombatCard combatCard = _cardSlotGOs[cardSlot].GetComponent<CombatCard>();
+		combatCard.blindCard.Deal();
+		
+		if( animate == true )
+		{
+			// Animate the deal
+			combatCard.blindCard.PlayDealSFX();
+			tk2dSpriteAnimator animator = combatCard.animators["deal"];
+			
+			GameObject cardCaseGO;
+			if( team == Team.Human )
+			{
+				// The card case differs by team. The deal animation takes the case's colour so the
+				// card blends into the hand it belongs to.
+				cardCaseGO = _cardHandGO.FindChild( "sprt_card_hand_alpha" );
+			}
+			else
+			{
+				cardCaseGO = _cardHandGO.FindChild( "sprt_card_hand_bravo" );
+			}
+
+			// LUG FIX: fixing card deal anim to mask card positions
+			tk2dSprite sprite = animator.gameObject.GetComponent<tk2dSprite>();
+			// Resets the animator to the slot's origin before playing, so the deal starts from the
+			// masked card position.
+			animator.gameObject.transform.localPosition = new Vector3( 0, 0, 0);
+			animator.transform.parent.GetComponent<tk2dSprite>().color = cardCaseGO.GetComponent<tk2dSprite>().color;
+			
+			
+			FXController.ShowSparks( cardCaseGO );
+			
+			AudioController.PlayFX( AudioController.fxDealCardAppear );
+			
+			animator.Play( "anim_card_deal" );
+		}
+		
+		
+		// Add hologram to card case
+		_cardHolograms.Add( combatCard.cardCaseHologramPackedSprite );
+	}
+
+
+	public void Discard( GameObject cardGO )
+	{
+		// Discard that cardGO!
+		tk2dAnimatedSprite animatedSprite = cardGO.GetComponent<tk2dAnimatedSprite>();
+		animatedSprite.spriteAnimator.Play( "anim_card_hand_discard" );
+		
+		
+		CombatCard combatCard = cardGO.GetComponent<CombatCard>();
+		combatCard.blindCard.Discard();
+
+		// Remove hologram from card case
+		_cardsUsedThisTurn++;
+		PackedSprite hologram = _cardHolograms[_cardsUsedThisTurn - 1];
+		hologram.GotoAndStop( "holo_card_hologram_used" );
+	}
+
+
+
+	public void DiscardAll()
+	{
+	}
+	
+	
+	IEnumerator _discardAll()
+	{
+		AudioController.StopFX( AudioController.fxHumia1 );
+		AudioController.StopFX( AudioController.fxHumia2 );
+		AudioController.StopFX( AudioController.fxHumia3 );
+
+		// The first pass starts every discard animation at once. Cards are hidden only after the
+		// wait below.
+		Dictionary<CardSlot, GameObject>.Enumerator enumerator = _cardSlotGOs.GetEnumerator();
+		while( enumerator.MoveNext() == true )
+		{
+			KeyValuePair<CardSlot, GameObject> pair = enumerator.Current;
+			GameObject cardGO = pair.Value;
+			if( cardGO != null )
+			{
+				// Discard that cardGO!
+				tk2dAnimatedSprite animatedSprite = cardGO.GetComponent<tk2dAnimatedSprite>();
+				animatedSprite.spriteAnimator.Play( "anim_card_hand_discard" );
+				
+				
+				CombatCard combatCard = cardGO.GetComponent<CombatCard>();
+				combatCard.blindCard.Discard();
+				
+				// The extra discard clip plays only for a card whose flashback currently shows the
+				// amalgamated clip. A null clip is skipped.
+				if( combatCard.flashbackAnimator.CurrentClip != null )
+				{
+					if( combatCard.flashbackAnimator.CurrentClip.name == "anim_card_hand_flashback_amalgamated" )
+					{
+						combatCard.flashbackAnimator.Play( "anim_card_hand_amalgamated_discard" );
+					}
+				}
+			}
+		}
+		
+		float seconds = 1.3f; // (30 frames / 23 fps = 1.3s) + a 100 ms buffer, because we played in slow motion.
+		yield return StartCoroutine( _pause( seconds ) );
+		
+		enumerator = _cardSlotGOs.GetEnumerator();
+		while( enumerator.MoveNext() == true )
+		{
+			KeyValuePair<CardSlot, GameObject> pair = enumerator.Current;
+			GameObject cardGO = pair.Value;
+			if( cardGO != null )
+			{
+				// Cards are deactivated only after the wait, so the discard animations are not cut
+				// short.
+				cardGO.SetActive( false );
+			}
+		}
+	}
+	
+	public void DisableAllCards()
+	{
+	}
+	
+	public void EnableAllCards()
+	{
+		// Every slot must hold a card here; an empty slot would fail on GetComponent.
+		Dictionary<CardSlot, GameObject>.Enumerator enumerator = _cardSlotGOs.GetEnumerator();
+		while( enumerator.MoveNext() == true )
+		{
+			KeyValuePair<CardSlot, GameObject> pair = enumerator.Current;
+			GameObject cardGO = pair.Value;
+			
+			tk2dUIItem button = cardGO.GetComponent<tk2dUIItem>();
+			button.enabled = true;
+		}
+	}
+
+
+	public void PsychicAssault()
+	{
+		// Discard that cardGO!
+		Dictionary<CardSlot, GameObject>.Enumerator enumerator = _cardSlotGOs.GetEnumerator();
+		while( enumerator.MoveNext() == true )
+		{
+			KeyValuePair<CardSlot, GameObject> pair = enumerator.Current;
+			GameObject cardGO = pair.Value;
+		
+			CombatCard combatCard = cardGO.GetComponent<CombatCard>();
+			Card card = combatCard.blindCard.card;
+		
+			// Discard that cardGO!
+			tk2dAnimatedSprite animatedSprite = cardGO.GetComponent<tk2dAnimatedSprite>();
+			animatedSprite.spriteAnimator.Play( "anim_card_hand_discard" );
+		
+			// Cards with no multi mode play both single discard clips. The second clip replaces
+			// the first on the same animator.
+			if( card.multiMode == Card.MultiMode.None ) // No match!
+			{
+				animatedSprite.spriteAnimator.Play( "anim_card_hand_flashback_single_flank_discard" );
+				animatedSprite.spriteAnimator.Play( "anim_card_hand_flashback_single_front_discard" );
+			}
+			else if( card.multiMode == Card.MultiMode.Duplex ) // Some matches...
+			{
+				// For Duplex cards the flank clip wins whenever any lane is not Flank. The front
+				// clip is used only when every lane is Flank and some lane is not Front.
+				if( card.laneIDs.Exists( v => v != LaneID.Flank ) )
+				{
+					animatedSprite.spriteAnimator.Play( "anim_card_hand_flashback_single_flank_discard" );
+				}
+				else if( card.laneIDs.Exists( v => v != LaneID.Front ) )
+				{
+					animatedSprite.spriteAnimator.Play( "anim_card_hand_flashback_single_front_discard" );
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,67 @@
+using UnityEngine;
+
+
+public class CommanderAvatar : MonoBehaviour {
+
+	public enum AvatarType {
+		
+		Portrait,
+		Idle,
+		Talking,
+		Hurt,
+		Defeated
+	}
+
+	private AvatarType _currentAvatarType;
+
+	public PackedSprite sprite;
+	private EnemyCommander _commander;
+
+	public void SetCommander(EnemyCommander commander) {
+
+		this._commander = commander;
+	}
+
+	public void Portrait() {
+
+		this.PlayAnim("portrait");
+	}
+
+	public void Idle() {
+
+		this.PlayAnim("idle");
+	}
+
+	public void Talking() {
+
+		this.PlayAnim("talking");
+	}
+
+	public void Defeated() {
+
+		this.PlayAnim("defeated");
+	}
+
+	/// <summary>
+	/// Animation names are the commander's base name plus the suffix. For a commander that is not
+	/// listed, the base name is empty.
+	/// </summary>
+	private void PlayAnim(string suffix) {
+
+		string baseName;
+
+		switch (this._commander) {
+
+		case EnemyCommander.Fancybot: 
+
+			baseName = "fancybot";
+			break;
+		default:
+
+			baseName = "";
+			break;
+		}
+
+		this.sprite.Play(baseName + suffix);
+	}
+}

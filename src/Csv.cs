@@ -1,0 +1,7 @@
+/// <summary>
+/// Base type for rows read from the spreadsheet files.
+/// </summary>
+public class Csv : ICsv {
+
+	public Csv() {}
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System;
+
+
+public class Dashboard : MonoBehaviour {
+
+	static Action _fightButtonTappedEvent;
+
+	public static event Action FightButtonTappedEvent {
+		
+		add {
+			
+			_fightButtonTappedEvent = (Action)Delegate.Combine(_fightButtonTappedEvent, value);
+		}
+
+		remove {
+			
+			_fightButtonTappedEvent = (Action)Delegate.Remove(_fightButtonTappedEvent, value);
+		}
+	}
+
+	public void OnEnable() {} 
+	
+	public void OnDisable() {}
+
+	public void Start() {}
+
+	public void Reset() {}
+	
+	public void DisableAll() {}
+	
+	public void EnableAll() {}
+	
+	public void OptionTapped() {
+	}
+
+	/// <summary>
+	/// Listeners are notified before the terrain scene starts loading.
+	/// </summary>
+	public void FightTapped() {
+
+		if (_fightButtonTappedEvent != null)
+			_fightButtonTappedEvent();
+		
+		this.TurnStartedEventHandler();
+	}
+
+	/// <summary>
+	/// Leaves the sky board camera, starts the music and loads the battle terrain.
+	/// </summary>
+	public void TurnStartedEventHandler() {
+
+		View.SwitchFrom(SceneCamera.SkyBoard);
+		FMODController.PlayInstrumental();
+		LevelManager.instance.LoadTerrainScene(SplashType.Battle);
+	}
+}

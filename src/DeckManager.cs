@@ -1,0 +1,152 @@
+using UnityEngine;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Holds the card library and numeral library in memory and persists them and decks through Easy
+/// Save, one entry per frame.
+/// </summary>
+public class DeckManager : MonoBehaviour {
+  public List<string> libraryList {
+    get {
+      return _libraryList;
+    }
+    // Assigning does not replace the list; it starts a coroutine that rebuilds the cached list and
+    // dictionaries over several frames.
+    set {
+      StartCoroutine(SubSaveLibrary(value));
+    }
+  }
+
+  public List<string> libraryNumeralList {
+    get {
+      return _libraryNumeralList;
+    }
+    set {
+      StartCoroutine(SubSaveLibraryNumerals(value));
+    }
+  }
+
+  public Dictionary<string, int> libraryDict {
+    get {
+      return _libraryDict;
+    }
+    set {
+      _libraryDict = value;
+    }
+  }
+
+  public Dictionary<Card, int> libraryCardDict {
+    get {
+      return _libraryCardDict;
+    }
+    set {
+      _libraryCardDict = value;
+    }
+  }
+
+  public Dictionary<string, int> libraryNumeralDict {
+    get {
+      return _libraryNumeralDict;
+    }
+    set {
+      _libraryNumeralDict = value;
+    }
+  }
+
+  public SortedDictionary<int, int> libraryNumeralIntDict {
+    get {
+      return _libraryNumeralIntDict;
+    }
+    set {
+      _libraryNumeralIntDict = value;
+    }
+  }
+
+  private List<string> _libraryList;
+  private List<string> _libraryNumeralList;
+  private Dictionary<string, int> _libraryDict;
+  private Dictionary<Card, int> _libraryCardDict;
+  private Dictionary<string, int> _libraryNumeralDict;
+  private SortedDictionary<int, int> _libraryNumeralIntDict;
+
+  public void SaveLibrary(List<string> cardNames) {
+    StartCoroutine(SubSaveLibrary(cardNames));
+  }
+
+  public void SaveLibraryNumerals(List<string> cardNames) {
+    StartCoroutine(SubSaveLibraryNumerals(cardNames));
+  }
+
+  public void SaveDeck(List<string> cardNames, string deckName) {
+    StartCoroutine(SubSaveDeck(cardNames, deckName));
+  }
+
+  /// <summary>
+  /// Saves to the bare library tag, not to an indexed card tag, and does not update the count or
+  /// the dictionaries.
+  /// </summary>
+  public void AddCardToLibrary(string cardName) {
+    ES2.Save(cardName, DeckEditorMgr.S.libraryDeckEditorTag);
+    _libraryList.Add(cardName);
+  }
+
+  public void AddCardToNumeralLibrary(string numeral) {
+    ES2.Save(numeral, DeckEditorMgr.S.libraryDeckEditorNumeralTag);
+    _libraryNumeralList.Add(numeral);
+  }
+
+  /// <summary>
+  /// Clears every cache before refilling, so a reader during the coroutine sees a partial library.
+  /// </summary>
+  private IEnumerator SubSaveLibrary(List<string> cardNames) {
+    _libraryList.Clear();
+    _libraryDict.Clear();
+    _libraryCardDict.Clear();
+    // The stored count is reset to 0 and not written again in this loop.
+    ES2.Save<int>(0, DeckEditorMgr.S.libraryDeckEditorTag + "?tag=_count");
+    for(int i = 0; i < cardNames.Count; i ++) {
+      _libraryList.Add(cardNames[i]);
+      // Counts copies per Card; a name missing from cardLookup throws KeyNotFoundException.
+      if(_libraryCardDict.ContainsKey(Card.S.cardLookup[cardNames[i]])) {
+        _libraryCardDict[Card.S.cardLookup[cardNames[i]]] = _libraryCardDict[Card.S.cardLookup[cardNames[i]]] + 1;
+      } else {
+        _libraryCardDict[Card.S.cardLookup[cardNames[i]]] = 1;
+      }
+      // Each name maps to the running copy count of its Card, so after the loop it holds that
+      // Card's total.
+      _libraryDict[cardNames[i]] = _libraryCardDict[Card.S.cardLookup[cardNames[i]]];
+      ES2.Save(cardNames[i], DeckEditorMgr.S.libraryDeckEditorTag + "?tag=card-" + i);
+      // Yielding after each save spreads the disk writes over frames.
+      yield return null;
+    }
+  }
+
+  private IEnumerator SubSaveLibraryNumerals(List<string> cardNames) {
+    _libraryNumeralList.Clear();
+    _libraryNumeralDict.Clear();
+    _libraryNumeralIntDict.Clear();
+    ES2.Save<int>(0, DeckEditorMgr.S.libraryDeckEditorNumeralTag + "?tag=_count");
+    for(int i = 0; i < cardNames.Count; i ++) {
+      _libraryNumeralList.Add(cardNames[i]);
+      if(!_libraryNumeralDict.ContainsKey(cardNames[i])) _libraryNumeralDict[cardNames[i]] = 1;
+      // Each numeral string must parse as an int or Convert.ToInt32 throws; duplicates are
+      // recorded only once.
+      if(!_libraryNumeralIntDict.ContainsKey(Convert.ToInt32(cardNames[i]))) _libraryNumeralIntDict[Convert.ToInt32(cardNames[i])] = 1;
+      ES2.Save(cardNames[i], DeckEditorMgr.S.libraryDeckEditorNumeralTag + "?tag=numeral-" + i);
+      yield return null;
+    }
+  }
+
+  /// <summary>
+  /// Writes indexed entries only; entries beyond the new length from a longer earlier deck are left
+  /// in place.
+  /// </summary>
+  private IEnumerator SubSaveDeck(List<string> cardNames, string deckName) {
+    for(int i = 0; i < cardNames.Count; i ++) {
+      ES2.Save(cardNames[i], deckName + "?tag=card-" + i);
+      yield return null;
+    }
+  }
+}

@@ -1,0 +1,80 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+public partial class GameMgr : MonoBehaviour {
+  public PackedSprite victorySprite { get { return _victorySprite; } set { _victorySprite = value; } }
+  public EnemyCommander opposingCommander { get { return _opposingCommander; } set { _opposingCommander = value; } }
+  public List<TroopSprite> allTroopSprites { get { return _allTroopSprites; } set { _allTroopSprites = value; } }
+  public List<CombatCard> allCombatCards { get { return _allCombatCards; } set { _allCombatCards = value; } }
+  public List<CombatCardYellow> allYellowCombatCards { get { return _allYellowCombatCards; } set { _allYellowCombatCards = value; } }
+  public bool tutorialIsOffTheRails { get { return _tutorialIsOffTheRails; } set { _tutorialIsOffTheRails = value; } }
+
+  private static GameMgr _thisInstance;
+  private static GameObject _thisGameObject;
+  private int _overkillPoints;
+  private EnemyCommander _opposingCommander;
+  private List<TroopSprite> _allTroopSprites;
+  private List<CombatCard> _allCombatCards;
+  private List<CombatCardYellow> _allYellowCombatCards; 
+  private bool _tutorialIsOffTheRails;
+  private PackedSprite _victorySprite;
+
+  /// <summary>
+  /// Troops and cards are collected from the live scene at save time rather than taken from the
+  /// cached lists.
+  /// </summary>
+  public void SaveState(ES2Writer writer) {
+    writer.Write(_overkillPoints, typeof(int), "gameMgr._overkillPoints");
+    // The commander is written only when set; RestoreState checks the tag before reading it.
+    if(_opposingCommander != null) writer.Write(_opposingCommander, "gameMgr._opposingCommander");
+
+    _allTroopSprites = new List<TroopSprite>();
+    _allTroopSprites.AddRange(GameObject.FindSceneObjectsOfType(typeof(TroopSprite)) as TroopSprite[]);
+    writer.Write(_allTroopSprites, typeof(TroopSprite[]), "gameMgr._allTroopSprites"); 
+
+    List<CombatCard> allCombatCards = new List<CombatCard>();
+    allCombatCards.AddRange(GameObject.FindSceneObjectsOfType(typeof(CombatCard)) as CombatCard[]);
+    writer.Write(allCombatCards, typeof(CombatCard[]), "gameMgr._allCombatCards");
+
+    _allYellowCombatCards = new List<CombatCardYellow>();
+    _allYellowCombatCards.AddRange(GameObject.FindSceneObjectsOfType(typeof(CombatCardYellow)) as CombatCardYellow[]);
+    writer.Write(_allYellowCombatCards, typeof(CombatCardYellow[]), "gameMgr._allYellowCombatCards");
+    writer.Write(_tutorialIsOffTheRails, typeof(bool), "gameMgr._tutorialIsOffTheRails");
+  }
+
+  public void RestoreState(ES2Reader reader) {
+    _overkillPoints = reader.Read<int>("gameMgr._overkillPoints");
+    if(reader.TagExists("gameMgr._opposingCommander")) _opposingCommander = reader.Read<EnemyCommander>("gameMgr._opposingCommander");
+
+    _allTroopSprites = new List<TroopSprite>();
+    _allTroopSprites.AddRange(reader.ReadArray<TroopSprite>("gameMgr._allTroopSprites"));
+
+    _allCombatCards = new List<CombatCard>();
+    _allCombatCards.AddRange(reader.ReadArray<CombatCard>("gameMgr._allCombatCards"));
+
+    _allYellowCombatCards = new List<CombatCardYellow>();
+    _allYellowCombatCards.AddRange(reader.ReadArray<CombatCardYellow>("gameMgr._allYellowCombatCards"));
+
+    _tutorialIsOffTheRails = reader.Read<bool>("gameMgr._tutorialIsOffTheRails");
+  }
+
+  /// <summary>
+  /// Adds the stored overkill points to enemy health, refreshes the bar, drops owned troops and
+  /// zeroes the points.
+  /// </summary>
+  public void Overkill() {
+    Logg.Debugg("GameMgr - Overkill: " + _overkillPoints);
+    EnemyEngine.S.addHealth(_overkillPoints);
+    HealthBarMgr.S.UpdateHealth(Convert.ToInt32(EnemyEngine.S.totalHealth), Convert.ToInt32(EnemyEngine.S.totalHealthRemaining));
+    TroopEngine.S.ownedTroops = new List<TroopSprite>();
+    _overkillPoints = 0;
+  }
+
+  public void EndCombat() {
+    Logg.Debugg("GameMgr - EndCombat");
+    // Flagging the erase before the coroutine starts lets persistence know state is being cleared.
+    PersistenceMgrNew.S.erasingState = true;
+    StartCoroutine(SubEndCombat());
+  }
+}

@@ -1,0 +1,32 @@
+public class Troop {
+
+	/// <summary>
+	/// Troop kinds. The card view shows badges only for Soldier, Mutate and Vehicle.
+	/// </summary>
+	public enum Type {
+
+		None,
+		Soldier,
+		Mutate,
+		Vehicle,
+		Instant,
+		TargetLane,
+		AllLanes
+	}
+
+	private int _attackPoints;
+	private int _healthPoints;
+	private Troop.Type _type;
+
+	public int attackPoints {
+		set { this._attackPoints = value; }
+	}
+
+	public int healthPoints {
+		set { this._healthPoints = value; }
+	}
+
+	public Troop.Type type {
+		set { this._type = value; }
+	}
+}
