@@ -1,5 +1,5 @@
 /// <summary>
-/// Ability name and description. Both are write-only.
+/// Ability name and description.
 /// </summary>
 public class Ability {
 
@@ -7,10 +7,12 @@ public class Ability {
 	private string _description;
 
 	public string name {
+		get { return this._name; }
 		set { this._name = value; }
 	}
 
 	public string description {
+		get { return this._description; }
 		set { this._description = value; }
 	}
 }

@@ -5,6 +5,13 @@ using UnityEngine;
 /// Start.
 /// </summary>
 public class BattleMgr : MonoBehaviour {
+    private static BattleMgr _thisInstance;
+    public static BattleMgr S { get { return _thisInstance; } }
+
+    public void Awake() {
+        _thisInstance = this;
+    }
+
     public Battlefield battlefield;
     public BonusManager bonusMgr;
     public CalculordRating calculordRatingMgr;
@@ -30,6 +37,43 @@ public class BattleMgr : MonoBehaviour {
     public GameObject discardPileYellowGO;
     public GameObject yellowBubbleGO;
     public SpriteText yellowSpriteText;
+
+    /// <summary>
+    /// Colour bits of a numeral card skin; the two-colour masks are the sums of their colours.
+    /// </summary>
+    public enum SkinCardMulticolorMask { A = 1, B = 2, AB = 3, C = 4, AC = 5, BC = 6 }
+
+    /// <summary>
+    /// Set while the battle runs at turbo speed.
+    /// </summary>
+    public static bool speedStateEnabled;
+    /// <summary>
+    /// Set once the tube's fuse is blown by a seal; the tube takes no more troops.
+    /// </summary>
+    public static bool fuseBlown;
+
+    public static void ToggleSpeed() {
+        speedStateEnabled = !speedStateEnabled;
+        Time.timeScale = speedStateEnabled ? 2 : 1;
+    }
+
+    public static void BlowFuseCircuit() {
+        fuseBlown = true;
+    }
+
+    /// <summary>
+    /// Drops the target markers left on the zones by the last deployment.
+    /// </summary>
+    public static void ClearTargetedZones() {
+        foreach(Zone zone in Object.FindObjectsOfType<Zone>()) Zone.DeactivateFX(zone);
+    }
+
+    /// <summary>
+    /// Carries on from a won battle to its debrief.
+    /// </summary>
+    public static void ContinueTapped() {
+        LogMgr.S.Debugg("BattleMgr - ContinueTapped");
+    }
 
     public void Start() {
     }

@@ -8,6 +8,9 @@ using P31RestKit;
 
 public partial class Battlefield : MonoBehaviour
 {
+	private static Battlefield _thisInstance;
+	public static Battlefield S { get { return _thisInstance; } }
+
 	/// <summary>
 	/// Raised once the advancement phase ends; EndCombatContinueTapped starts that phase through
 	/// _advance.
@@ -16,6 +19,12 @@ public partial class Battlefield : MonoBehaviour
 	public static event Action<Card> CardSuccessfullyUsedEvent;
 	public GameObject troopBucketGO;
 	public GameObject zonePrefab;
+	public GameObject troopSpriteGO;
+	public GameObject tubeSealPrefab;
+	/// <summary>
+	/// The scrolling layer of the field that the zones and seals are placed on.
+	/// </summary>
+	public GameObject scrollablesGO;
 
 	/// <summary>
 	/// Seal objects per team; SealLane appends a new object on each call, so the same team can hold
@@ -28,6 +37,12 @@ public partial class Battlefield : MonoBehaviour
 	List<TroopSprite> _casualties;
 	Dictionary<LaneID, List<TroopSprite>> _validTargets;
 	bool _isReady;
+	Battlefield _zonesContainerGO;
+	GameObject _systemStatusGO;
+	Dictionary<LaneID, ZoneID> _zoneIDByLaneID;
+	Field _field;
+	List<TroopSprite> _ownedTroops;
+	Card _cardThatWasUsed;
 
 
 	#region Properties
@@ -53,6 +68,16 @@ public partial class Battlefield : MonoBehaviour
 	{
 		set { _isReady = value; }
 	}
+
+
+	/// <summary>
+	/// Every troop standing on the field, of both teams.
+	/// </summary>
+	public List<TroopSprite> ownedTroops
+	{
+		get { return _ownedTroops; }
+		set { _ownedTroops = value; }
+	}
 	#endregion
 
 
@@ -60,14 +85,14 @@ public partial class Battlefield : MonoBehaviour
 	public void OnEnable()
 	{
 		// Listen for the TurnStartedEvent
-		TurnCounter.TurnStartedEvent += TurnStartedEventHandler;
+		TurnManager.TurnStartedEvent += TurnStartedEventHandler;
 	}
 
 
 	public void OnDisable()
 	{
 		// Stop listening for the TurnStartedEvent
-		TurnCounter.TurnStartedEvent -= TurnStartedEventHandler;
+		TurnManager.TurnStartedEvent -= TurnStartedEventHandler;
 	}
 	#endregion
 
@@ -95,6 +120,7 @@ public partial class Battlefield : MonoBehaviour
 	/// </summary>
 	public void Awake()
 	{
+		_thisInstance = this;
 		// Instantiate our Dictionaries and Lists since our Reset method is unable to because the Awake
 		// method will come after it in the Script Execution Order
 		tubeSeals = new Dictionary<Team, List<GameObject>>();
@@ -105,6 +131,15 @@ public partial class Battlefield : MonoBehaviour
 		_validTargets[LaneID.Hallway] = new List<TroopSprite>();
 		_validTargets[LaneID.Tube] = new List<TroopSprite>();
 		_casualties = new List<TroopSprite>();
+
+		_zonesContainerGO = this;
+		_systemStatusGO = GameObject.Find( "SystemStatus" );
+		_zones = new Dictionary<LaneID, Dictionary<ZoneID, Zone>>();
+		_zones[LaneID.Hallway] = new Dictionary<ZoneID, Zone>();
+		_zones[LaneID.Tube] = new Dictionary<ZoneID, Zone>();
+		_zoneIDByLaneID = new Dictionary<LaneID, ZoneID>();
+		_field = new Field();
+		_ownedTroops = new List<TroopSprite>();
 	}
 
 
@@ -127,7 +162,7 @@ public partial class Battlefield : MonoBehaviour
 					_updateHallwayZoneOrderFor( laneID, zoneID );
 
 					// Temporary indented debugging code
-					if( DebugMenu.debug == true ) zone.gameObject.FindChild( "Health Zone Text" ).GetComponent<tk2dTextMesh>().text = j.ToString();
+					if( Config.debugModeUnlocked == true ) zone.gameObject.FindChild( "Health Zone Text" ).GetComponent<tk2dTextMesh>().text = j.ToString();
 				}
 			}
 			else if( laneID == LaneID.Tube )
@@ -169,14 +204,14 @@ public partial class Battlefield : MonoBehaviour
 				_field.SetAll( GetFieldValuesIn( laneID, zoneID ), laneID, zoneID );
 
 				// Instantiate the troopSpriteGOs
-				HashSet<TroopSprite.Type> types = _field.GetTypesWith( laneID, zoneID );
-				foreach( TroopSprite.Type type in types )
+				HashSet<Troop.Type> types = _field.GetTypesWith( laneID, zoneID );
+				foreach( Troop.Type type in types )
 				{
 
 					int amount = _field.Get( type, laneID, zoneID );
 
 					// Make them go for broke!
-					Affinity homeAffinity = TroopSprite.GetOppositeAffinityFor( zoneID );
+					Team homeAffinity = TroopSprite.GetOppositeAffinityFor( zoneID );
 
 					// Creates one sprite per unit of troops in the zone, so an amount of zero
 					// creates none.
@@ -224,7 +259,7 @@ public partial class Battlefield : MonoBehaviour
 	public void SaveState( ES2Writer writer )
 	{
 		// Stores the opposite of the debug flag under "speedState".
-		writer.Write( !DebugMenu.debug, "speedState" );
+		writer.Write( !Config.debugModeUnlocked, "speedState" );
 	}
 
 
@@ -234,8 +269,8 @@ public partial class Battlefield : MonoBehaviour
 		bool speedState = reader.Read<bool>( "speedState" );
 		// The saved value is applied first and then toggled, so the saved flag sets the state that
 		// ToggleSpeed works from.
-		CombatScene.speedStateEnabled = speedState;
-		CombatScene.ToggleSpeed();
+		BattleMgr.speedStateEnabled = speedState;
+		BattleMgr.ToggleSpeed();
 	}
 	#endregion
 
@@ -277,7 +312,7 @@ public partial class Battlefield : MonoBehaviour
 		
 				// The fuse is blown and the tube buttons are disabled, so the sealed lane cannot
 				// be used again from the status panel.
-				CombatScene.BlowFuseCircuit();
+				BattleMgr.BlowFuseCircuit();
 				_systemStatusGO.BroadcastMessage( "DisableAllTubeButtons" );
 		
 				// Hide our troop sprite
@@ -310,7 +345,7 @@ public partial class Battlefield : MonoBehaviour
 					{
 							ZoneID zoneID = (ZoneID)j;
 							// This logs how many troop types each zone holds, not how many troops.
-							HashSet<TroopSprite.Type> types = _entityZone.GetTypesWith( laneID, zoneID );
+							HashSet<Troop.Type> types = _entityZone.GetTypesWith( laneID, zoneID );
 							Debug.Log( "DEBUGGING: " + laneID + ", " + zoneID + " - TroopSprite Count: " + types.Count );
 					}
 			}
@@ -322,7 +357,142 @@ public partial class Battlefield : MonoBehaviour
 	{
 		// Targeted zones are cleared before the advance starts, so none of the old markers remain
 		// during the move.
-		CombatScene.ClearTargetedZones();
+		BattleMgr.ClearTargetedZones();
 		StartCoroutine( _advance() );
 	}
+
+
+	#region Field
+	Field _entityZone
+	{
+		get { return _field; }
+	}
+
+
+	/// <summary>
+	/// Counts the troops of each type standing in a zone.
+	/// </summary>
+	Dictionary<Troop.Type, int> GetFieldValuesIn( LaneID laneID, ZoneID zoneID )
+	{
+		Dictionary<Troop.Type, int> values = new Dictionary<Troop.Type, int>();
+		foreach( TroopSprite troop in _ownedTroops )
+		{
+			if( troop == null || troop.laneID != laneID || troop.zoneID != zoneID ) continue;
+			values[troop.type] = ( values.ContainsKey( troop.type ) ? values[troop.type] : 0 ) + 1;
+		}
+		return values;
+	}
+
+
+	GameObject _makeZone( LaneID laneID, ZoneID zoneID, GameObject prefab, GameObject parentGO )
+	{
+		GameObject zoneGO = StandardInstantiate( prefab, parentGO );
+		zoneGO.name = laneID + " Zone " + zoneID;
+		Zone zone = zoneGO.GetComponent<Zone>();
+		zone.laneID = laneID;
+		zone.zoneID = zoneID;
+		zone.homeAffinity = TroopSprite.GetOppositeAffinityFor( zoneID ) == Team.Human ? Team.Enemy : Team.Human;
+		return zoneGO;
+	}
+
+
+	/// <summary>
+	/// Hallway zones are laid out from the player's end upwards, 120 units apart.
+	/// </summary>
+	void _updateHallwayZoneOrderFor( LaneID laneID, ZoneID zoneID )
+	{
+		_zones[laneID][zoneID].transform.localPosition = new Vector3( -200, -300 + 120 * (int)zoneID, 0 );
+	}
+
+
+	/// <summary>
+	/// Places the tube's troop marker at the tube entrance once the zone is laid out.
+	/// </summary>
+	System.Collections.IEnumerator _moveToTubeEntrace( Zone zone, TroopSprite troopSprite )
+	{
+		yield return null;
+		if( zone.troopSpriteGO != null )
+			zone.troopSpriteGO.transform.localPosition = new Vector3( 0, 271, 0 );
+	}
+
+
+	GameObject StandardInstantiate( GameObject prefab, GameObject parentGO )
+	{
+		GameObject go = Instantiate( prefab ) as GameObject;
+		go.transform.parent = parentGO.transform;
+		go.transform.localPosition = Vector3.zero;
+		return go;
+	}
+
+
+	GameObject _troopSprites( LaneID laneID )
+	{
+		return troopBucketGO;
+	}
+
+
+	float _jitter( float min, float max )
+	{
+		return UnityEngine.Random.Range( min, max );
+	}
+
+
+	/// <summary>
+	/// Moves a troop to its zone's place, beside the troops already standing there.
+	/// </summary>
+	void _slotTroop( TroopSprite troopSprite, ref Vector3 localPosition )
+	{
+		int alreadyThere = _ownedTroops.Count( t => t != null && t != troopSprite && t.zoneGO == troopSprite.zoneGO );
+		localPosition = troopSprite.zoneGO.transform.localPosition + new Vector3( 30 * alreadyThere, localPosition.y, -1 );
+	}
+	#endregion
+
+
+	#region Deployment
+	/// <summary>
+	/// Puts the card's troop on the field at the near end of the lane for the team whose turn it
+	/// is, and tells the listeners the card was used.
+	/// </summary>
+	public void DeployTroop( Card card, LaneID laneID )
+	{
+		Team team = BattleMgr.S.turnMgr.currentTeam;
+		ZoneID zoneID = laneID == LaneID.Tube || team == Team.Human ? ZoneID.Zero : ZoneID.Five;
+		GameObject entityGO = StandardInstantiate( troopSpriteGO, _troopSprites( laneID ) );
+		TroopSprite troopSprite = entityGO.GetComponent<TroopSprite>();
+		troopSprite.zoneGO = _zones[laneID][zoneID].gameObject;
+		_ownedTroops.Add( troopSprite );
+		Vector3 localPosition = Vector3.zero;
+		_slotTroop( troopSprite, ref localPosition );
+		entityGO.transform.localPosition = localPosition;
+		troopSprite.Deploy( card, team, laneID, zoneID );
+		_field.SetAll( GetFieldValuesIn( laneID, zoneID ), laneID, zoneID );
+
+		_cardThatWasUsed = card;
+		if( CardSuccessfullyUsedEvent != null ) CardSuccessfullyUsedEvent( card );
+	}
+
+
+	/// <summary>
+	/// The card deployed since the last turn start, if any; asking clears it.
+	/// </summary>
+	bool get_cardThatWasUsed( out Card card )
+	{
+		card = _cardThatWasUsed;
+		_cardThatWasUsed = null;
+		return card != null;
+	}
+
+
+	void processCard( Card card )
+	{
+		LogMgr.S.Debugg( "Battlefield - processCard: " + card.cardName );
+	}
+
+
+	System.Collections.IEnumerator _advance()
+	{
+		yield return null;
+		if( AdvancementPhaseFinishedEvent != null ) AdvancementPhaseFinishedEvent();
+	}
+	#endregion
 }

@@ -32,7 +32,7 @@ public class Bootstrap : MonoBehaviour {
 	/// </summary>
 	public void ReloadContinueVictory()
 	{
-		CombatScene.ContinueTapped();
+		BattleMgr.ContinueTapped();
 		
 		_reloadGO.SetActive( false );
 	}

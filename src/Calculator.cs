@@ -8,6 +8,9 @@ using P31RestKit;
 
 public partial class Calculator : MonoBehaviour
 {
+	private static Calculator _thisInstance;
+	public static Calculator S { get { return _thisInstance; } }
+
 	public static event Action ClearTappedEvent;
 	public static event Action<NumeralButton> NumeralTappedEvent;
 	public static event Action<UIStateToggleBtn> MathButtonTappedEvent;
@@ -40,6 +43,50 @@ public partial class Calculator : MonoBehaviour
 	List<string> _deck;          // All card numerals (the full deck)
 	List<int> _drawPile;         // Drawn from this pile when dealing cards
 	CardSlot _maxPosition;
+
+	/// <summary>
+	/// The numeral deck used when the player has not chosen one.
+	/// </summary>
+	public const string DefaultDeckName = "Player";
+	public GameObject selectedCalculatorMarkHumian;
+	public GameObject _numberSpaceGO;
+	public GameObject _deckNumeralsGO;
+	public GameObject _equationContainerGO;
+	tk2dSpriteAnimator _characterAnim;
+	/// <summary>
+	/// Character icons a numeral can carry, by character index.
+	/// </summary>
+	string[] _characters = { "Alpha", "Beta", "Gamma", "Circle", "Triangle", "Square", "AlphaBeta", "BetaGamma", "AlphaGamma", "All" };
+
+	public List<string> deck
+	{
+		get { return _deck; }
+	}
+
+	/// <summary>
+	/// Plain numerals carry no character icon.
+	/// </summary>
+	int _getCharacterForNumeral( int numeral )
+	{
+		return NumeralButton.permanentlyDisabledCharacter;
+	}
+
+	/// <summary>
+	/// The number made so far: the points a card may spend.
+	/// </summary>
+	public int allocatedPoints
+	{
+		get { return 0; }
+	}
+
+	public void SpendPoints( int points )
+	{
+	}
+
+	public int activePointsCost()
+	{
+		return _numeralsUsedThisOperation;
+	}
 
 
 	#region Properties
@@ -90,7 +137,7 @@ public partial class Calculator : MonoBehaviour
 	public void OnEnable()
 	{
 		// Listen for the TurnStartedEvent
-		TurnCounter.TurnStartedEvent += TurnStartedEventHandler;
+		TurnManager.TurnStartedEvent += TurnStartedEventHandler;
 
 		// Listen for the CardSuccessfullyUsedEvent
 		Battlefield.CardSuccessfullyUsedEvent += CardSuccessfullyUsedEventHandler;
@@ -100,7 +147,7 @@ public partial class Calculator : MonoBehaviour
 	public void OnDisable()
 	{
 		// Stop listening for the TurnStartedEvent
-		TurnCounter.TurnStartedEvent -= TurnStartedEventHandler;
+		TurnManager.TurnStartedEvent -= TurnStartedEventHandler;
 
 		// Stop listening for the CardSuccessfullyUsedEvent
 		Battlefield.CardSuccessfullyUsedEvent -= CardSuccessfullyUsedEventHandler;
@@ -111,6 +158,7 @@ public partial class Calculator : MonoBehaviour
 	#region Initialization
 	public void Awake()
 	{
+		_thisInstance = this;
 		// Pre-heat the tk2dSpriteAnimator
 		tk2dSpriteAnimator animator = selectedCalculatorMarkHumian.GetComponent<tk2dSpriteAnimator>();
 		animator.Stop();
@@ -348,7 +396,7 @@ public partial class Calculator : MonoBehaviour
 								tk2dSpriteScramblerManager.Instance.UpdateManagedItems( animator.gameObject.GetComponent<tk2dUIItem>() );
 							}
 						}
-						else if( (multiMask & (int)CombatScene.SkinCardMulticolorMask.AB) == (int)CombatScene.SkinCardMulticolorMask.AB ) // AB //3
+						else if( (multiMask & (int)BattleMgr.SkinCardMulticolorMask.AB) == (int)BattleMgr.SkinCardMulticolorMask.AB ) // AB //3
 						{
 							tk2dSprite sprite = Debugging.GetComponent<tk2dSprite>( _cardSlotGOs[cardSlot] );
 							if (numeralSprite != null)
@@ -364,7 +412,7 @@ public partial class Calculator : MonoBehaviour
 								tk2dSpriteScramblerManager.Instance.UpdateManagedItems( animator.gameObject.GetComponent<tk2dUIItem>() );
 							}
 						}
-						else if( (multiMask & (int)CombatScene.SkinCardMulticolorMask.BC) == (int)CombatScene.SkinCardMulticolorMask.BC ) // BC //6
+						else if( (multiMask & (int)BattleMgr.SkinCardMulticolorMask.BC) == (int)BattleMgr.SkinCardMulticolorMask.BC ) // BC //6
 						{
 							tk2dSprite sprite = Debugging.GetComponent<tk2dSprite>( _cardSlotGOs[cardSlot] );
 							if (numeralSprite != null)
@@ -380,7 +428,7 @@ public partial class Calculator : MonoBehaviour
 								tk2dSpriteScramblerManager.Instance.UpdateManagedItems( animator.gameObject.GetComponent<tk2dUIItem>() );
 							}
 						}
-						else if( (multiMask & (int)CombatScene.SkinCardMulticolorMask.AC) == (int)CombatScene.SkinCardMulticolorMask.AC ) // AC //5
+						else if( (multiMask & (int)BattleMgr.SkinCardMulticolorMask.AC) == (int)BattleMgr.SkinCardMulticolorMask.AC ) // AC //5
 						{
 							tk2dSprite sprite = Debugging.GetComponent<tk2dSprite>( _cardSlotGOs[cardSlot] );
 							if (numeralSprite != null)
@@ -396,7 +444,7 @@ public partial class Calculator : MonoBehaviour
 								tk2dSpriteScramblerManager.Instance.UpdateManagedItems( animator.gameObject.GetComponent<tk2dUIItem>() );
 							}
 						}
-						else if( (multiMask & (int)CombatScene.SkinCardMulticolorMask.A) == (int)CombatScene.SkinCardMulticolorMask.A ) // A //1
+						else if( (multiMask & (int)BattleMgr.SkinCardMulticolorMask.A) == (int)BattleMgr.SkinCardMulticolorMask.A ) // A //1
 						{
 							tk2dSprite sprite = Debugging.GetComponent<tk2dSprite>( _cardSlotGOs[cardSlot] );
 							if (numeralSprite != null)
@@ -412,7 +460,7 @@ public partial class Calculator : MonoBehaviour
 								tk2dSpriteScramblerManager.Instance.UpdateManagedItems( animator.gameObject.GetComponent<tk2dUIItem>() );
 							}
 						}
-						else if( (multiMask & (int)CombatScene.SkinCardMulticolorMask.B) == (int)CombatScene.SkinCardMulticolorMask.B ) // B //2
+						else if( (multiMask & (int)BattleMgr.SkinCardMulticolorMask.B) == (int)BattleMgr.SkinCardMulticolorMask.B ) // B //2
 						{
 							tk2dSprite sprite = Debugging.GetComponent<tk2dSprite>( _cardSlotGOs[cardSlot] );
 							if (numeralSprite != null)
@@ -428,7 +476,7 @@ public partial class Calculator : MonoBehaviour
 								tk2dSpriteScramblerManager.Instance.UpdateManagedItems( animator.gameObject.GetComponent<tk2dUIItem>() );
 							}
 						}
-						else if( (multiMask & (int)CombatScene.SkinCardMulticolorMask.C) == (int)CombatScene.SkinCardMulticolorMask.C ) // C //4
+						else if( (multiMask & (int)BattleMgr.SkinCardMulticolorMask.C) == (int)BattleMgr.SkinCardMulticolorMask.C ) // C //4
 						{
 							tk2dSprite sprite = Debugging.GetComponent<tk2dSprite>( _cardSlotGOs[cardSlot] );
 							if (numeralSprite != null)

@@ -7,6 +7,11 @@ using System.Collections.Generic;
 /// </summary>
 public class Card {
 
+	/// <summary>
+	/// How many lanes a card may go to: one (None) or several (Duplex).
+	/// </summary>
+	public enum MultiMode { None, Duplex }
+
 	private string _code;
 	private string _cardName;
 	private string _cardDisplayName;
@@ -125,6 +130,23 @@ public class Card {
 	/// <summary>
 	/// Replaces the value of an ability that is already present. A missing value is stored as -1.
 	/// </summary>
+	/// <summary>
+	/// The lanes named in the card's lane priorities.
+	/// </summary>
+	public List<LaneID> laneIDs {
+		get {
+			List<LaneID> lanes = new List<LaneID>();
+			foreach (Dictionary<AI.LanePriority, string> lanePriority in this._lanePriorities) {
+				lanes.Add((LaneID)System.Enum.Parse(typeof(LaneID), lanePriority[AI.LanePriority.LANE]));
+			}
+			return lanes;
+		}
+	}
+
+	public MultiMode multiMode {
+		get { return this.laneIDs.Count > 1 ? MultiMode.Duplex : MultiMode.None; }
+	}
+
 	public void AddAbility(string abilityName, int abilityValue = -1) {
 
 		if (this._abilityValues.ContainsKey(abilityName)) {

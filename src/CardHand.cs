@@ -14,6 +14,10 @@ public partial class CardHand : MonoBehaviour
 
 
 	List<PackedSprite> _cardHolograms;
+	/// <summary>
+	/// The hand's card case, holding the alpha (player) and bravo (enemy) case sprites.
+	/// </summary>
+	public GameObject _cardHandGO;
 
 
 	#region Properties
@@ -102,7 +106,7 @@ public partial class CardHand : MonoBehaviour
 			
 			FXController.ShowSparks( cardCaseGO );
 			
-			AudioController.PlayFX( AudioController.fxDealCardAppear );
+			SoundMgr.S.PlayOneShot(SoundMgr.SoundName.GenerateCard);
 			
 			animator.Play( "anim_card_deal" );
 		}
@@ -138,9 +142,9 @@ public partial class CardHand : MonoBehaviour
 	
 	IEnumerator _discardAll()
 	{
-		AudioController.StopFX( AudioController.fxHumia1 );
-		AudioController.StopFX( AudioController.fxHumia2 );
-		AudioController.StopFX( AudioController.fxHumia3 );
+		SoundMgr.S.Stop(SoundMgr.SoundName.Marching);
+		SoundMgr.S.Stop(SoundMgr.SoundName.Marching);
+		SoundMgr.S.Stop(SoundMgr.SoundName.Marching);
 
 		// The first pass starts every discard animation at once. Cards are hidden only after the
 		// wait below.
@@ -186,6 +190,11 @@ public partial class CardHand : MonoBehaviour
 				cardGO.SetActive( false );
 			}
 		}
+	}
+	
+	IEnumerator _pause( float seconds )
+	{
+		yield return new WaitForSeconds( seconds );
 	}
 	
 	public void DisableAllCards()

@@ -25,6 +25,39 @@ public partial class CombatCard : MonoBehaviour {
 	public SpriteText hpText;
 	public PackedSprite abilityIcon1;
 	public PackedSprite abilityIcon2;
+	public SpriteText abilityText1;
+	public SpriteText abilityText2;
+	public PackedSprite cardCaseHologramPackedSprite;
+	public tk2dSpriteAnimator flashbackAnimator;
+	public Dictionary<string, tk2dSpriteAnimator> animators;
+
+	// Panels of the card face, switched on for the parts that the card's role, troop type and
+	// abilities use.
+	public GameObject ap;
+	public GameObject hp;
+	public GameObject push;
+	public GameObject ownerFlag;
+	public GameObject backTapCollider;
+	public GameObject tacticTextPanel;
+	public GameObject tacticTextPanelGO;
+	public GameObject costTextPanel1;
+	public GameObject costTextPanel2;
+	public GameObject costTextPanel3;
+	public GameObject costTextPanel4;
+	public GameObject abilityIconPanel1;
+	public GameObject abilityIconPanel2;
+	public GameObject abilityIconPanel1GO;
+	public GameObject abilityIconPanel2GO;
+	public GameObject abilityPanel1GO;
+	public GameObject abilityPanel2GO;
+	public GameObject ability1GO;
+	public GameObject ability2GO;
+	public GameObject ability1Padding;
+	public GameObject ability2Padding;
+	public GameObject switchGO;
+	public GameObject diggerGO;
+	public GameObject bridgeGO;
+	public GameObject aaGO;
 
 	private bool _tapEnabled;
 	private bool _doubleTapEnabled;
@@ -115,8 +148,19 @@ public partial class CombatCard : MonoBehaviour {
 	}
 
 	public Card card {
+		get { return _card; }
 		set { _card = value; }
 	}
+
+	/// <summary>
+	/// The card as dealt into a hand slot: face down until dealt, out of play once discarded.
+	/// </summary>
+	public CombatCard blindCard {
+		get { return this; }
+	}
+
+	private GameObject _abilityIconPanel1GO { get { return abilityPanel1GO; } }
+	private GameObject _abilityIconPanel2GO { get { return abilityPanel2GO; } }
 
 	/// <summary>
 	/// The back tap collider follows this flag, so turning taps off also turns off the collider.
@@ -591,6 +635,29 @@ public partial class CombatCard : MonoBehaviour {
 		this.abilityIconPanel2GO.SetActive(showAbilityIconPanels);
 	}
 
+	/// <summary>
+	/// Turns the dealt card face up and lets it be tapped.
+	/// </summary>
+	public void Deal() {
+
+		this.gameObject.SetActive(true);
+		this.RedrawCard(this._card);
+		this.tapEnabled = true;
+	}
+
+	public void PlayDealSFX() {
+
+		SoundMgr.S.PlayOneShot(SoundMgr.SoundName.CardPlay);
+	}
+
+	/// <summary>
+	/// Takes the card out of play: it can no longer be tapped.
+	/// </summary>
+	public void Discard() {
+
+		this.tapEnabled = false;
+	}
+
 	public void Redraw() {
 
 		this.RedrawCard(this._card);
@@ -611,7 +678,7 @@ public partial class CombatCard : MonoBehaviour {
 			if (doubleTapTime - this._lastClickTime < DOUBLE_TAP_THRESHOLD && this._doubleTapEnabled) {
 
 				// DOUBLE TAP
-				if (TutorialController.ACTIVE == false) {
+				if (TutorialManager.ACTIVE == false) {
 
 					if (this._doubleTapEnabled) {
 

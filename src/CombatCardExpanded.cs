@@ -125,7 +125,7 @@ public class CombatCardExpanded : MonoBehaviour {
 
 				if (this._aiDeploy == false) {
 
-					Overlay.instance.ShowWaitForResponse(2.5f);
+					Overlay.S.ShowWaitForResponse(2.5f);
 				}
 			}
 		}
@@ -153,7 +153,7 @@ public class CombatCardExpanded : MonoBehaviour {
 
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP && this._tapEnabled) {
 
-			if (TutorialController.ACTIVE == false) {
+			if (TutorialManager.ACTIVE == false) {
 
 				// Since this script is attached to the control tapGO, we only have to turn it off, so that the other card can grow in size
 				// Cards will be configured when commander Deploys again

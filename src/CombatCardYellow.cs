@@ -6,6 +6,9 @@ using UnityEngine;
 /// </summary>
 public class CombatCardYellow : MonoBehaviour {
 
+	public static event System.Action ClearedUnitEvent;
+	public static event System.Action<CombatCardYellow> TappedYellowCombatCardEvent;
+
 	public PackedSprite cardBackSprite;
 	private Card _card;
 	private bool _isGimmick;

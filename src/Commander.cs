@@ -8,6 +8,8 @@ using System.Collections.Generic;
 /// </summary>
 public class Commander : MonoBehaviour {
 
+	public static event System.Action<Commander> CommanderDeathEvent;
+
 	public PackedSprite avatarHealSprite;
 
 	bool _isAnimating;

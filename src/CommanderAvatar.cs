@@ -22,6 +22,30 @@ public class CommanderAvatar : MonoBehaviour {
 		this._commander = commander;
 	}
 
+	/// <summary>
+	/// Shows the commander named as the EnemyCommander value names it.
+	/// </summary>
+	public void UpdateWithCommander(string commanderName) {
+
+		this.SetCommander((EnemyCommander)System.Enum.Parse(typeof(EnemyCommander), commanderName));
+		this.Portrait();
+	}
+
+	/// <summary>
+	/// Shows the first commander of the given difficulty (the commander sheet's level).
+	/// </summary>
+	public void UpdateWithDifficulty(int difficulty) {
+
+		foreach (CommanderInfo info in CsvMgr.S.commanderDict.Values) {
+
+			if (info.level == difficulty) {
+
+				this.UpdateWithCommander(info.enemyCommander.ToString());
+				return;
+			}
+		}
+	}
+
 	public void Portrait() {
 
 		this.PlayAnim("portrait");

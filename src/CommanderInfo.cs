@@ -1,5 +1,5 @@
 /// <summary>
-/// Commander data parsed from a commander row. Every field is write-only.
+/// Commander data parsed from a commander row.
 /// </summary>
 public class CommanderInfo {
 
@@ -11,26 +11,32 @@ public class CommanderInfo {
 	private int[] _meta;
 
 	public string name {
+		get { return this._name; }
 		set { this._name = value; }
 	}
 
 	public EnemyCommander enemyCommander {
+		get { return this._enemyCommander; }
 		set { this._enemyCommander = value; }
 	}
 
 	public int level {
+		get { return this._level; }
 		set { this._level = value; }
 	}
 
 	public int hp {
+		get { return this._hp; }
 		set { this._hp = value; }
 	}
 
 	public int handSize {
+		get { return this._handSize; }
 		set { this._handSize = value; }
 	}
 
 	public int[] meta {
+		get { return this._meta; }
 		set { this._meta = value; }
 	}
 }

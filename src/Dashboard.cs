@@ -52,7 +52,7 @@ public class Dashboard : MonoBehaviour {
 	public void TurnStartedEventHandler() {
 
 		View.SwitchFrom(SceneCamera.SkyBoard);
-		FMODController.PlayInstrumental();
+		SoundMgr.S.RestartLoopedTheme(SoundMgr.SoundName.ThemeBattle);
 		LevelManager.instance.LoadTerrainScene(SplashType.Battle);
 	}
 }

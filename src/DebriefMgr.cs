@@ -2,6 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 
 public partial class DebriefMgr : MonoBehaviour {
+  private static DebriefMgr _thisInstance;
+  public static DebriefMgr S { get { return _thisInstance; } }
+
   public SpriteText avatarSpeechText;
   public GameObject lootGO;
 
@@ -50,7 +53,8 @@ public partial class DebriefMgr : MonoBehaviour {
   }
 
   public void Awake() {
-    Logg.Debugg("DebriefMgr - Awake");
+    _thisInstance = this;
+    LogMgr.S.Debugg("DebriefMgr - Awake");
   }
 
   /// <summary>
@@ -84,7 +88,7 @@ public partial class DebriefMgr : MonoBehaviour {
     StartCoroutine(HideLevelUpScreenAfterTime(0.1f));
 
     transform.localPosition = new Vector3(0.0f, 0.0f, 10.0f);
-    avatarSpeechText.Text = gameObject.GetComponent<ContentSelectMgr>().getRandomAvatarText();
+    avatarSpeechText.Text = MainMenuManager.S.getRandomAvatarText();
     avatarSpeechText.ScaleFontAndText();
     // Keeps the world x and y but forces z to -1 so the speech text draws in front of the avatar.
     avatarSpeechText.transform.localPosition = new Vector3(avatarSpeechText.transform.position.x, avatarSpeechText.transform.position.y, -1.0f);
@@ -93,23 +97,23 @@ public partial class DebriefMgr : MonoBehaviour {
     if (PersistenceMgr.S.unlockAllEnemies) {
       enemyAvatar.UpdateWithDifficulty(3);
     } else {
-      enemyAvatar.UpdateWithCommander(Commander.S.opposingCommander.name);
+      enemyAvatar.UpdateWithCommander(GameMgr.S.opposingCommander.ToString());
     }
   }
 
   public void LevelSelectTapped() {
-    AudioMgr.S.UIButtonSound();
+    SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
     BannerViewManager.S.HideBanner();
     MainMenuManager.S.Show();
-    ContentSelectMgr.S.Show();
+    MainMenuManager.S.Show();
     TransitionManager.S.DebriefToLevelSelect();
   }
 
   public void DeckEditorTapped() {
-    AudioMgr.S.UIButtonSound();
+    SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
     BannerViewManager.S.HideBanner();
     MainMenuManager.S.Show();
-    DeckEditorMgr.S.Show();
+    DeckEditor.S.Show();
     TransitionManager.S.DebriefToDeckEditor();
   }
 
@@ -136,4 +140,9 @@ public partial class DebriefMgr : MonoBehaviour {
     _isShowingAd = false;
   }
 
+
+  private System.Collections.IEnumerator HideLevelUpScreenAfterTime(float seconds) {
+    yield return new WaitForSeconds(seconds);
+    levelUpGO.SetActive(false);
+  }
 }

@@ -6,6 +6,9 @@ using UnityEngine;
 /// and saves or loads named decks through popups.
 /// </summary>
 public class DeckEditor : MonoBehaviour {
+    private static DeckEditor _thisInstance;
+    public static DeckEditor S { get { return _thisInstance; } }
+
     /// <summary>
     /// DECKNAME is a placeholder token in this text, to be swapped for the chosen deck's name
     /// before display.
@@ -81,11 +84,33 @@ public class DeckEditor : MonoBehaviour {
     private int _overviewStep;
     public PackedSprite[] overviewSprites;
 
+    /// <summary>
+    /// Save-file paths of the library and of the three decks; currentDataTag is the deck in use.
+    /// </summary>
+    public string libraryDeckEditorTag = "library";
+    public string libraryDeckEditorNumeralTag = "libraryNumerals";
+    public string library1DeckEditorTag = "deck1";
+    public string library2DeckEditorTag = "deck2";
+    public string library3DeckEditorTag = "deck3";
+
+    public string currentDataTag { get { return _currentDataTag; } set { _currentDataTag = value; } }
+
+    private string _currentDataTag = "deck1";
+
+    public void SaveState(ES2Writer writer) {
+        writer.Write(_currentDataTag, "deckEditor._currentDataTag");
+    }
+
+    public void RestoreState(ES2Reader reader) {
+        _currentDataTag = reader.Read<string>("deckEditor._currentDataTag");
+    }
+
     public void OnEnable() {
     }
     public void OnDisable() {
     }
     public void Awake() {
+        _thisInstance = this;
     }
 
   public void Reset() {

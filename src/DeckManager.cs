@@ -88,12 +88,12 @@ public class DeckManager : MonoBehaviour {
   /// the dictionaries.
   /// </summary>
   public void AddCardToLibrary(string cardName) {
-    ES2.Save(cardName, DeckEditorMgr.S.libraryDeckEditorTag);
+    ES2.Save(cardName, DeckEditor.S.libraryDeckEditorTag);
     _libraryList.Add(cardName);
   }
 
   public void AddCardToNumeralLibrary(string numeral) {
-    ES2.Save(numeral, DeckEditorMgr.S.libraryDeckEditorNumeralTag);
+    ES2.Save(numeral, DeckEditor.S.libraryDeckEditorNumeralTag);
     _libraryNumeralList.Add(numeral);
   }
 
@@ -105,19 +105,19 @@ public class DeckManager : MonoBehaviour {
     _libraryDict.Clear();
     _libraryCardDict.Clear();
     // The stored count is reset to 0 and not written again in this loop.
-    ES2.Save<int>(0, DeckEditorMgr.S.libraryDeckEditorTag + "?tag=_count");
+    ES2.Save<int>(0, DeckEditor.S.libraryDeckEditorTag + "?tag=_count");
     for(int i = 0; i < cardNames.Count; i ++) {
       _libraryList.Add(cardNames[i]);
       // Counts copies per Card; a name missing from cardLookup throws KeyNotFoundException.
-      if(_libraryCardDict.ContainsKey(Card.S.cardLookup[cardNames[i]])) {
-        _libraryCardDict[Card.S.cardLookup[cardNames[i]]] = _libraryCardDict[Card.S.cardLookup[cardNames[i]]] + 1;
+      if(_libraryCardDict.ContainsKey(CsvMgr.S.cardLookup[cardNames[i]])) {
+        _libraryCardDict[CsvMgr.S.cardLookup[cardNames[i]]] = _libraryCardDict[CsvMgr.S.cardLookup[cardNames[i]]] + 1;
       } else {
-        _libraryCardDict[Card.S.cardLookup[cardNames[i]]] = 1;
+        _libraryCardDict[CsvMgr.S.cardLookup[cardNames[i]]] = 1;
       }
       // Each name maps to the running copy count of its Card, so after the loop it holds that
       // Card's total.
-      _libraryDict[cardNames[i]] = _libraryCardDict[Card.S.cardLookup[cardNames[i]]];
-      ES2.Save(cardNames[i], DeckEditorMgr.S.libraryDeckEditorTag + "?tag=card-" + i);
+      _libraryDict[cardNames[i]] = _libraryCardDict[CsvMgr.S.cardLookup[cardNames[i]]];
+      ES2.Save(cardNames[i], DeckEditor.S.libraryDeckEditorTag + "?tag=card-" + i);
       // Yielding after each save spreads the disk writes over frames.
       yield return null;
     }
@@ -127,14 +127,14 @@ public class DeckManager : MonoBehaviour {
     _libraryNumeralList.Clear();
     _libraryNumeralDict.Clear();
     _libraryNumeralIntDict.Clear();
-    ES2.Save<int>(0, DeckEditorMgr.S.libraryDeckEditorNumeralTag + "?tag=_count");
+    ES2.Save<int>(0, DeckEditor.S.libraryDeckEditorNumeralTag + "?tag=_count");
     for(int i = 0; i < cardNames.Count; i ++) {
       _libraryNumeralList.Add(cardNames[i]);
       if(!_libraryNumeralDict.ContainsKey(cardNames[i])) _libraryNumeralDict[cardNames[i]] = 1;
       // Each numeral string must parse as an int or Convert.ToInt32 throws; duplicates are
       // recorded only once.
       if(!_libraryNumeralIntDict.ContainsKey(Convert.ToInt32(cardNames[i]))) _libraryNumeralIntDict[Convert.ToInt32(cardNames[i])] = 1;
-      ES2.Save(cardNames[i], DeckEditorMgr.S.libraryDeckEditorNumeralTag + "?tag=numeral-" + i);
+      ES2.Save(cardNames[i], DeckEditor.S.libraryDeckEditorNumeralTag + "?tag=numeral-" + i);
       yield return null;
     }
   }

@@ -6,6 +6,9 @@ using System;
 /// is cancelled.
 /// </summary>
 public class DeploymentManager : MonoBehaviour {
+  private static DeploymentManager _thisInstance;
+  public static DeploymentManager S { get { return _thisInstance; } }
+
   public GameObject laneButtonsParent;
   public LaneButton laneButtonA;
   public LaneButton laneButtonB;
@@ -23,10 +26,27 @@ public class DeploymentManager : MonoBehaviour {
     }
   }
 
+  /// <summary>
+  /// Set while a hand card is picked and waits for a lane.
+  /// </summary>
+  public bool didSelect { get { return _didSelect; } set { _didSelect = value; } }
+
   private Card _nextCardToDeploy;
+  private bool _didSelect;
+
+  public void SaveState(ES2Writer writer) {
+    writer.Write(_nextCardToDeploy != null ? _nextCardToDeploy.cardName : "", "deploymentMgr._nextCardToDeploy");
+  }
+
+  public void RestoreState(ES2Reader reader) {
+    string cardName = reader.Read<string>("deploymentMgr._nextCardToDeploy");
+    _nextCardToDeploy = cardName == "" ? null : CsvMgr.S.cardLookup[cardName];
+    _didSelect = _nextCardToDeploy != null;
+  }
 
   public void Awake() {
-    Logg.Debugg("DeploymentMgr - Awake");
+    _thisInstance = this;
+    LogMgr.S.Debugg("DeploymentMgr - Awake");
   }
 
   public void Reset() {
@@ -34,22 +54,22 @@ public class DeploymentManager : MonoBehaviour {
   }
 
   public void ShowLaneButtons() {
-    Logg.Debugg("DeploymentMgr - ShowLaneButtons");
+    LogMgr.S.Debugg("DeploymentMgr - ShowLaneButtons");
     selectLaneSprite.gameObject.SetActiveRecursively(true);
     laneButtonsParent.SetActiveRecursively(true);
   }
 
   public void LaneButtonTapped(LaneID laneID) {
-    Logg.Debugg("DeploymentMgr - LaneButtonTapped");
+    LogMgr.S.Debugg("DeploymentMgr - LaneButtonTapped");
     // Cost plus lane surcharge, e.g. cost "4" with surcharge 2 needs 6 allocated points.
-    int fullCost = Convert.ToInt32(_nextCardToDeploy.cost) + (int)Commander.S.laneSurcharge;
-    if(fullCost <= EcoManager.S.allocatedPoints) {
+    int fullCost = Convert.ToInt32(_nextCardToDeploy.cost) + GameMgr.S.laneSurcharge;
+    if(fullCost <= Calculator.S.allocatedPoints) {
       // Keeps a reference because the field is cleared before the event is raised.
       Card usedCard = _nextCardToDeploy;
-      TroopEngine.S.DeployTroop(_nextCardToDeploy, laneID);
-      EcoManager.S.SpendPoints(fullCost);
-      CardDeal.S.nextCardToDeploy = null;
-      Card.S.didSelect = false;
+      Battlefield.S.DeployTroop(_nextCardToDeploy, laneID);
+      Calculator.S.SpendPoints(fullCost);
+      DeploymentManager.S.nextCardToDeploy = null;
+      DeploymentManager.S.didSelect = false;
       _nextCardToDeploy = null;
       if(CardSuccessfullyUsedEvent != null) {
         CardSuccessfullyUsedEvent(usedCard);
@@ -62,15 +82,15 @@ public class DeploymentManager : MonoBehaviour {
   }
 
   public void HideLaneButtons() {
-    Logg.Debugg("DeploymentMgr - HideLaneButtons");
+    LogMgr.S.Debugg("DeploymentMgr - HideLaneButtons");
     selectLaneSprite.gameObject.SetActiveRecursively(false);
     laneButtonsParent.SetActiveRecursively(false);
   }
 
   public void CancelDeployment() {
     HideLaneButtons();
-    Card.S.didSelect = false;
+    DeploymentManager.S.didSelect = false;
     _nextCardToDeploy = null;
-    CardDeal.S.nextCardToDeploy = null;
+    DeploymentManager.S.nextCardToDeploy = null;
   }
 }

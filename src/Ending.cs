@@ -4,6 +4,9 @@ using UnityEngine;
 /// Plays the ending sequence or only the scrolling credits.
 /// </summary>
 public class Ending : MonoBehaviour {
+    private static Ending _thisInstance;
+    public static Ending S { get { return _thisInstance; } }
+
     /// <summary>
     /// Seconds between characters when text is revealed slowly.
     /// </summary>
@@ -35,6 +38,7 @@ public class Ending : MonoBehaviour {
     }
 
     public void Awake() {
+        _thisInstance = this;
     }
     public void Update() {
     }
@@ -43,5 +47,15 @@ public class Ending : MonoBehaviour {
     public void PlayEnding() {
     }
     public void PlayOnlyCredits() {
+    }
+
+    public void SaveState(ES2Writer writer) {
+        writer.Write(_isEnding, "ending._isEnding");
+        writer.Write(_isEnded, "ending._isEnded");
+    }
+
+    public void RestoreState(ES2Reader reader) {
+        _isEnding = reader.Read<bool>("ending._isEnding");
+        _isEnded = reader.Read<bool>("ending._isEnded");
     }
 }

@@ -2,6 +2,20 @@ using UnityEngine;
 using Prime31;
 
 public class FacebookMgr : MonoBehaviour {
+  private static FacebookMgr _thisInstance;
+  public static FacebookMgr S { get { return _thisInstance; } }
+
+  /// <summary>
+  /// Set while a sign-in is under way; the title screen keeps its content loaded meanwhile.
+  /// </summary>
+  public bool isLoggingIn { get { return _isLoggingIn; } set { _isLoggingIn = value; } }
+
+  private bool _isLoggingIn;
+
+  public void Awake() {
+    _thisInstance = this;
+  }
+
 
   public void Start() {
     Debug.Log("FacebookMgr - Start");

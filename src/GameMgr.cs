@@ -3,6 +3,12 @@ using System;
 using System.Collections.Generic;
 
 public partial class GameMgr : MonoBehaviour {
+  public static GameMgr S { get { return _thisInstance; } }
+
+  public void Awake() {
+    _thisInstance = this;
+  }
+
   public PackedSprite victorySprite { get { return _victorySprite; } set { _victorySprite = value; } }
   public EnemyCommander opposingCommander { get { return _opposingCommander; } set { _opposingCommander = value; } }
   public List<TroopSprite> allTroopSprites { get { return _allTroopSprites; } set { _allTroopSprites = value; } }
@@ -19,6 +25,18 @@ public partial class GameMgr : MonoBehaviour {
   private List<CombatCardYellow> _allYellowCombatCards; 
   private bool _tutorialIsOffTheRails;
   private PackedSprite _victorySprite;
+  private bool _isPlayerVictory;
+  private int _laneSurcharge;
+
+  /// <summary>
+  /// Set when the battle ends with the enemy commander fallen.
+  /// </summary>
+  public bool isPlayerVictory { get { return _isPlayerVictory; } set { _isPlayerVictory = value; } }
+  /// <summary>
+  /// Points added to a card's cost when it is deployed.
+  /// </summary>
+  public int laneSurcharge { get { return _laneSurcharge; } set { _laneSurcharge = value; } }
+  public EnemyCommander[] allEnemyCommanders { get { return (EnemyCommander[])Enum.GetValues(typeof(EnemyCommander)); } }
 
   /// <summary>
   /// Troops and cards are collected from the live scene at save time rather than taken from the
@@ -64,17 +82,21 @@ public partial class GameMgr : MonoBehaviour {
   /// zeroes the points.
   /// </summary>
   public void Overkill() {
-    Logg.Debugg("GameMgr - Overkill: " + _overkillPoints);
-    EnemyEngine.S.addHealth(_overkillPoints);
-    HealthBarMgr.S.UpdateHealth(Convert.ToInt32(EnemyEngine.S.totalHealth), Convert.ToInt32(EnemyEngine.S.totalHealthRemaining));
-    TroopEngine.S.ownedTroops = new List<TroopSprite>();
+    LogMgr.S.Debugg("GameMgr - Overkill: " + _overkillPoints);
+    BattleMgr.S.CommanderYellow.AddHp(_overkillPoints);
+    BattleMgr.S.CommanderYellow.UpdateHpText();
+    Battlefield.S.ownedTroops = new List<TroopSprite>();
     _overkillPoints = 0;
   }
 
   public void EndCombat() {
-    Logg.Debugg("GameMgr - EndCombat");
+    LogMgr.S.Debugg("GameMgr - EndCombat");
     // Flagging the erase before the coroutine starts lets persistence know state is being cleared.
-    PersistenceMgrNew.S.erasingState = true;
+    PersistenceMgr.S.erasingState = true;
     StartCoroutine(SubEndCombat());
+  }
+
+  private System.Collections.IEnumerator SubEndCombat() {
+    yield return null;
   }
 }

@@ -8,6 +8,9 @@ using System.Collections.Generic;
 /// log.
 /// </summary>
 public class LogMgr : MonoBehaviour {
+  private static LogMgr _thisInstance;
+  public static LogMgr S { get { return _thisInstance; } }
+
   public int maxLogFileRows;
 
   public string logPath { get { return _logPath; } set { _logPath = value; } }
@@ -29,6 +32,7 @@ public class LogMgr : MonoBehaviour {
   }
 
   public void Awake() {
+    _thisInstance = this;
     _currentGameLogs = new List<ICsv>();
   }
 

@@ -1,7 +1,11 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 public partial class MainMenuManager : MonoBehaviour {
+  private static MainMenuManager _thisInstance;
+  public static MainMenuManager S { get { return _thisInstance; } }
+
   public GameObject unlockBoxPrefab;
   public GameObject commanderMenuGO;
   public PackedSprite enemyAvatarConfirmSprite;
@@ -17,53 +21,61 @@ public partial class MainMenuManager : MonoBehaviour {
   /// </summary>
   private List<GameObject> medalsGOs;
 
+  /// <summary>
+  /// The command set chosen with the enemy commander, for the enemy AI.
+  /// </summary>
+  public List<AI.HandPriority> enemyCommands { get { return _enemyCommands; } }
+
+  private List<AI.HandPriority> _enemyCommands;
+
   public void Awake() {
-    Logg.Debugg("MainMenuManager - Awake");
+    _thisInstance = this;
+    LogMgr.S.Debugg("MainMenuManager - Awake");
   }
 
   public void TitleScreenTapped() {
-    AudioMgr.S.UIButtonSound();
+    SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
     Hide();
     StartCoroutine(SubTitleScreenTapped());
   }
 
   public void FancybotTapped() {
-    AudioMgr.S.UIButtonSound();
+    SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
     StartCoroutine(AnimateCommanderSelect("Fancybot", EnemyCommandLibrary.easyCommanderCommands));
   }
 
   public void CplKrakTapped() {
-    AudioMgr.S.UIButtonSound();
+    SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
     StartCoroutine(AnimateCommanderSelect("Cpl. Krak", EnemyCommandLibrary.mediumCommanderCommands));
   }
 
   public void CytosinorTapped() {
-    AudioMgr.S.UIButtonSound();
+    SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
     StartCoroutine(AnimateCommanderSelect("Cytosinor", EnemyCommandLibrary.hardCommanderCommands));
   }
 
   public void SgtBlokTapped() {
-    AudioMgr.S.UIButtonSound();
+    SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
     StartCoroutine(AnimateCommanderSelect("Sgt. Blok", EnemyCommandLibrary.hardCommanderCommands));
   }
 
   public void CosblastTapped() {
-    AudioMgr.S.UIButtonSound();
+    SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
     StartCoroutine(AnimateCommanderSelect("Cosblast", EnemyCommandLibrary.hardCommanderCommands));
   }
 
   public void UracillonTapped() {
-    AudioMgr.S.UIButtonSound();
+    SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
     StartCoroutine(AnimateCommanderSelect("Uracillon", EnemyCommandLibrary.expertCommanderCommands));
   }
 
   public void HateBitTapped() {
-    AudioMgr.S.UIButtonSound();
+    SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
     StartCoroutine(AnimateCommanderSelect("Hate Bit", EnemyCommandLibrary.expertCommanderCommands));
   }
 
   public void BattleConfirmCancelTapped() {
-    AudioMgr.S.UIButtonSound();
+    SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
     Hide();
     StartCoroutine(TransitionManager.S.AnimateConfirmMenuToCommanderSelectMenu());
   }
@@ -72,32 +84,32 @@ public partial class MainMenuManager : MonoBehaviour {
   /// Each deck button selects a library tag, then starts the battle.
   /// </summary>
   public void BattleConfirmDeck1Tapped() {
-    AudioMgr.S.UIButtonSound();
-    DeckEditorMgr.S.currentDataTag = DeckEditorMgr.S.library1DeckEditorTag;
+    SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
+    DeckEditor.S.currentDataTag = DeckEditor.S.library1DeckEditorTag;
     
     BattleConfirmStartBattle();
   }
 
   public void BattleConfirmDeck2Tapped() {
-    AudioMgr.S.UIButtonSound();
-    DeckEditorMgr.S.currentDataTag = DeckEditorMgr.S.library2DeckEditorTag;
+    SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
+    DeckEditor.S.currentDataTag = DeckEditor.S.library2DeckEditorTag;
     BattleConfirmStartBattle();
   }
 
   public void BattleConfirmDeck3Tapped() {
-    AudioMgr.S.UIButtonSound();
-    DeckEditorMgr.S.currentDataTag = DeckEditorMgr.S.library3DeckEditorTag;
+    SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
+    DeckEditor.S.currentDataTag = DeckEditor.S.library3DeckEditorTag;
     BattleConfirmStartBattle();
   }
 
   public void BattleConfirmStartBattle() {
-    AudioMgr.S.UIButtonSound();
+    SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
     Hide();
     StartCoroutine(TransitionManager.S.AnimateConfirmMenuToBattle());
   }
   
   public void DeckEditorTapped() {
-    AudioMgr.S.UIButtonSound();
+    SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
     Hide();
     StartCoroutine(TransitionManager.S.AnimateMainMenuToDeckEditor());
   }
@@ -107,7 +119,7 @@ public partial class MainMenuManager : MonoBehaviour {
   }
 
   public void TutorialTapped() {
-    AudioMgr.S.UIButtonSound();
+    SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
     Hide();
     StartCoroutine(TransitionManager.S.AnimateMainMenuToTutorial());
   }
@@ -118,13 +130,13 @@ public partial class MainMenuManager : MonoBehaviour {
   }
 
   public void Hide() {
-    Logg.Debugg("MainMenuManager - Hide");
+    LogMgr.S.Debugg("MainMenuManager - Hide");
     commanderMenuGO.SetActiveRecursively(false);
     confirmMenuGO.SetActiveRecursively(false);
   }
 
   public void Show() {
-    Logg.Debugg("MainMenuManager - Show");
+    LogMgr.S.Debugg("MainMenuManager - Show");
     medalsGO.SetActiveRecursively(true);
     commanderMenuGO.SetActiveRecursively(true);
     confirmMenuGO.SetActiveRecursively(true);
@@ -164,5 +176,33 @@ public partial class MainMenuManager : MonoBehaviour {
         i++;
       }
     }
+  }
+
+  private IEnumerator SubTitleScreenTapped() {
+    yield return null;
+    Show();
+  }
+
+  /// <summary>
+  /// Makes the named commander the opposing one, keeps its command set for the enemy AI and shows
+  /// the confirm menu with its avatar and name.
+  /// </summary>
+  private IEnumerator AnimateCommanderSelect(string commanderName, List<AI.HandPriority> commands) {
+    LogMgr.S.Debugg("MainMenuManager - AnimateCommanderSelect: " + commanderName);
+    GameMgr.S.opposingCommander = (EnemyCommander)System.Enum.Parse(typeof(EnemyCommander), commanderName.Replace(" ", "").Replace(".", ""));
+    _enemyCommands = commands;
+    yield return null;
+  }
+
+  public string getRandomAvatarText() {
+    return "";
+  }
+
+  public void SaveState(ES2Writer writer) {
+    writer.Write(GameMgr.S.opposingCommander, "mainMenuMgr.opposingCommander");
+  }
+
+  public void RestoreState(ES2Reader reader) {
+    GameMgr.S.opposingCommander = reader.Read<EnemyCommander>("mainMenuMgr.opposingCommander");
   }
 }

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System;
 
 public partial class MedalMgr : MonoBehaviour {
+  private static MedalMgr _thisInstance;
+  public static MedalMgr S { get { return _thisInstance; } }
+
   /// <summary>
   /// Medal IDs won, per enemy commander, filled by LoadMedalsWon.
   /// </summary>
@@ -57,25 +60,26 @@ public partial class MedalMgr : MonoBehaviour {
   /// events.
   /// </summary>
   public void OnEnable () {
-    CardDeal.CardSuccessfullyUsedEvent += CardSuccessfullyUsedEventHandler;
+    DeploymentManager.CardSuccessfullyUsedEvent += CardSuccessfullyUsedEventHandler;
     TroopSprite.FinishedDeployingTroopSpriteEvent += FinishedDeployingTroopSpriteEventHandler;
     TroopSprite.TroopKilledEvent += TroopKilledEventHandler;
     CombatCardYellow.ClearedUnitEvent += ClearTappedEventHandler;
     CombatCardYellow.TappedYellowCombatCardEvent += TappedYellowCombatCardEventHandler;
-    EnemyEngine.CommanderDeathEvent += CommanderDeathEventHandler;
+    Commander.CommanderDeathEvent += CommanderDeathEventHandler;
   }
   
   public void OnDisable () {
-    CardDeal.CardSuccessfullyUsedEvent -= CardSuccessfullyUsedEventHandler;
+    DeploymentManager.CardSuccessfullyUsedEvent -= CardSuccessfullyUsedEventHandler;
     TroopSprite.FinishedDeployingTroopSpriteEvent -= FinishedDeployingTroopSpriteEventHandler;
     TroopSprite.TroopKilledEvent -= TroopKilledEventHandler;
     CombatCardYellow.ClearedUnitEvent -= ClearTappedEventHandler;
     CombatCardYellow.TappedYellowCombatCardEvent -= TappedYellowCombatCardEventHandler;
-    EnemyEngine.CommanderDeathEvent -= CommanderDeathEventHandler;
+    Commander.CommanderDeathEvent -= CommanderDeathEventHandler;
   }
   
   public void Awake() {
-    Logg.Debugg("MedalMgr - Awake");
+    _thisInstance = this;
+    LogMgr.S.Debugg("MedalMgr - Awake");
   }
 
   /// <summary>
@@ -158,7 +162,7 @@ public partial class MedalMgr : MonoBehaviour {
   public void LoadMedalsWon() {
     _medalsWon = new Dictionary<EnemyCommander, List<String>>();
     
-    foreach(EnemyCommander enemyCommander in EnemyCommander.S.allEnemyCommanders) {
+    foreach(EnemyCommander enemyCommander in GameMgr.S.allEnemyCommanders) {
       _medalsWon.Add(enemyCommander, new List<String>());
       
       // Stored as a count entry plus one item entry per index; a missing count is created as 0.
@@ -190,71 +194,71 @@ public partial class MedalMgr : MonoBehaviour {
   /// Does nothing on defeat; every victory awards Purple Heart.
   /// </summary>
   public void AwardMedals() {
-    Logg.Debugg("MedalMgr - AwardMedals. Won with?:" + EnemyCommander.S.isPlayerVictory);
-    if(!EnemyCommander.S.isPlayerVictory) return;
+    LogMgr.S.Debugg("MedalMgr - AwardMedals. Won with?:" + GameMgr.S.isPlayerVictory);
+    if(!GameMgr.S.isPlayerVictory) return;
     
     // medalsWon keeps each medal once per commander, while the battle list and device dictionary
     // may get duplicates.
-    if(!_medalsWon[EnemyCommander.S.opposingCommander].Contains(ECMedalType.PURPLE_HEART.medalID)) _medalsWon[EnemyCommander.S.opposingCommander].Add(ECMedalType.PURPLE_HEART.medalID);
+    if(!_medalsWon[GameMgr.S.opposingCommander].Contains(ECMedalType.PURPLE_HEART.medalID)) _medalsWon[GameMgr.S.opposingCommander].Add(ECMedalType.PURPLE_HEART.medalID);
     _medalsAwardedThisBattle.Add(ECMedalType.PURPLE_HEART.medalID);
     PersistenceMgr.S.savedDeviceSortedDict["medalsDict"].Add(ECMedalType.PURPLE_HEART.medalID);
     
     if(_isBarbarian) {
-      if(!_medalsWon[EnemyCommander.S.opposingCommander].Contains(ECMedalType.BARBARIAN.medalID)) _medalsWon[EnemyCommander.S.opposingCommander].Add(ECMedalType.BARBARIAN.medalID);
+      if(!_medalsWon[GameMgr.S.opposingCommander].Contains(ECMedalType.BARBARIAN.medalID)) _medalsWon[GameMgr.S.opposingCommander].Add(ECMedalType.BARBARIAN.medalID);
       _medalsAwardedThisBattle.Add(ECMedalType.BARBARIAN.medalID);
       PersistenceMgr.S.savedDeviceSortedDict["medalsDict"].Add(ECMedalType.BARBARIAN.medalID);
     }
 
     if(_isBorderGuard) {
-      if(!_medalsWon[EnemyCommander.S.opposingCommander].Contains(ECMedalType.BORDER_GUARD.medalID)) _medalsWon[EnemyCommander.S.opposingCommander].Add(ECMedalType.BORDER_GUARD.medalID);
+      if(!_medalsWon[GameMgr.S.opposingCommander].Contains(ECMedalType.BORDER_GUARD.medalID)) _medalsWon[GameMgr.S.opposingCommander].Add(ECMedalType.BORDER_GUARD.medalID);
       _medalsAwardedThisBattle.Add(ECMedalType.BORDER_GUARD.medalID);
       PersistenceMgr.S.savedDeviceSortedDict["medalsDict"].Add(ECMedalType.BORDER_GUARD.medalID);
     }
 
     if(_isCollector) {
-      if(!_medalsWon[EnemyCommander.S.opposingCommander].Contains(ECMedalType.COLLECTOR.medalID)) _medalsWon[EnemyCommander.S.opposingCommander].Add(ECMedalType.COLLECTOR.medalID);
+      if(!_medalsWon[GameMgr.S.opposingCommander].Contains(ECMedalType.COLLECTOR.medalID)) _medalsWon[GameMgr.S.opposingCommander].Add(ECMedalType.COLLECTOR.medalID);
       _medalsAwardedThisBattle.Add(ECMedalType.COLLECTOR.medalID);
       PersistenceMgr.S.savedDeviceSortedDict["medalsDict"].Add(ECMedalType.COLLECTOR.medalID);
     }
     if(_isEpicCollector) {
-      if(!_medalsWon[EnemyCommander.S.opposingCommander].Contains(ECMedalType.EPIC_COLLECTOR.medalID)) _medalsWon[EnemyCommander.S.opposingCommander].Add(ECMedalType.EPIC_COLLECTOR.medalID);
+      if(!_medalsWon[GameMgr.S.opposingCommander].Contains(ECMedalType.EPIC_COLLECTOR.medalID)) _medalsWon[GameMgr.S.opposingCommander].Add(ECMedalType.EPIC_COLLECTOR.medalID);
       _medalsAwardedThisBattle.Add(ECMedalType.EPIC_COLLECTOR.medalID);
       PersistenceMgr.S.savedDeviceSortedDict["medalsDict"].Add(ECMedalType.EPIC_COLLECTOR.medalID);
     }
 
     if(_isEpicStarNerd) {
-      if(!_medalsWon[EnemyCommander.S.opposingCommander].Contains(ECMedalType.EPIC_STAR_NERD.medalID)) _medalsWon[EnemyCommander.S.opposingCommander].Add(ECMedalType.EPIC_STAR_NERD.medalID);
+      if(!_medalsWon[GameMgr.S.opposingCommander].Contains(ECMedalType.EPIC_STAR_NERD.medalID)) _medalsWon[GameMgr.S.opposingCommander].Add(ECMedalType.EPIC_STAR_NERD.medalID);
        _medalsAwardedThisBattle.Add(ECMedalType.EPIC_STAR_NERD.medalID);
       PersistenceMgr.S.savedDeviceSortedDict["medalsDict"].Add(ECMedalType.EPIC_STAR_NERD.medalID);
     }
 
     if(_isHoplite) {
-      if(!_medalsWon[EnemyCommander.S.opposingCommander].Contains(ECMedalType.HOPLITE.medalID)) _medalsWon[EnemyCommander.S.opposingCommander].Add(ECMedalType.HOPLITE.medalID);
+      if(!_medalsWon[GameMgr.S.opposingCommander].Contains(ECMedalType.HOPLITE.medalID)) _medalsWon[GameMgr.S.opposingCommander].Add(ECMedalType.HOPLITE.medalID);
       _medalsAwardedThisBattle.Add(ECMedalType.HOPLITE.medalID);
       PersistenceMgr.S.savedDeviceSortedDict["medalsDict"].Add(ECMedalType.HOPLITE.medalID);
     }
 
     if(_isIndestructible) {
-      if(!_medalsWon[EnemyCommander.S.opposingCommander].Contains(ECMedalType.INDESTRUCTIBLE.medalID)) _medalsWon[EnemyCommander.S.opposingCommander].Add(ECMedalType.INDESTRUCTIBLE.medalID);
+      if(!_medalsWon[GameMgr.S.opposingCommander].Contains(ECMedalType.INDESTRUCTIBLE.medalID)) _medalsWon[GameMgr.S.opposingCommander].Add(ECMedalType.INDESTRUCTIBLE.medalID);
       _medalsAwardedThisBattle.Add(ECMedalType.INDESTRUCTIBLE.medalID);
       PersistenceMgr.S.savedDeviceSortedDict["medalsDict"].Add(ECMedalType.INDESTRUCTIBLE.medalID);
     }
 
     if(_isInvader) {
-      if(!_medalsWon[EnemyCommander.S.opposingCommander].Contains(ECMedalType.INVADER.medalID)) _medalsWon[EnemyCommander.S.opposingCommander].Add(ECMedalType.INVADER.medalID);
+      if(!_medalsWon[GameMgr.S.opposingCommander].Contains(ECMedalType.INVADER.medalID)) _medalsWon[GameMgr.S.opposingCommander].Add(ECMedalType.INVADER.medalID);
       _medalsAwardedThisBattle.Add(ECMedalType.INVADER.medalID);
       PersistenceMgr.S.savedDeviceSortedDict["medalsDict"].Add(ECMedalType.INVADER.medalID);
     }
 
     if(_isMasterKiller) {
-      if(!_medalsWon[EnemyCommander.S.opposingCommander].Contains(ECMedalType.MASTER_KILLER.medalID)) _medalsWon[EnemyCommander.S.opposingCommander].Add(ECMedalType.MASTER_KILLER.medalID);
+      if(!_medalsWon[GameMgr.S.opposingCommander].Contains(ECMedalType.MASTER_KILLER.medalID)) _medalsWon[GameMgr.S.opposingCommander].Add(ECMedalType.MASTER_KILLER.medalID);
       _medalsAwardedThisBattle.Add(ECMedalType.MASTER_KILLER.medalID); 
       PersistenceMgr.S.savedDeviceSortedDict["medalsDict"].Add(ECMedalType.MASTER_KILLER.medalID);
     }
 
     if(_isPerfectionist) {
-      Logg.Debugg("MedalMgr - AwardMedals!!! Won with Perfectionist!");
-      if(!_medalsWon[EnemyCommander.S.opposingCommander].Contains(ECMedalType.PERFECTIONIST.medalID)) _medalsWon[EnemyCommander.S.opposingCommander].Add(ECMedalType.PERFECTIONIST.medalID);
+      LogMgr.S.Debugg("MedalMgr - AwardMedals!!! Won with Perfectionist!");
+      if(!_medalsWon[GameMgr.S.opposingCommander].Contains(ECMedalType.PERFECTIONIST.medalID)) _medalsWon[GameMgr.S.opposingCommander].Add(ECMedalType.PERFECTIONIST.medalID);
       
       _medalsAwardedThisBattle.Add(ECMedalType.PERFECTIONIST.medalID);
       PersistenceMgr.S.savedDeviceSortedDict["medalsDict"].Add(ECMedalType.PERFECTIONIST.medalID);
@@ -262,25 +266,25 @@ public partial class MedalMgr : MonoBehaviour {
 
     // Purple Heart is already added above, so with this flag it appears twice in the battle list.
     if(_isPurpleHeart) {
-      if(!_medalsWon[EnemyCommander.S.opposingCommander].Contains(ECMedalType.PURPLE_HEART.medalID)) _medalsWon[EnemyCommander.S.opposingCommander].Add(ECMedalType.PURPLE_HEART.medalID);
+      if(!_medalsWon[GameMgr.S.opposingCommander].Contains(ECMedalType.PURPLE_HEART.medalID)) _medalsWon[GameMgr.S.opposingCommander].Add(ECMedalType.PURPLE_HEART.medalID);
       _medalsAwardedThisBattle.Add(ECMedalType.PURPLE_HEART.medalID);
       PersistenceMgr.S.savedDeviceSortedDict["medalsDict"].Add(ECMedalType.PURPLE_HEART.medalID);
     }
 
     if(_isShockAndAwe) {
-      if(!_medalsWon[EnemyCommander.S.opposingCommander].Contains(ECMedalType.SHOCK_AND_AWE.medalID)) _medalsWon[EnemyCommander.S.opposingCommander].Add(ECMedalType.SHOCK_AND_AWE.medalID);
+      if(!_medalsWon[GameMgr.S.opposingCommander].Contains(ECMedalType.SHOCK_AND_AWE.medalID)) _medalsWon[GameMgr.S.opposingCommander].Add(ECMedalType.SHOCK_AND_AWE.medalID);
       _medalsAwardedThisBattle.Add(ECMedalType.SHOCK_AND_AWE.medalID);
       PersistenceMgr.S.savedDeviceSortedDict["medalsDict"].Add(ECMedalType.SHOCK_AND_AWE.medalID);
     }
 
     if(_isTactician) {
-      if(!_medalsWon[EnemyCommander.S.opposingCommander].Contains(ECMedalType.TACTICIAN.medalID)) _medalsWon[EnemyCommander.S.opposingCommander].Add(ECMedalType.TACTICIAN.medalID);
+      if(!_medalsWon[GameMgr.S.opposingCommander].Contains(ECMedalType.TACTICIAN.medalID)) _medalsWon[GameMgr.S.opposingCommander].Add(ECMedalType.TACTICIAN.medalID);
       _medalsAwardedThisBattle.Add(ECMedalType.TACTICIAN.medalID);
       PersistenceMgr.S.savedDeviceSortedDict["medalsDict"].Add(ECMedalType.TACTICIAN.medalID);
     }
 
     if(_isTrueCalculord) {
-      if(!_medalsWon[EnemyCommander.S.opposingCommander].Contains(ECMedalType.TRUE_CALCULORD.medalID)) _medalsWon[EnemyCommander.S.opposingCommander].Add(ECMedalType.TRUE_CALCULORD.medalID);
+      if(!_medalsWon[GameMgr.S.opposingCommander].Contains(ECMedalType.TRUE_CALCULORD.medalID)) _medalsWon[GameMgr.S.opposingCommander].Add(ECMedalType.TRUE_CALCULORD.medalID);
       _medalsAwardedThisBattle.Add(ECMedalType.TRUE_CALCULORD.medalID);
       PersistenceMgr.S.savedDeviceSortedDict["medalsDict"].Add(ECMedalType.TRUE_CALCULORD.medalID);
     }
@@ -290,13 +294,13 @@ public partial class MedalMgr : MonoBehaviour {
     // Always true, so each used card is counted.
     if (true) {
       _cardsUsedThisTurn += 1;
-      Logg.Debugg("MedalMgr - CardSuccessfullyUsedEventHandler. cardsUsedThisturn:" + _cardsUsedThisTurn);
+      LogMgr.S.Debugg("MedalMgr - CardSuccessfullyUsedEventHandler. cardsUsedThisturn:" + _cardsUsedThisTurn);
     }
   }
   
   public void FinishedDeployingTroopSpriteEventHandler(TroopSprite troopSprite) {
     if(true) {
-      Logg.Debugg("MedalMgr - FinishedDeployingTroopSpriteEventHandler");
+      LogMgr.S.Debugg("MedalMgr - FinishedDeployingTroopSpriteEventHandler");
       CheckInvader();
     }
   }
@@ -306,10 +310,28 @@ public partial class MedalMgr : MonoBehaviour {
   /// </summary>
   public void ClearTappedEventHandler() {
     if(true) {
-      Logg.Debugg("MedalMgr - ClearTappedEventHandler");
+      LogMgr.S.Debugg("MedalMgr - ClearTappedEventHandler");
       _squashedUnitsYellowTotal += 1;
       CheckCollector();
       CheckEpicCollector();
     }
+  }
+
+  public void TroopKilledEventHandler(TroopSprite troopSprite) {
+  }
+
+  public void TappedYellowCombatCardEventHandler(CombatCardYellow combatCardYellow) {
+  }
+
+  public void CommanderDeathEventHandler(Commander commander) {
+  }
+
+  public void CheckInvader() {
+  }
+
+  public void CheckCollector() {
+  }
+
+  public void CheckEpicCollector() {
   }
 }

@@ -1,8 +1,31 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class NumeralButton : MonoBehaviour
 {
+	/// <summary>
+	/// Enabled can be tapped; Disabled is used in the running value; Hidden is spent on a card and
+	/// waits to be purged; Purged is gone until the next deal.
+	/// </summary>
+	public enum State { Enabled, Disabled, Hidden, Purged }
+
+	/// <summary>
+	/// The character a numeral that never shows a character icon maps to.
+	/// </summary>
+	public const int permanentlyDisabledCharacter = -2;
+
 	public PackedSprite overloadSprite;
+	public tk2dSpriteAnimator characterAnimator;
+	public Calculator.CardSlot cardSlot;
+	public State state;
+	/// <summary>
+	/// A locked numeral stays in its slot from deal to deal.
+	/// </summary>
+	public bool locked;
+	public List<string> _deck;
+	public GameObject _deckNumerals;
+	public GameObject _addSign;
+	public GameObject _subtractSign;
 
 	/// <summary>
 	/// Set if the numeral button is active or not.
@@ -24,6 +47,10 @@ public class NumeralButton : MonoBehaviour
 	private int _originalNumeral;
 	public int originalNumeral {set{}}
 	public int numeral {set{}}
+	/// <summary>
+	/// The numeral under the name the calculator's save uses.
+	/// </summary>
+	public int card { get { return _numeral; } set { numeral = value; } }
 
 	public void Awake()
 	{
@@ -36,6 +63,11 @@ public class NumeralButton : MonoBehaviour
 	{
 	}
 	
+	public void TapAction()
+	{
+		Tapped();
+	}
+
 	public void Reset()
 	{
 	}

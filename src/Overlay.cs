@@ -2,6 +2,13 @@ using UnityEngine;
 
 public class Overlay : MonoBehaviour
 {
+	private static Overlay _thisInstance;
+	public static Overlay S { get { return _thisInstance; } }
+
+	public void Awake() {
+		_thisInstance = this;
+	}
+
 	public FixedSpriteLayer fixedSpriteLayer;
 	
 	/// <summary>
@@ -13,6 +20,13 @@ public class Overlay : MonoBehaviour
 	}
 
 	public void Hide()
+	{
+	}
+
+	/// <summary>
+	/// Covers the screen for the given seconds while a response is awaited.
+	/// </summary>
+	public void ShowWaitForResponse(float seconds)
 	{
 	}
 }

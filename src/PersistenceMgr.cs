@@ -2,6 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 
 public class PersistenceMgr : MonoBehaviour {
+  private static PersistenceMgr _thisInstance;
+  public static PersistenceMgr S { get { return _thisInstance; } }
+
   public string currentLogFile { get { return _currentLogFile; } set { _currentLogFile = value; } }
   public bool isTurboMode { get { return _isTurboMode; } set { _isTurboMode = value; } }
   public bool unlockAllEnemies { get { return _unlockAllEnemies; } set { _unlockAllEnemies = value; } }
@@ -15,6 +18,14 @@ public class PersistenceMgr : MonoBehaviour {
   public int deckEditorOverviewStep { get { return _deckEditorOverviewStep; } set { _deckEditorOverviewStep = value; } }
   public List<string> ownedSkus { get { return _ownedSkus; } set { _ownedSkus = value; } }
   public int xp { get { return _xp; } set { _xp = value; } }
+  /// <summary>
+  /// Lists of IDs saved on the device by name; "medalsDict" holds every medal ever awarded.
+  /// </summary>
+  public SortedDictionary<string, List<string>> savedDeviceSortedDict { get { return _savedDeviceSortedDict; } set { _savedDeviceSortedDict = value; } }
+  /// <summary>
+  /// Set while the battle's state is being cleared, so nothing saves the battle meanwhile.
+  /// </summary>
+  public bool erasingState { get { return _erasingState; } set { _erasingState = value; } }
   /// <summary>
   /// Never read in the code shown.
   /// </summary>
@@ -33,13 +44,16 @@ public class PersistenceMgr : MonoBehaviour {
   private int _deckEditorOverviewStep;
   private List<string> _ownedSkus;
   private int _xp;
+  private SortedDictionary<string, List<string>> _savedDeviceSortedDict = new SortedDictionary<string, List<string>> { { "medalsDict", new List<string>() } };
+  private bool _erasingState;
 
   public void Awake() {
-    Logg.Debugg("PersistenceMgr - Awake");
+    _thisInstance = this;
+    LogMgr.S.Debugg("PersistenceMgr - Awake");
   }
 
   public void Start() {
-    Logg.Debugg("PersistenceMgr - IAP total owned skus. " + _ownedSkus.Count);
+    LogMgr.S.Debugg("PersistenceMgr - IAP total owned skus. " + _ownedSkus.Count);
   }
 
   public void LoadPrefs() {
@@ -63,7 +77,7 @@ public class PersistenceMgr : MonoBehaviour {
   /// currentLogFile is loaded but never saved here.
   /// </summary>
   public void SavePrefs() {
-    Logg.Debugg("PersistenceMgr - SavePrefs");
+    LogMgr.S.Debugg("PersistenceMgr - SavePrefs");
     ES2.Save(_isTurboMode, "persistenceMgr?tag=isTurboMode");
     ES2.Save(_unlockAllEnemies, "persistenceMgr?tag=unlockAllEnemies");
     ES2.Save(_payAnyNumeral, "persistenceMgr?tag=payAnyNumeral");
@@ -77,28 +91,28 @@ public class PersistenceMgr : MonoBehaviour {
   }
 
   public void SaveGameInProgress() {
-    Logg.Debugg("PersistenceMgr - SaveGameInProgress()");
+    LogMgr.S.Debugg("PersistenceMgr - SaveGameInProgress()");
 
     // One writer collects every manager's state under the "Game" file and commits once at the end.
     ES2Writer writer = ES2Writer.Create("Game");
-    BackgroundMgr.S.SaveState(writer);
-    CardDeal.S.SaveState(writer);
-    ContentSelectMgr.S.SaveState(writer);
-    CreditsMgr.S.SaveState(writer);
+    BGManager.S.SaveState(writer);
+    DeploymentManager.S.SaveState(writer);
+    MainMenuManager.S.SaveState(writer);
+    Ending.S.SaveState(writer);
     DebriefMgr.S.SaveState(writer);
-    DeckEditorMgr.S.SaveState(writer);
-    EcoManager.S.SaveState(writer);
-    EnemyCommander.S.SaveState(writer);
-    EnemyEngine.S.SaveState(writer);
+    DeckEditor.S.SaveState(writer);
+    Calculator.S.SaveState(writer);
     GameMgr.S.SaveState(writer);
-    HealthBarMgr.S.SaveState(writer);
+    BattleMgr.S.CommanderYellow.SaveState(writer);
+    GameMgr.S.SaveState(writer);
+    BattleMgr.S.CommanderYellow.SaveState(writer);
     MedalMgr.S.SaveState(writer);
     ScoreManager.S.SaveState(writer);
-    SummoningGate.S.SaveState(writer);
-    TroopEngine.S.SaveState(writer);
+    DeploymentManager.S.SaveState(writer);
+    Battlefield.S.SaveState(writer);
     TutorialManager.S.SaveState(writer);
-    VictoryMgr.S.SaveState(writer);
-    XPMgr.S.SaveState(writer);
+    GameMgr.S.SaveState(writer);
+    XPManager.S.SaveState(writer);
     // Nothing is stored until this call; a throw above leaves the previous save unchanged.
     writer.Save(false);
 
@@ -108,11 +122,11 @@ public class PersistenceMgr : MonoBehaviour {
   /// Saves only the deck, victory and XP state needed after a win.
   /// </summary>
   public void SaveVictoryInProgress() {
-    Logg.Debugg("PersistenceMgr - SaveVictoryInProgress()");
+    LogMgr.S.Debugg("PersistenceMgr - SaveVictoryInProgress()");
     ES2Writer writer = ES2Writer.Create("Victory");
-    DeckEditorMgr.S.SaveState(writer);
-    VictoryMgr.S.SaveState(writer);
-    XPMgr.S.SaveState(writer);
+    DeckEditor.S.SaveState(writer);
+    GameMgr.S.SaveState(writer);
+    XPManager.S.SaveState(writer);
     writer.Save(false);
   }
 }

@@ -1,6 +1,13 @@
 using UnityEngine;
 
 public partial class ScoreManager : MonoBehaviour {
+  private static ScoreManager _thisInstance;
+  public static ScoreManager S { get { return _thisInstance; } }
+
+  public void Awake() {
+    _thisInstance = this;
+  }
+
   public SpriteText scoreSpriteText;
   public PackedSprite overkillSprite;
   public PackedSprite perfectionistSprite;
@@ -15,21 +22,21 @@ public partial class ScoreManager : MonoBehaviour {
   private int _troopsKilledThisTurn;
 
   public void OnEnable() {
-    EnemyEngine.CommanderDeathEvent += CommanderDeathEventHandler;
-    CardDeal.CardSuccessfullyUsedEvent += CardSuccessfullyUsedEventHandler;
-    EcoManager.TurnStartedEvent += TurnStartedEventHandler;
+    Commander.CommanderDeathEvent += CommanderDeathEventHandler;
+    DeploymentManager.CardSuccessfullyUsedEvent += CardSuccessfullyUsedEventHandler;
+    TurnManager.TurnStartedEvent += TurnStartedEventHandler;
     SpriteUtil.SpriteTappedEvent += SpriteTappedEventHandler;
   }
   
   public void OnDisable() {
-    EnemyEngine.CommanderDeathEvent -= CommanderDeathEventHandler;
-    CardDeal.CardSuccessfullyUsedEvent -= CardSuccessfullyUsedEventHandler;
-    EcoManager.TurnStartedEvent -= TurnStartedEventHandler;
+    Commander.CommanderDeathEvent -= CommanderDeathEventHandler;
+    DeploymentManager.CardSuccessfullyUsedEvent -= CardSuccessfullyUsedEventHandler;
+    TurnManager.TurnStartedEvent -= TurnStartedEventHandler;
     SpriteUtil.SpriteTappedEvent -= SpriteTappedEventHandler;
   }
   
   public void Start () {
-    Logg.Debugg("ScoreManager - Start");
+    LogMgr.S.Debugg("ScoreManager - Start");
     RefreshScoreSprite();
   }
   
@@ -70,13 +77,22 @@ public partial class ScoreManager : MonoBehaviour {
   }
   
   public void CardSuccessfullyUsedEventHandler(Card cardUsed) {
-    Logg.Debugg("ScoreManager - CardSuccessfullyUsedEventHandler");
+    LogMgr.S.Debugg("ScoreManager - CardSuccessfullyUsedEventHandler");
     // This overwrites the medal counter with the active points cost instead of adding to it, so it
     // may conflict with MedalMgr's own increment.
-    MedalMgr.S.cardsUsedThisTurn = EcoManager.S.activePointsCost();
+    MedalMgr.S.cardsUsedThisTurn = Calculator.S.activePointsCost();
   }
   
   public void TurnStartedEventHandler() {
 
+  }
+
+  public void CheckOverkill() {
+  }
+
+  public void CommanderDeathEventHandler(Commander commander) {
+  }
+
+  public void SpriteTappedEventHandler(GameObject spriteGO) {
   }
 }

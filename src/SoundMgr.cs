@@ -3,6 +3,8 @@ using System.Collections.Generic;
 
 public class SoundMgr : MonoBehaviour
 {
+	public static SoundMgr S { get { return _thisInstance; } }
+
 	/// <summary>
 	/// Unity builds MonoBehaviours itself, so this constructor only sets the defaults that both
 	/// flags start with: sound effects and music on.
@@ -119,6 +121,7 @@ public class SoundMgr : MonoBehaviour
 
 	public void Awake()
 	{
+		_thisInstance = this;
 	}
 
 	public void PlayOneShot(SoundName sourceName)

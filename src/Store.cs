@@ -84,7 +84,7 @@ public class Store : MonoBehaviour
 	{
 		Hide();
 
-		MusicManager.Instance.Store();
+		SoundMgr.S.RestartLoopedTheme(SoundMgr.SoundName.ThemeMain);
 		TouchableSprite.SetTouchAndSpriteText( true, this.gameObject );
 
 		iTween.MoveAdd( gameObject, iTween.Hash( "amount", new Vector3( 0, 0, 14 ), "time", 0.5f, "easeType", Easing.Cubic.Out, "oncomplete", "EnableAllTouch", "oncompletetarget", BGManager.Instance.InGameObject ) );
@@ -129,7 +129,7 @@ public class Store : MonoBehaviour
 
 	public void RestorePurchasesButtonTapped()
 	{
-		MusicManager.Instance.PlaySingle( "ui_block_interaction" );
+		SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
 		Debug.Log( "Restoring purchases..." );
 		StoreKitBinding.restoreCompletedTransactions();
         ShowPopupMessage("restoring");
@@ -138,7 +138,7 @@ public class Store : MonoBehaviour
 
 	public void MainMenuButtonTapped()
 	{
-		MusicManager.Instance.PlaySingle( "ui_block_interaction" );
+		SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
 		ClosePreview();
 		Globals.isClosing = true;
 
@@ -149,7 +149,7 @@ public class Store : MonoBehaviour
 
 	public void FunClubButtonTapped()
 	{
-		MusicManager.Instance.PlaySingle( "ui_block_interaction" );
+		SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
 		Globals.isClosing = true;
 
 		iTween.MoveAdd( gameObject, iTween.Hash( "amount", new Vector3( 0, 0, -14 ), "time", 0.5f, "easeType", Easing.Cubic.Out, "oncomplete", "FunClubStartSequence", "oncompletetarget", Camera.main.gameObject ) );
@@ -174,7 +174,7 @@ public class Store : MonoBehaviour
 
 	public void ClosePreview()
 	{
-		MusicManager.Instance.PlaySingle( "ui_block_interaction" );
+		SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
 		DeckToRenderTexture.CleanupScene();
 
 		// clear out all the preview cards
@@ -188,7 +188,7 @@ public class Store : MonoBehaviour
 
 	public void OpenPreview( string sku )
 	{
-		MusicManager.Instance.PlaySingle( "ui_block_interaction" );
+		SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
 		_currentSku = sku;
 		previewPanelGO.SetActive( true );
 
@@ -218,7 +218,7 @@ public class Store : MonoBehaviour
 	public void ShowPopupMessage( string message, bool showSpinner = false, bool showOkButton = false, bool playSound = false )
 	{
 		if( playSound )
-			MusicManager.Instance.PlaySingle( "ui_block_interaction" );
+			SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
 
 		popupLabel.Text = Localize.text( message );
 		spinner.gameObject.SetActive( showSpinner );
@@ -242,7 +242,7 @@ public class Store : MonoBehaviour
 
 	public void PopupCancelButtonTapped()
 	{
-		MusicManager.Instance.PlaySingle( "ui_block_interaction" );
+		SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
 		HidePopupMessage();
 		gameObject.GetComponent<TouchableSprite>().UnlockSpriteText();
 	}

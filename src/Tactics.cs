@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 
@@ -124,5 +125,35 @@ public partial class Tactics : MonoBehaviour
 	public void Reset()
 	{
 		_currentAutoSays = new Dictionary<string, int>();
+	}
+
+
+	IEnumerator unstablePhaserCoroutine( Dictionary<LaneID, Dictionary<Team, Vector2>> positions )
+	{
+		yield return null;
+	}
+
+
+	IEnumerator guerrillaStrikeCoroutine( Dictionary<LaneID, Dictionary<Team, Vector2>> positions )
+	{
+		yield return null;
+	}
+
+
+	IEnumerator strafingRunCoroutine( Dictionary<LaneID, Dictionary<Team, Vector2>> positions )
+	{
+		yield return null;
+	}
+
+
+	IEnumerator tubeSealCoroutine( Dictionary<LaneID, Dictionary<Team, Vector2>> positions )
+	{
+		yield return null;
+	}
+
+
+	IEnumerator medicDispatchCoroutine( Dictionary<LaneID, Dictionary<Team, Vector2>> positions )
+	{
+		yield return null;
 	}
 }

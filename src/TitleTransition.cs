@@ -9,6 +9,10 @@ public partial class TitleTransition : MonoBehaviour
 	public PackedSprite storySprite;
 
 	private int xDiff = ( Screen.width > 1024 ) ? 350 : 250;
+	/// <summary>
+	/// Height of the logo once the story is over.
+	/// </summary>
+	private float storyLogoY = 120f;
 	private float _numbersAlphaValue = 0.46f;
 	private float _numbersAlphaPulsateBright = 0.46f;
 	private float _numbersAlphaPulsateDim = 0.26f;
@@ -28,7 +32,7 @@ public partial class TitleTransition : MonoBehaviour
 			storyBG.ChangeSprite( "story_sheet", "story_sheet_bg_landscape_0001" );
 		}
 
-		if( FacebookManager.Instance.isLoggingIn )
+		if( FacebookMgr.S.isLoggingIn )
 			iTween.ScaleTo( tapGO, iTween.Hash( "amount", new Vector3( 1f, 1f, 1f ), "loopType", iTween.LoopType.pingPong, "time", 0.6f, "easeType", iTween.EaseType.easeInOutSine ) );
 	}
 	#endregion
@@ -67,7 +71,7 @@ public partial class TitleTransition : MonoBehaviour
 
 	public void TitleScreenTapped()
 	{
-		MusicManager.Instance.PlaySingle( "ui_block_interaction" );
+		SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
 
 		numbersButtons[9].isTouchable = false;
 
@@ -89,7 +93,7 @@ public partial class TitleTransition : MonoBehaviour
 		iTween.Stop( GameObject.Find( "Numbers" ) );
 
 		// if logging in to FB, everything should already be loaded
-		if( !FacebookManager.Instance.isLoggingIn )
+		if( !FacebookMgr.S.isLoggingIn )
 			PopupManager.loadNumberSelectMenu();
 		else
 			TouchableSpriteAnimation.Touchable = false;
@@ -112,7 +116,7 @@ public partial class TitleTransition : MonoBehaviour
 		// this is just an artifact of testing the defensor/ovak un-pausing of music
 		var muted = Globals.isMuted;
 		Globals.isMuted = true;
-		MusicManager.Instance.PlayLong( "theme_title_screen" );
+		SoundMgr.S.RestartLoopedTheme(SoundMgr.SoundName.ThemeMain);
 		Globals.isMuted = muted;
 
 		#if DEBUG
@@ -121,6 +125,17 @@ public partial class TitleTransition : MonoBehaviour
 
 		if( BGManager.Instance.InGameObject.activeSelf )
 			BGManager.Instance.InGameObject.animation.CrossFade( "number_select_entrance_with_garrison" );
+	}
+
+
+	/// <summary>
+	/// Shows the "tap" prompt once the story has been skipped.
+	/// </summary>
+	IEnumerator showTapText()
+	{
+		yield return new WaitForSeconds( 0.5f );
+		if( tapGO != null )
+			tapGO.SetActive( true );
 	}
 
 

@@ -19,14 +19,17 @@ public class Troop {
 	private Troop.Type _type;
 
 	public int attackPoints {
+		get { return this._attackPoints; }
 		set { this._attackPoints = value; }
 	}
 
 	public int healthPoints {
+		get { return this._healthPoints; }
 		set { this._healthPoints = value; }
 	}
 
 	public Troop.Type type {
+		get { return this._type; }
 		set { this._type = value; }
 	}
 }

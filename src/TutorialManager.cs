@@ -2,6 +2,18 @@ using UnityEngine;
 
 public class TutorialManager : MonoBehaviour
 {
+	private static TutorialManager _thisInstance;
+	public static TutorialManager S { get { return _thisInstance; } }
+
+	public void Awake() {
+		_thisInstance = this;
+	}
+
+	/// <summary>
+	/// Set while the tutorial battle runs; cards and the enlarged card read it.
+	/// </summary>
+	public static bool ACTIVE;
+
 	public enum TutorialMode {Normal, Fast};
 	/// <summary>
 	/// Starts in Normal mode until something switches it to Fast.
@@ -120,5 +132,20 @@ public class TutorialManager : MonoBehaviour
 
 	public void FightButtonTappedEventHandler()
 	{
+	}
+
+	public string GetRandomProtip()
+	{
+		return "";
+	}
+
+	public void SaveState(ES2Writer writer)
+	{
+		writer.Write(_step, "tutorialMgr._step");
+	}
+
+	public void RestoreState(ES2Reader reader)
+	{
+		_step = reader.Read<int>("tutorialMgr._step");
 	}
 }

@@ -1,0 +1,4 @@
+/// <summary>
+/// How a tablet is held.
+/// </summary>
+public enum Orientation { portrait, landscape }

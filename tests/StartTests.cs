@@ -1,0 +1,8 @@
+using Xunit;
+
+public class StartTests {
+	[Fact]
+	public void ProgramRuns() {
+		Assert.Equal(0, Program.Main(new string[0]));
+	}
+}
