@@ -164,7 +164,7 @@ public class CsvMgr : MonoBehaviour {
                 rows.Add(row);
             }
         }
-        Debug.Log("CsvMgr - Reload: " + tableName + " " + rows.Count + " rows");
+        LogMgr.S.Debugg("CsvMgr - Reload: " + tableName + " " + rows.Count + " rows");
         return rows;
     }
 

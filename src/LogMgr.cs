@@ -34,6 +34,8 @@ public class LogMgr : MonoBehaviour {
   public void Awake() {
     _thisInstance = this;
     _currentGameLogs = new List<ICsv>();
+    if(string.IsNullOrEmpty(_logPath)) _logPath = Path.Combine(Application.persistentDataPath, "game.log");
+    if(string.IsNullOrEmpty(_currentGameLogPath)) _currentGameLogPath = Path.Combine(Application.persistentDataPath, "match.log");
   }
 
   public void Start() {
@@ -45,6 +47,8 @@ public class LogMgr : MonoBehaviour {
   }
 
   public void OpenStreams() {
+    // Rotation counts the rows already in the general log.
+    _currentLineCount = File.Exists(_logPath) ? File.ReadAllLines(_logPath).Length : 0;
     // Appends to existing files; an empty path leaves that writer null and its lines are dropped.
     if(!string.IsNullOrEmpty(_logPath)) _writer = new StreamWriter(_logPath, true);
     if(!string.IsNullOrEmpty(_currentGameLogPath)) _currentGameWriter = new StreamWriter(_currentGameLogPath, true);
@@ -84,6 +88,7 @@ public class LogMgr : MonoBehaviour {
   private void WriteLine(Level level, string message) {
     // ISO 8601 round-trip timestamp, then level name, then the message, separated by commas.
     string line = DateTime.Now.ToString("o") + "," + level + "," + message;
+    Debug.Log(level + "," + message);
     if(level == Level.Game && _currentGameWriter != null) {
       _currentGameWriter.WriteLine(line);
       // Flushing every line keeps the log intact if the app is killed.

@@ -82,6 +82,10 @@ public partial class MedalMgr : MonoBehaviour {
     LogMgr.S.Debugg("MedalMgr - Awake");
   }
 
+  public void Start() {
+    LoadMedalsWon();
+  }
+
   /// <summary>
   /// Clears per-battle flags and counters; medalsWon, medals of this battle and points healed are
   /// left unchanged.

@@ -50,6 +50,10 @@ public class PersistenceMgr : MonoBehaviour {
   public void Awake() {
     _thisInstance = this;
     LogMgr.S.Debugg("PersistenceMgr - Awake");
+    // A fresh save has no prefs yet; saving the defaults first lets LoadPrefs read every tag.
+    if(!ES2.Exists("persistenceMgr?tag=totalXP")) SavePrefs();
+    if(!ES2.Exists("persistenceMgr?tag=currentLogFile")) ES2.Save(LogMgr.S.logPath, "persistenceMgr?tag=currentLogFile");
+    LoadPrefs();
   }
 
   public void Start() {
@@ -71,6 +75,7 @@ public class PersistenceMgr : MonoBehaviour {
     _deckEditorOverviewStep = ES2.Load<int>("persistenceMgr?tag=activeDeckKey");
     // Reading a tag not yet saved fails, so these keys must exist before LoadPrefs.
     _xp = ES2.Load<int>("persistenceMgr?tag=totalXP");
+    _ownedSkus = ES2.LoadList<string>("user_owns") ?? new List<string>();
   }
 
   /// <summary>

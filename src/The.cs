@@ -7,6 +7,7 @@ using LumenWorks.Framework.IO.Csv;
 public class The : MonoBehaviour {
 	
 	private static The _instance = null;
+	public static The S { get { return _instance; } }
 
 	// Drag in the scene editor
 	public BattleTransitionManager battleTransitionMgr;
@@ -48,11 +49,13 @@ public class The : MonoBehaviour {
 	
 	public void UnloadTitle() {
 		print("Unloading Title...");
+		FindScreens();
 		UnloadGO(_titleTransition);
 	}
 	
 	public void UnloadMainMenu() {
 		print("Unloading Main Menu...");
+		FindScreens();
 		UnloadGO(_mainMenuMgr);
 		UnloadGO(_deckEditor);
 		UnloadGO(_store);	
@@ -60,6 +63,7 @@ public class The : MonoBehaviour {
 	
 	public void UnloadBattle() {
 		print("Unloading Battle...");
+		FindScreens();
 		// Each unload destroys the whole object holding the component, not just the component.
 		UnloadGO(_battleMgr);
 		UnloadGO(_expandedCard);
@@ -71,9 +75,27 @@ public class The : MonoBehaviour {
 	
 	public void UnloadDebrief() {
 		print("Unloading Debrief...");
+		FindScreens();
 		UnloadGO(_debriefMgr);
 	}
 	
+	/// <summary>
+	/// The screens come and go with the scenes, so they are looked up again before each unload.
+	/// </summary>
+	void FindScreens() {
+		_titleTransition = FindObjectOfType<TitleTransition>();
+		_mainMenuMgr = FindObjectOfType<MainMenuManager>();
+		_battleMgr = FindObjectOfType<BattleMgr>();
+		_expandedCard = FindObjectOfType<CombatCardExpanded>();
+		_overlay = FindObjectOfType<Overlay>();
+		_tapToContinue = FindObjectOfType<TapToContinue>();
+		_optionsMenu = FindObjectOfType<OptionsMenu>();
+		_deckEditor = FindObjectOfType<DeckEditor>();
+		_store = FindObjectOfType<Store>();
+		_ending = FindObjectOfType<Ending>();
+		_debriefMgr = FindObjectOfType<DebriefMgr>();
+	}
+
 	public void Awake() {
 		if(_instance == null) {
 				DontDestroyOnLoad(this.gameObject);

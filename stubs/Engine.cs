@@ -32,6 +32,16 @@ namespace UnityEngine {
 		}
 		internal static bool prefabMode { get { return _prefabMode; } }
 
+		/// <summary>
+		/// Set by tests so that an exception in a script fails them instead of going to the log.
+		/// </summary>
+		public static bool throwExceptions;
+
+		public static void LogException(Exception e, string where) {
+			if(throwExceptions) throw new Exception(where + ": " + e.Message, e);
+			Log("Exception in " + where + ": " + e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+		}
+
 		public static void Log(string line) {
 			Console.WriteLine(line);
 			if(LogEvent != null) LogEvent(line);
@@ -39,7 +49,7 @@ namespace UnityEngine {
 
 		/// <summary>Clears every object and static clock; a test starts from here.</summary>
 		public static void Reset() {
-			foreach(var go in objects.ToList()) go.destroyed = true;
+			foreach(var go in objects.ToList()) if(go.transform.parent == null) Object.DestroyImmediate(go);
 			objects.Clear(); _awakePending.Clear(); _startPending.Clear(); prefabs.Clear();
 			Time.time = 0; Time.frameCount = 0; _pendingLevel = null; loadedLevelName = "";
 		}
@@ -155,8 +165,8 @@ namespace UnityEngine {
 			if(o == null) return;
 			var go = o as GameObject;
 			if(go != null) {
-				foreach(Transform child in go.transform.children.ToList()) DestroyImmediate(child.gameObject);
 				foreach(var c in go.components.ToList()) c.OnDestroyed();
+				foreach(Transform child in go.transform.children.ToList()) DestroyImmediate(child.gameObject);
 				go.destroyed = true;
 				if(go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
 				Engine.objects.Remove(go);
@@ -183,8 +193,18 @@ namespace UnityEngine {
 				if(comp == null || comp is Transform) continue;
 				for(Type t = comp.GetType(); t != typeof(Component); t = t.BaseType) {
 					foreach(var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-						var v = f.GetValue(comp) as Object;
+						var value = f.GetValue(comp);
+						var v = value as Object;
 						if(!ReferenceEquals(v, null) && map.ContainsKey(v)) f.SetValue(comp, map[v]);
+						else if(value is IDictionary && value.GetType().IsGenericType) {
+							var copy = (IDictionary)Activator.CreateInstance(value.GetType());
+							foreach(DictionaryEntry e in (IDictionary)value) copy[e.Key] = e.Value is Object && map.ContainsKey((Object)e.Value) ? map[(Object)e.Value] : e.Value;
+							f.SetValue(comp, copy);
+						} else if(value is IList && value.GetType().IsGenericType && typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0])) {
+							var copy = (IList)Activator.CreateInstance(value.GetType());
+							foreach(var e in (IList)value) copy.Add(e is Object && map.ContainsKey((Object)e) ? map[(Object)e] : e);
+							f.SetValue(comp, copy);
+						}
 					}
 				}
 			}
@@ -426,7 +446,11 @@ namespace UnityEngine {
 			_coroutines = new List<Coroutine>();
 		}
 		internal override void OnDestroyed() {
-			if(!destroyed) { _coroutines.Clear(); if(_awoken) Call("OnDestroy"); }
+			if(!destroyed) {
+				_coroutines.Clear();
+				if(_awoken && enabled && gameObject.activeInHierarchy) Call("OnDisable");
+				if(_awoken) Call("OnDestroy");
+			}
 			base.OnDestroyed();
 		}
 
@@ -439,12 +463,20 @@ namespace UnityEngine {
 			Engine.StartLater(this);
 		}
 
+		/// <summary>
+		/// A lifecycle call; as in the engine, an exception is logged and the frame goes on.
+		/// </summary>
 		internal object Call(string method, params object[] args) {
 			var m = FindMethod(method, args.Length);
 			if(m == null) return null;
-			var result = m.Invoke(this, m.GetParameters().Length == 0 ? null : args);
-			if(result is IEnumerator) StartCoroutine((IEnumerator)result);
-			return result;
+			try {
+				var result = m.Invoke(this, m.GetParameters().Length == 0 ? null : args);
+				if(result is IEnumerator) StartCoroutine((IEnumerator)result);
+				return result;
+			} catch(TargetInvocationException e) {
+				Engine.LogException(e.InnerException, GetType().Name + "." + method);
+				return null;
+			}
 		}
 
 		MethodInfo FindMethod(string method, int argCount) {
@@ -525,7 +557,9 @@ namespace UnityEngine {
 			co.waitingFor = null;
 			while(co.stack.Count > 0) {
 				var top = co.stack.Peek();
-				if(!top.MoveNext()) { co.stack.Pop(); continue; }
+				bool more;
+				try { more = top.MoveNext(); } catch(Exception e) { Engine.LogException(e, GetType().Name + " coroutine"); co.stack.Clear(); break; }
+				if(!more) { co.stack.Pop(); continue; }
 				var cur = top.Current;
 				if(cur is IEnumerator) { co.stack.Push((IEnumerator)cur); continue; }
 				if(cur is WaitForSeconds) co.waitingFor = Time.time + ((WaitForSeconds)cur).seconds;

@@ -1,8 +1,33 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public class StartTests {
 	[Fact]
-	public void ProgramRuns() {
-		Assert.Equal(0, Program.Main(new string[0]));
+	public void StartLoadsTablesPrefsAndShowsTheTitle() {
+		TestGame.Boot();
+		string screen = TestGame.Do("wait 1");
+		Assert.Contains("A MATH WAR", screen);
+		Assert.Equal(7, CsvMgr.S.commanderDict.Count);
+		Assert.True(CsvMgr.S.cardLookup.ContainsKey("Grunt"));
+		Assert.Empty(PersistenceMgr.S.ownedSkus);
+		Assert.Equal(7, MedalMgr.S.medalsWon.Count);
+		Assert.True(File.Exists(Path.Combine(TestGame.saveDir, "persistenceMgr")));
+
+		The hub = The.S;
+		TestGame.Do("tap Title TitleScreenTapped", "wait 1");
+		Assert.Single(Object.FindObjectsOfType<The>());
+		Assert.Same(hub, The.S);
+		Assert.NotNull(Object.FindObjectOfType<MainMenuManager>());
+	}
+
+	[Fact]
+	public void SecondStartReadsWhatTheFirstSaved() {
+		TestGame.Boot();
+		PersistenceMgr.S.xp = 42;
+		PersistenceMgr.S.SavePrefs();
+		TestGame.Boot(false);
+		Assert.Equal(42, PersistenceMgr.S.xp);
 	}
 }

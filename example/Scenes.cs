@@ -1,0 +1,301 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// Builds the scenes in code, as the engine would load them: each scene's objects and components,
+/// with the public fields a scene sets. Art is blank: a field left empty gets a placeholder child
+/// named after it (Fill). Prefabs that the scripts load are registered too.
+/// </summary>
+public static class Scenes {
+	public const float frameStep = 0.05f;
+
+	/// <summary>
+	/// Registers the scenes and prefabs, loads the title and runs its first frame.
+	/// </summary>
+	public static void Boot() {
+		Engine.Reset();
+		Prefabs();
+		Engine.scenes["Title"] = Title;
+		Engine.scenes["MainMenu"] = MainMenu;
+		Engine.scenes["Battle"] = Battle;
+		Engine.scenes["Debrief"] = Debrief;
+		Engine.scenes["Ending"] = EndingScene;
+		Engine.LoadLevel("Title");
+		Engine.Step(frameStep);
+	}
+
+	public static GameObject Obj(string name, GameObject parent = null, bool active = true) {
+		GameObject go = new GameObject(name);
+		if(parent != null) go.transform.parent = parent.transform;
+		if(!active) go.SetActive(false);
+		return go;
+	}
+
+	public static T Make<T>(string name, GameObject parent = null) where T : Component {
+		return Obj(name, parent).AddComponent<T>();
+	}
+
+	public static SpriteText Label(string name, GameObject parent, string text) {
+		SpriteText label = Make<SpriteText>(name, parent);
+		label.Text = text;
+		return label;
+	}
+
+	/// <summary>
+	/// Gives every public field of the component that is still empty a blank placeholder: a child
+	/// named after the field holding the field's component (or several, for arrays and lists).
+	/// </summary>
+	public static T Fill<T>(T component, int count = 1) where T : Component {
+		foreach(FieldInfo field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)) {
+			if(field.DeclaringType.Assembly != typeof(The).Assembly || field.GetValue(component) != null) continue;
+			Type type = field.FieldType;
+			if(type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))) {
+				Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+				if(!IsSceneType(element)) continue;
+				IList list = type.IsArray ? (IList)Array.CreateInstance(element, count) : (IList)Activator.CreateInstance(type);
+				for(int i = 0; i < count; i++) {
+					object item = Placeholder(field.Name + " " + (i + 1), element, component.gameObject);
+					if(type.IsArray) list[i] = item; else list.Add(item);
+				}
+				field.SetValue(component, list);
+			} else if(IsSceneType(type)) {
+				field.SetValue(component, Placeholder(field.Name, type, component.gameObject));
+			}
+		}
+		return component;
+	}
+
+	static bool IsSceneType(Type type) {
+		return type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type);
+	}
+
+	static object Placeholder(string name, Type type, GameObject parent) {
+		GameObject go = Obj(name, parent);
+		if(type == typeof(GameObject)) return go;
+		if(type == typeof(Transform)) return go.transform;
+		Component c = go.AddComponent(type);
+		if(c.GetType().Assembly == typeof(The).Assembly) Fill(c);
+		return c;
+	}
+
+	static T Prefab<T>(string path) where T : Component {
+		T component = null;
+		Engine.MakePrefab(path, go => component = go.AddComponent<T>());
+		return component;
+	}
+
+	/// <summary>
+	/// The prefabs that the scripts load by path or hold in their fields.
+	/// </summary>
+	static void Prefabs() {
+		Engine.MakePrefab("Numerals/sprt_numeral", go => {
+			go.AddComponent<tk2dSprite>();
+			go.AddComponent<NumeralButton>();
+			Make<tk2dSprite>("sprite", go);
+			Make<tk2dTextMesh>("number_label", go);
+			Obj("label", go, false);
+			Make<tk2dSprite>("Multi_Label", go).gameObject.AddComponent<tk2dSpriteAnimator>();
+			Fill(go.GetComponent<NumeralButton>());
+		});
+		Engine.MakePrefab("CombatCardClosed", go => CombatCardParts(go));
+		Engine.MakePrefab("AbilityCard", go => Make<SpriteText>("text", go));
+		Engine.MakePrefab("UnlockBox", go => go.AddComponent<PackedSprite>().SetSprite("unlock_box"));
+		Engine.MakePrefab("Zone", go => Fill(go.AddComponent<Zone>()));
+		Engine.MakePrefab("TroopSprite", go => Fill(go.AddComponent<TroopSprite>()));
+		Engine.MakePrefab("TubeSeal", go => go.AddComponent<PackedSprite>().SetSprite("tube_seal"));
+		Engine.MakePrefab("NumeralListItem", go => Fill(go.AddComponent<NumeralCardListItem>()));
+		Engine.MakePrefab("NumeralCard", go => go.AddComponent<PackedSprite>());
+	}
+
+	/// <summary>
+	/// A card shell: its button sprite takes the touches, its face parts are placeholders.
+	/// </summary>
+	public static CombatCard CombatCardParts(GameObject go) {
+		go.AddComponent<PackedSprite>();
+		go.AddComponent<tk2dAnimatedSprite>();
+		go.AddComponent<tk2dUIItem>();
+		CombatCard card = go.AddComponent<CombatCard>();
+		card.cardBackSprite = Make<PackedSprite>("CardBack", go);
+		card.portraitSprite = Make<PackedSprite>("Portrait", go);
+		card.animators = new Dictionary<string, tk2dSpriteAnimator> { { "deal", Make<tk2dSpriteAnimator>("DealAnimator", Obj("DealCase", go)) } };
+		card.animators["deal"].gameObject.AddComponent<tk2dSprite>();
+		card.animators["deal"].transform.parent.gameObject.AddComponent<tk2dSprite>();
+		Fill(card);
+		return card;
+	}
+
+	/// <summary>
+	/// The persistent hub with its managers; every scene holds one, and only the first survives.
+	/// </summary>
+	static The Hub() {
+		GameObject go = Obj("The");
+		The the = go.AddComponent<The>();
+		go.AddComponent<NetMgr>();
+		the.logMgr = go.AddComponent<LogMgr>();
+		the.logMgr.maxLogFileRows = 500;
+		the.persistenceMgr = go.AddComponent<PersistenceMgr>();
+		the.csvMgr = go.AddComponent<CsvMgr>();
+		the.gameMgr = go.AddComponent<GameMgr>();
+		the.soundMgr = Fill(go.AddComponent<SoundMgr>());
+		the.deckMgr = go.AddComponent<DeckManager>();
+		the.medalMgr = go.AddComponent<MedalMgr>();
+		the.xpMgr = go.AddComponent<XPManager>();
+		the.speechMgr = go.AddComponent<SpeechManager>();
+		the.battleTransitionMgr = go.AddComponent<BattleTransitionManager>();
+		foreach(FieldInfo field in typeof(The).GetFields()) {
+			if(field.FieldType != typeof(Pooler)) continue;
+			Pooler pooler = Make<Pooler>(field.Name, go);
+			field.SetValue(the, pooler);
+		}
+		return the;
+	}
+
+	/// <summary>
+	/// Camera, background and the menu transitions that every screen uses.
+	/// </summary>
+	static GameObject Stage() {
+		GameObject cameraGO = Obj("Main Camera");
+		Camera camera = cameraGO.AddComponent<Camera>();
+		cameraGO.AddComponent<DisplayManager>().mainCamera = camera;
+		cameraGO.AddComponent<TransitionManager>();
+		Make<Animation>("CardScroller", cameraGO);
+		GameObject bg = Obj("Background");
+		bg.AddComponent<Animation>();
+		bg.AddComponent<BGManager>();
+		bg.AddComponent<MenuScreen>();
+		Make<PackedSprite>("TransitionBack", null);
+		Make<PackedSprite>("TransitionFront", null).transform.localPosition = new Vector3(0, 0.2f, 0);
+		return cameraGO;
+	}
+
+	static void Title() {
+		Hub();
+		Stage();
+		Make<FacebookMgr>("Facebook");
+		Fill(Make<Bootstrap>("Bootstrap"));
+		GameObject menus = Obj("Menus");
+		Fill(menus.AddComponent<Store>(), 3);
+		GameObject titleGO = Obj("Title", menus);
+		TitleTransition title = titleGO.AddComponent<TitleTransition>();
+		title.numbersButtons = new BTButton[10];
+		GameObject numbers = Obj("Numbers", titleGO);
+		for(int i = 0; i < 10; i++) title.numbersButtons[i] = Make<BTButton>("Number " + i, numbers);
+		title.storySprite = Make<PackedSprite>("Story", titleGO);
+		title.storySprite.SetSprite("story_sheet_0001");
+		title.tapGO = Label("Tap", titleGO, "TAP TO START").gameObject;
+		title.tapGO.SetActive(false);
+		title.subtitleGO = Label("Subtitle", titleGO, "A MATH WAR").gameObject;
+		Fill(title);
+		Make<PackedSprite>("Logo", titleGO).SetSprite("logo");
+		Make<BGSprite>("BG", titleGO).gameObject.AddComponent<PackedSprite>().SetSprite("story_sheet_bg_0001");
+	}
+
+	static void MainMenu() {
+		Hub();
+		Stage();
+		GameObject menus = Obj("Menus");
+		MainMenuManager mainMenu = Make<MainMenuManager>("MainMenu", menus);
+		mainMenu.unlockBoxPrefab = (GameObject)Engine.prefabs["UnlockBox"];
+		mainMenu.commanderMenuGO = Obj("CommanderMenu", mainMenu.gameObject);
+		foreach(string commander in new[] { "Fancybot", "CplKrak", "Cytosinor", "SgtBlok", "Cosblast", "Uracillon", "HateBit" }) {
+			Label(commander, mainMenu.commanderMenuGO, commander);
+		}
+		mainMenu.medalsGO = Obj("Medals", mainMenu.gameObject);
+		Fill(mainMenu);
+		DeckEditor deckEditor = Make<DeckEditor>("DeckEditor", menus);
+		deckEditor.numeralListItemPrefab = (GameObject)Engine.prefabs["NumeralListItem"];
+		deckEditor.numeralCardPrefab = (GameObject)Engine.prefabs["NumeralCard"];
+		Fill(deckEditor, 3);
+		Fill(Make<Store>("Store", menus), 3);
+		Fill(Make<OptionsMenu>("OptionsMenu", menus));
+	}
+
+	static void Battle() {
+		Hub();
+		Stage();
+		Obj("SystemStatus");
+		GameObject turret = Obj("esg_enemy_turret");
+		Obj("pnl_esg_enemy_turret", turret);
+		Obj("Emitter", turret);
+		GameObject battleGO = Obj("Battle");
+		BattleMgr battle = battleGO.AddComponent<BattleMgr>();
+
+		battle.battlefield = Make<Battlefield>("Battlefield", battleGO);
+		battle.battlefield.zonePrefab = (GameObject)Engine.prefabs["Zone"];
+		battle.battlefield.troopSpriteGO = (GameObject)Engine.prefabs["TroopSprite"];
+		battle.battlefield.tubeSealPrefab = (GameObject)Engine.prefabs["TubeSeal"];
+		Fill(battle.battlefield);
+
+		battle.calculator = Make<Calculator>("Calculator", battleGO);
+		battle.calculator._numberSpaceGO = Obj("NumberSpace", battle.calculator.gameObject);
+		Label("Operand 1", battle.calculator._numberSpaceGO, "");
+		for(int i = 1; i <= 9; i++) Make<tk2dSprite>("Card " + i, battle.calculator._numberSpaceGO);
+		battle.calculator._equationContainerGO = Obj("Equation", battle.calculator.gameObject);
+		Obj("Add sign", battle.calculator._equationContainerGO);
+		Obj("Subtract sign", battle.calculator._equationContainerGO);
+		battle.calculator.selectedCalculatorMarkHumian = Make<tk2dSpriteAnimator>("SelectedMark", battle.calculator.gameObject).gameObject;
+		Fill(battle.calculator);
+
+		battle.cardHand = Make<CardHand>("CardHand", battleGO);
+		battle.cardHand.team = Team.Human;
+		battle.cardHand._cardHandGO = Obj("CardCase", battle.cardHand.gameObject);
+		Make<tk2dSprite>("sprt_card_hand_alpha", battle.cardHand._cardHandGO);
+		Make<tk2dSprite>("sprt_card_hand_bravo", battle.cardHand._cardHandGO);
+		battle.CardHandGO = battle.cardHand.gameObject;
+		battle.cardHandYellow = Make<CardHandYellow>("CardHandYellow", battleGO);
+		battle.cardHandYellow.team = Team.Enemy;
+
+		battle.CommanderBlue = Fill(Make<Commander>("CommanderBlue", battleGO));
+		battle.CommanderBlue.team = Team.Human;
+		battle.CommanderYellow = Fill(Make<Commander>("CommanderYellow", battleGO));
+		battle.CommanderYellow.team = Team.Enemy;
+
+		battle.deploymentMgr = Make<DeploymentManager>("Deployment", battleGO);
+		battle.deploymentMgr.laneButtonsParent = Obj("LaneButtons", battle.deploymentMgr.gameObject);
+		battle.deploymentMgr.laneButtonA = Make<LaneButton>("LaneButtonHallway", battle.deploymentMgr.laneButtonsParent);
+		battle.deploymentMgr.laneButtonA.laneID = LaneID.Hallway;
+		battle.deploymentMgr.laneButtonB = Make<LaneButton>("LaneButtonTube", battle.deploymentMgr.laneButtonsParent);
+		battle.deploymentMgr.laneButtonB.laneID = LaneID.Tube;
+		Fill(battle.deploymentMgr);
+
+		battle.scoreMgr = Make<ScoreManager>("Score", battleGO);
+		Obj("ScoreBox", battle.scoreMgr.gameObject);
+		Fill(battle.scoreMgr);
+		battle.bonusMgr = Fill(Make<BonusManager>("Bonus", battleGO));
+		battle.calculordRatingMgr = Fill(Make<CalculordRating>("CalculordRating", battleGO));
+		battle.cardPileMgr = Fill(Make<CardPileManager>("CardPiles", battleGO));
+		battle.dashboard = Fill(Make<Dashboard>("Dashboard", battleGO));
+		battle.laneSploder = Fill(Make<LaneSploder>("LaneSploder", battleGO));
+		battle.AI = Fill(Make<PlayerAI>("AI", battleGO));
+		battle.turnMgr = Make<TurnManager>("Turns", battleGO);
+		battle.tutorialMgr = Fill(Make<TutorialManager>("Tutorial", battleGO));
+		battle.tactics = Fill(Make<Tactics>("Tactics", battleGO));
+		Fill(battle);
+
+		GameObject expanded = Obj("ExpandedCard");
+		CombatCardParts(Obj("Card", expanded));
+		Fill(expanded.AddComponent<CombatCardExpanded>());
+		Fill(Make<Overlay>("Overlay"));
+		Make<TapToContinue>("TapToContinue").gameObject.AddComponent<TouchableSpriteAnimation>();
+		Make<tk2dSpriteAnimator>("Mark", GameObject.Find("TapToContinue"));
+		Fill(Make<OptionsMenu>("OptionsMenu"));
+		Fill(Make<Ending>("Ending"));
+	}
+
+	static void Debrief() {
+		Hub();
+		Stage();
+		DebriefMgr debrief = Make<DebriefMgr>("Debrief");
+		debrief.numberCardPrefab = (GameObject)Engine.prefabs["NumeralCard"];
+		Fill(debrief, 3);
+	}
+
+	static void EndingScene() {
+		Hub();
+		Stage();
+		Fill(Make<Ending>("Ending"));
+	}
+}
