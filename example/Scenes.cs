@@ -204,13 +204,21 @@ public static class Scenes {
 			Label(commander, mainMenu.commanderMenuGO, commander);
 		}
 		mainMenu.medalsGO = Obj("Medals", mainMenu.gameObject);
+		mainMenu.confirmMenuGO = Obj("ConfirmMenu", mainMenu.gameObject);
+		mainMenu.enemyAvatarConfirmSprite = Make<PackedSprite>("EnemyAvatar", mainMenu.confirmMenuGO);
+		mainMenu.enemyNameConfirmSprite = Make<PackedSprite>("EnemyName", mainMenu.confirmMenuGO);
+		foreach(string deck in new[] { "Deck1", "Deck2", "Deck3" }) Label(deck, mainMenu.confirmMenuGO, deck.ToUpper());
 		Fill(mainMenu);
+		Fill(Make<TutorialManager>("Tutorial", menus));
 		DeckEditor deckEditor = Make<DeckEditor>("DeckEditor", menus);
 		deckEditor.numeralListItemPrefab = (GameObject)Engine.prefabs["NumeralListItem"];
 		deckEditor.numeralCardPrefab = (GameObject)Engine.prefabs["NumeralCard"];
 		Fill(deckEditor, 3);
-		Fill(Make<Store>("Store", menus), 3);
-		Fill(Make<OptionsMenu>("OptionsMenu", menus));
+		TransitionManager transitions = TransitionManager.FindObjectOfType<TransitionManager>();
+		transitions.mainMenu = mainMenu;
+		transitions.deckEditor = deckEditor;
+		transitions.store = Fill(Make<Store>("Store", menus), 3);
+		transitions.optionsMenu = Fill(Make<OptionsMenu>("OptionsMenu", menus));
 	}
 
 	static void Battle() {

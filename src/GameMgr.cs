@@ -27,6 +27,12 @@ public partial class GameMgr : MonoBehaviour {
   private PackedSprite _victorySprite;
   private bool _isPlayerVictory;
   private int _laneSurcharge;
+  private List<AI.HandPriority> _enemyCommands = EnemyCommandLibrary.easyCommanderCommands;
+
+  /// <summary>
+  /// The playbook chosen with the opposing commander, for the enemy AI.
+  /// </summary>
+  public List<AI.HandPriority> enemyCommands { get { return _enemyCommands; } set { _enemyCommands = value; } }
 
   /// <summary>
   /// Set when the battle ends with the enemy commander fallen.

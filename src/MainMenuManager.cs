@@ -21,13 +21,6 @@ public partial class MainMenuManager : MonoBehaviour {
   /// </summary>
   private List<GameObject> medalsGOs;
 
-  /// <summary>
-  /// The command set chosen with the enemy commander, for the enemy AI.
-  /// </summary>
-  public List<AI.HandPriority> enemyCommands { get { return _enemyCommands; } }
-
-  private List<AI.HandPriority> _enemyCommands;
-
   public void Awake() {
     _thisInstance = this;
     LogMgr.S.Debugg("MainMenuManager - Awake");
@@ -181,6 +174,7 @@ public partial class MainMenuManager : MonoBehaviour {
   private IEnumerator SubTitleScreenTapped() {
     yield return null;
     Show();
+    yield return StartCoroutine(TransitionManager.S.AnimateConfirmMenuToCommanderSelectMenu());
   }
 
   /// <summary>
@@ -190,12 +184,17 @@ public partial class MainMenuManager : MonoBehaviour {
   private IEnumerator AnimateCommanderSelect(string commanderName, List<AI.HandPriority> commands) {
     LogMgr.S.Debugg("MainMenuManager - AnimateCommanderSelect: " + commanderName);
     GameMgr.S.opposingCommander = (EnemyCommander)System.Enum.Parse(typeof(EnemyCommander), commanderName.Replace(" ", "").Replace(".", ""));
-    _enemyCommands = commands;
-    yield return null;
+    GameMgr.S.enemyCommands = commands;
+    enemyAvatarConfirmSprite.SetSprite(GameMgr.S.opposingCommander + "_portrait");
+    enemyNameConfirmSprite.SetSprite(commanderName);
+    yield return StartCoroutine(TransitionManager.S.AnimateCommanderSelectMenuToConfirmMenu());
   }
 
+  /// <summary>
+  /// A line of the opposing commander's for the end of the battle, from the dialog table.
+  /// </summary>
   public string getRandomAvatarText() {
-    return "";
+    return SpeechManager.RandomQuote(CsvMgr.S.commanderDict[GameMgr.S.opposingCommander].name, GameMgr.S.isPlayerVictory ? "player_victory" : "player_defeat");
   }
 
   public void SaveState(ES2Writer writer) {

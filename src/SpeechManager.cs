@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Handles all speech, including the main speaker and the allies.
@@ -30,6 +31,14 @@ public class SpeechManager : MonoBehaviour {
 	}
 
 	///////////////////////////////////////////////////////////////////////////////
+
+	/// <summary>
+	/// A random quote of the dialog table for the commander and situation; empty when none is left.
+	/// </summary>
+	public static string RandomQuote(string commander, string situation) {
+		List<ICsv> quotes = CsvMgr.S.dialogPool.FindAll(row => ((CsvDialog)row).commander == commander && ((CsvDialog)row).situation == situation);
+		return quotes.Count == 0 ? "" : ((CsvDialog)quotes[Random.Range(0, quotes.Count)]).quote;
+	}
 
 	public void Awake() {
 	}

@@ -9,45 +9,98 @@ public class TransitionManager : MonoBehaviour {
 
 	public static TransitionManager S { get { return _thisInstance; } }
 
+	// The menu screens, set in the scene.
+	public MainMenuManager mainMenu;
+	public DeckEditor deckEditor;
+	public Store store;
+	public OptionsMenu optionsMenu;
+	public DebriefMgr debrief;
+
 	public void Awake() {
 		_thisInstance = this;
 	}
 
-	public IEnumerator AnimateConfirmMenuToCommanderSelectMenu() {
-		LogMgr.S.Debugg("TransitionManager - AnimateConfirmMenuToCommanderSelectMenu");
-		yield return null;
+	/// <summary>
+	/// The menus open on the main menu, the other screens hidden.
+	/// </summary>
+	public void Start() {
+		if(mainMenu != null) StartCoroutine(ShowOnly(mainMenu));
 	}
 
+	/// <summary>
+	/// Shows the one screen and hides the other menu screens; the main menu shows the given part.
+	/// </summary>
+	private IEnumerator ShowOnly(MonoBehaviour screen, GameObject mainMenuPart = null) {
+		foreach(MonoBehaviour other in new MonoBehaviour[] { mainMenu, deckEditor, store, optionsMenu, debrief }) {
+			if(other != null) other.gameObject.SetActive(other == screen || (other == mainMenu && mainMenuPart != null));
+		}
+		if(mainMenuPart != null) {
+			mainMenu.commanderMenuGO.SetActiveRecursively(mainMenuPart == mainMenu.commanderMenuGO);
+			mainMenu.confirmMenuGO.SetActiveRecursively(mainMenuPart == mainMenu.confirmMenuGO);
+		}
+		yield return new WaitForSeconds(0.5f);
+	}
+
+	public IEnumerator AnimateCommanderSelectMenuToConfirmMenu() {
+		LogMgr.S.Debugg("TransitionManager - AnimateCommanderSelectMenuToConfirmMenu");
+		yield return StartCoroutine(ShowOnly(mainMenu, mainMenu.confirmMenuGO));
+	}
+
+	public IEnumerator AnimateConfirmMenuToCommanderSelectMenu() {
+		LogMgr.S.Debugg("TransitionManager - AnimateConfirmMenuToCommanderSelectMenu");
+		yield return StartCoroutine(ShowOnly(mainMenu, mainMenu.commanderMenuGO));
+	}
+
+	/// <summary>
+	/// Hands the chosen deck to the battle transition, which closes the doors and loads the battle.
+	/// </summary>
 	public IEnumerator AnimateConfirmMenuToBattle() {
 		LogMgr.S.Debugg("TransitionManager - AnimateConfirmMenuToBattle");
-		yield return null;
+		yield return StartCoroutine(ShowOnly(null));
+		The.S.battleTransitionMgr.deckNameToLoad = DeckEditor.S.currentDataTag;
 	}
 
 	public IEnumerator AnimateMainMenuToDeckEditor() {
 		LogMgr.S.Debugg("TransitionManager - AnimateMainMenuToDeckEditor");
-		yield return null;
+		yield return StartCoroutine(ShowOnly(deckEditor));
+		deckEditor.Show();
 	}
 
 	public IEnumerator AnimateMainMenuToOptions() {
 		LogMgr.S.Debugg("TransitionManager - AnimateMainMenuToOptions");
-		yield return null;
+		yield return StartCoroutine(ShowOnly(optionsMenu));
+		optionsMenu.Refresh();
 	}
 
+	/// <summary>
+	/// The tutorial is a battle against the tutorial opponent with the tutorial deck.
+	/// </summary>
 	public IEnumerator AnimateMainMenuToTutorial() {
 		LogMgr.S.Debugg("TransitionManager - AnimateMainMenuToTutorial");
-		yield return null;
+		yield return StartCoroutine(ShowOnly(null));
+		TutorialManager.ACTIVE = true;
+		The.S.battleTransitionMgr.deckNameToLoad = "tutorial";
 	}
 
 	public IEnumerator AnimateMainMenuToStore() {
 		LogMgr.S.Debugg("TransitionManager - AnimateMainMenuToStore");
-		yield return null;
+		yield return StartCoroutine(ShowOnly(store));
+		store.Show();
+	}
+
+	public IEnumerator AnimateToMainMenu() {
+		LogMgr.S.Debugg("TransitionManager - AnimateToMainMenu");
+		yield return StartCoroutine(ShowOnly(mainMenu, mainMenu.commanderMenuGO));
+		mainMenu.Show();
 	}
 
 	public void DebriefToLevelSelect() {
 		LogMgr.S.Debugg("TransitionManager - DebriefToLevelSelect");
+		StartCoroutine(ShowOnly(mainMenu, mainMenu.commanderMenuGO));
 	}
 
 	public void DebriefToDeckEditor() {
 		LogMgr.S.Debugg("TransitionManager - DebriefToDeckEditor");
+		StartCoroutine(ShowOnly(deckEditor));
 	}
 }

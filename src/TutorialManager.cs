@@ -136,7 +136,7 @@ public class TutorialManager : MonoBehaviour
 
 	public string GetRandomProtip()
 	{
-		return "";
+		return SpeechManager.RandomQuote("Tutorial", "protip");
 	}
 
 	public void SaveState(ES2Writer writer)
