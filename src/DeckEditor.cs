@@ -93,7 +93,10 @@ public class DeckEditor : MonoBehaviour {
     public string library2DeckEditorTag = "deck2";
     public string library3DeckEditorTag = "deck3";
 
-    public string currentDataTag { get { return _currentDataTag; } set { _currentDataTag = value; } }
+    /// <summary>
+    /// The deck in use, kept in the player prefs for the calculator's numeral deck.
+    /// </summary>
+    public string currentDataTag { get { return _currentDataTag; } set { _currentDataTag = value; SaveLoad.SaveString(SaveKeys.playeprCurrentDeckName, value); } }
 
     private string _currentDataTag = "deck1";
 

@@ -84,6 +84,22 @@ public class DeckManager : MonoBehaviour {
   }
 
   /// <summary>
+  /// The card names of a deck: as saved under its name, or else the deck table's rows for it.
+  /// </summary>
+  public List<string> LoadDeck(string deckName) {
+    List<string> cardNames = new List<string>();
+    if(ES2.Exists(deckName)) {
+      for(int i = 0; ES2.Exists(deckName + "?tag=card-" + i); i ++) cardNames.Add(ES2.Load<string>(deckName + "?tag=card-" + i));
+      return cardNames;
+    }
+    foreach(CsvDeck row in CsvMgr.S.decks) {
+      if(row.deck_name != deckName) continue;
+      for(int i = 0; i < int.Parse(row.qty); i ++) cardNames.Add(row.card);
+    }
+    return cardNames;
+  }
+
+  /// <summary>
   /// Saves to the bare library tag, not to an indexed card tag, and does not update the count or
   /// the dictionaries.
   /// </summary>
