@@ -189,6 +189,7 @@ public static class Scenes {
 		title.tapGO.SetActive(false);
 		title.subtitleGO = Label("Subtitle", titleGO, "A MATH WAR").gameObject;
 		Fill(title);
+		Fill(titleGO.AddComponent<HudHoverGlow>());
 		Make<PackedSprite>("Logo", titleGO).SetSprite("logo");
 		Make<BGSprite>("BG", titleGO).gameObject.AddComponent<PackedSprite>().SetSprite("story_sheet_bg_0001");
 	}
