@@ -21,10 +21,11 @@ public class TransitionManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The menus open on the main menu, the other screens hidden.
+	/// The menus open on the debrief when there is one, else on the commander choice.
 	/// </summary>
 	public void Start() {
-		if(mainMenu != null) StartCoroutine(ShowOnly(mainMenu));
+		if(debrief != null) StartCoroutine(ShowOnly(debrief));
+		else if(mainMenu != null) StartCoroutine(ShowOnly(mainMenu, mainMenu.commanderMenuGO));
 	}
 
 	/// <summary>
