@@ -217,7 +217,7 @@ public static class Scenes {
 		TransitionManager transitions = TransitionManager.FindObjectOfType<TransitionManager>();
 		transitions.mainMenu = mainMenu;
 		transitions.deckEditor = deckEditor;
-		transitions.store = Fill(Make<Store>("Store", menus), 3);
+		transitions.store = StoreScreen(menus);
 		transitions.optionsMenu = Fill(Make<OptionsMenu>("OptionsMenu", menus));
 	}
 
@@ -305,5 +305,32 @@ public static class Scenes {
 		Hub();
 		Stage();
 		Fill(Make<Ending>("Ending"));
+	}
+
+	/// <summary>
+	/// The store: a row per pack with its owned mark (hidden), the buttons, and the hidden preview
+	/// panel (three card places) and popup (label, spinner).
+	/// </summary>
+	static Store StoreScreen(GameObject menus) {
+		Store store = Make<Store>("Store", menus);
+		store.gameObject.AddComponent<TouchableSprite>();
+		Label("Title", store.gameObject, "STORE");
+		foreach(string[] pack in new[] { new[] { "Traxx", "TRAXX" }, new[] { "Andoroid", "ANDOROID" }, new[] { "Blob", "BLOB" }, new[] { "Capt", "LONGBOW" }, new[] { "Panzer", "DEFENSOR" }, new[] { "FunClub", "FUN CLUB" } }) {
+			PackedSprite owned = Make<PackedSprite>("Owned", Label(pack[0], store.gameObject, pack[1] + (pack[0] == "FunClub" ? "" : " PACK  PREVIEW  BUY")).gameObject);
+			owned.SetSprite("owned");
+			owned.Hide();
+			typeof(Store).GetField("owned" + pack[0] + "Sprite").SetValue(store, owned);
+		}
+		Label("Buttons", store.gameObject, "RESTORE PURCHASES  MAIN MENU  FUN CLUB");
+		store.previewPanelGO = Obj("Preview", store.gameObject, false);
+		Label("PreviewButtons", store.previewPanelGO, "BUY  CLOSE");
+		store.previewCardPlaceholderGOs = new List<GameObject>();
+		for(int i = 1; i <= 3; i++) store.previewCardPlaceholderGOs.Add(Obj("Card " + i, store.previewPanelGO));
+		store.popupPanelGO = Obj("Popup", store.gameObject, false);
+		store.popupLabel = Label("PopupLabel", store.popupPanelGO, "");
+		store.spinner = Make<Spinner>("Spinner", store.popupPanelGO);
+		store.spinner.gameObject.AddComponent<PackedSprite>().SetSprite("spinner");
+		Label("PopupButtons", store.popupPanelGO, "OK  CANCEL");
+		return Fill(store);
 	}
 }

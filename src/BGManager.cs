@@ -20,6 +20,13 @@ public class BGManager : MonoBehaviour {
 		LogMgr.S.Debugg("BGManager - Hide");
 	}
 
+	/// <summary>
+	/// A menu's entrance tween ends here: its taps work again.
+	/// </summary>
+	public void EnableAllTouch() {
+		TouchableSprite.touchable = true;
+	}
+
 	public void SaveState(ES2Writer writer) {
 		writer.Write(gameObject.activeSelf, "bgManager.active");
 	}

@@ -19,6 +19,7 @@ public static class DeckToRenderTexture {
 		}
 		for(int i = 0; i < placeholderGOs.Count && i < cardIndexes.Length && cards.Count > 0; i++) {
 			CombatCard combatCard = ComponentMethods.Spawn<CombatCard>("CombatCardClosed");
+			placeholderGOs[i].SetActive(true);
 			combatCard.transform.parent = placeholderGOs[i].transform;
 			combatCard.transform.localPosition = Vector3.zero;
 			combatCard.RedrawCard(cards[(cardIndexes[i] - 1) % cards.Count]);

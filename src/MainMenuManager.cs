@@ -119,7 +119,7 @@ public partial class MainMenuManager : MonoBehaviour {
 
   public void StoreTapped() {
     Hide();
-    StartCoroutine(TransitionManager.S.AnimateMainMenuToStore());
+    TransitionManager.S.StartCoroutine(TransitionManager.S.AnimateMainMenuToStore());
   }
 
   public void Hide() {

@@ -193,9 +193,9 @@ public class Store : MonoBehaviour
 		previewPanelGO.SetActive( true );
 
 		if( sku == "capt_pack" )
-			DeckToRenderTexture.Show( _dlc[sku], new int[] { 1, 18, 15 }, previewCardPlaceholderGOs );
+			DeckToRenderTexture.Show( sku, new int[] { 1, 18, 15 }, previewCardPlaceholderGOs );
 		else
-			DeckToRenderTexture.Show( _dlc[sku], new int[] { 1, 2, 3 }, previewCardPlaceholderGOs );
+			DeckToRenderTexture.Show( sku, new int[] { 1, 2, 3 }, previewCardPlaceholderGOs );
 	}
 
 
@@ -379,9 +379,10 @@ public class Store : MonoBehaviour
 
 		// take care of persisting purchase states
 		List<string> owners;
+		bool newlyOwned = !PersistenceMgr.S.ownedSkus.Contains( transaction.productIdentifier );
 		if( transaction.productIdentifier.StartsWith( "traxx_pack" ) )
 		{
-			owners = ES2.LoadList<string>( "user_owns" );
+			owners = PersistenceMgr.S.ownedSkus;
 
 			if( !owners.Contains( "traxx_pack" ) )
 			{
@@ -393,7 +394,7 @@ public class Store : MonoBehaviour
 		else if( transaction.productIdentifier.StartsWith( "emoticard_pack" ) )
 		{
 			// add product and receipt
-			owners = ES2.LoadList<string>( "user_owns" );
+			owners = PersistenceMgr.S.ownedSkus;
 			if( !owners.Contains( "emoticard_pack" ) )
 			{
 				owners.Add( "emoticard_pack" );
@@ -403,7 +404,7 @@ public class Store : MonoBehaviour
 		}
 		else if( transaction.productIdentifier.StartsWith( "other_blob" ) )
 		{
-			owners = ES2.LoadList<string>( "user_owns" );
+			owners = PersistenceMgr.S.ownedSkus;
 			if( !owners.Contains( "other_blob" ) )
 			{
 				owners.Add( "other_blob" );
@@ -413,7 +414,7 @@ public class Store : MonoBehaviour
 		}
 		else if( transaction.productIdentifier.StartsWith( "panzer_pack" ) )
 		{
-			owners = ES2.LoadList<string>( "user_owns" );
+			owners = PersistenceMgr.S.ownedSkus;
 			if( !owners.Contains( "panzer_pack" ) )
 			{
 				owners.Add( "panzer_pack" );
@@ -423,7 +424,7 @@ public class Store : MonoBehaviour
 		}
 		else if( transaction.productIdentifier.StartsWith( "capt_pack" ) )
 		{
-			owners = ES2.LoadList<string>( "user_owns" );
+			owners = PersistenceMgr.S.ownedSkus;
 			if( !owners.Contains( "capt_pack" ) )
 			{
 				owners.Add( "capt_pack" );
@@ -433,7 +434,7 @@ public class Store : MonoBehaviour
 		}
 		else if( transaction.productIdentifier.StartsWith( "fun_club" ) )
 		{
-			owners = ES2.LoadList<string>( "user_owns" );
+			owners = PersistenceMgr.S.ownedSkus;
 			if( !owners.Contains( "fun_club" ) )
 			{
 				owners.Add( "fun_club" );
@@ -448,6 +449,12 @@ public class Store : MonoBehaviour
 
 		RefreshPurchaseStatuses();
 		StartCoroutine( delayedHidePopupMessage( 2 ) );
+
+		// the pack's cards (their owner in the card table is the SKU) join the player's library
+		if( newlyOwned )
+			foreach( Card card in CsvMgr.S.cardLookup.Values )
+				if( card.owner == transaction.productIdentifier )
+					The.S.deckMgr.AddCardToLibrary( card.cardName );
 	}
 
 

@@ -90,8 +90,24 @@ public class TransitionManager : MonoBehaviour {
 
 	public IEnumerator AnimateToMainMenu() {
 		LogMgr.S.Debugg("TransitionManager - AnimateToMainMenu");
-		yield return StartCoroutine(ShowOnly(mainMenu, mainMenu.commanderMenuGO));
+		// Show turns on every part of the main menu; ShowOnly then keeps the commander menu.
 		mainMenu.Show();
+		yield return StartCoroutine(ShowOnly(mainMenu, mainMenu.commanderMenuGO));
+	}
+
+	/// <summary>
+	/// The store's main menu button: its closing tween ends here.
+	/// </summary>
+	public void MenuStartSequence() {
+		StartCoroutine(AnimateToMainMenu());
+	}
+
+	/// <summary>
+	/// The store's club button: the main menu with the club splash.
+	/// </summary>
+	public void FunClubStartSequence() {
+		MenuStartSequence();
+		MenuScreen.Instance.ConfigureSplashObject();
 	}
 
 	public void DebriefToLevelSelect() {
