@@ -204,7 +204,9 @@ public static class Scenes {
 		foreach(string commander in new[] { "Fancybot", "CplKrak", "Cytosinor", "SgtBlok", "Cosblast", "Uracillon", "HateBit" }) {
 			Label(commander, mainMenu.commanderMenuGO, commander);
 		}
-		mainMenu.medalsGO = Obj("Medals", mainMenu.gameObject);
+		mainMenu.medalsGO = Obj("Medals", mainMenu.commanderMenuGO);
+		mainMenu.playerXPLabel = Make<SpriteText>("PlayerXP", mainMenu.commanderMenuGO);
+		mainMenu.protipLabel = Make<SpriteText>("Protip", mainMenu.commanderMenuGO);
 		mainMenu.confirmMenuGO = Obj("ConfirmMenu", mainMenu.gameObject);
 		mainMenu.enemyAvatarConfirmSprite = Make<PackedSprite>("EnemyAvatar", mainMenu.confirmMenuGO);
 		mainMenu.enemyNameConfirmSprite = Make<PackedSprite>("EnemyName", mainMenu.confirmMenuGO);

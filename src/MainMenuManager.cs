@@ -119,7 +119,7 @@ public partial class MainMenuManager : MonoBehaviour {
 
   public void StoreTapped() {
     Hide();
-    TransitionManager.S.StartCoroutine(TransitionManager.S.AnimateMainMenuToStore());
+    StartCoroutine(TransitionManager.S.AnimateMainMenuToStore());
   }
 
   public void Hide() {

@@ -30,12 +30,13 @@ public class TransitionManager : MonoBehaviour {
 
 	/// <summary>
 	/// Shows the one screen and hides the other menu screens; the main menu shows the given part.
+	/// The main menu's own object stays active, since the transitions run as its coroutines.
 	/// </summary>
 	private IEnumerator ShowOnly(MonoBehaviour screen, GameObject mainMenuPart = null) {
-		foreach(MonoBehaviour other in new MonoBehaviour[] { mainMenu, deckEditor, store, optionsMenu, debrief }) {
-			if(other != null) other.gameObject.SetActive(other == screen || (other == mainMenu && mainMenuPart != null));
+		foreach(MonoBehaviour other in new MonoBehaviour[] { deckEditor, store, optionsMenu, debrief }) {
+			if(other != null) other.gameObject.SetActive(other == screen);
 		}
-		if(mainMenuPart != null) {
+		if(mainMenu != null) {
 			mainMenu.commanderMenuGO.SetActiveRecursively(mainMenuPart == mainMenu.commanderMenuGO);
 			mainMenu.confirmMenuGO.SetActiveRecursively(mainMenuPart == mainMenu.confirmMenuGO);
 		}
