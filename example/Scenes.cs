@@ -103,7 +103,10 @@ public static class Scenes {
 		Engine.MakePrefab("CombatCardClosed", go => CombatCardParts(go));
 		Engine.MakePrefab("AbilityCard", go => Make<SpriteText>("text", go));
 		Engine.MakePrefab("UnlockBox", go => go.AddComponent<PackedSprite>().SetSprite("unlock_box"));
-		Engine.MakePrefab("Zone", go => Fill(go.AddComponent<Zone>()));
+		Engine.MakePrefab("Zone", go => {
+			Fill(go.AddComponent<Zone>());
+			Make<tk2dSlicedSprite>("Border", go);
+		});
 		Engine.MakePrefab("TroopSprite", go => Fill(go.AddComponent<TroopSprite>()));
 		Engine.MakePrefab("TubeSeal", go => go.AddComponent<PackedSprite>().SetSprite("tube_seal"));
 		Engine.MakePrefab("NumeralListItem", go => Fill(go.AddComponent<NumeralCardListItem>()));
@@ -145,6 +148,7 @@ public static class Scenes {
 		the.xpMgr = go.AddComponent<XPManager>();
 		the.speechMgr = go.AddComponent<SpeechManager>();
 		the.battleTransitionMgr = go.AddComponent<BattleTransitionManager>();
+		BattleTransitionParts(go);
 		foreach(FieldInfo field in typeof(The).GetFields()) {
 			if(field.FieldType != typeof(Pooler)) continue;
 			Pooler pooler = Make<Pooler>(field.Name, go);
@@ -255,11 +259,16 @@ public static class Scenes {
 		battle.CardHandGO = battle.cardHand.gameObject;
 		battle.cardHandYellow = Make<CardHandYellow>("CardHandYellow", battleGO);
 		battle.cardHandYellow.team = Team.Enemy;
+		for(int i = 0; i < (int)CardHandYellow.CardSlot.Length; i++) Fill(Make<CombatCardYellow>(((CardHandYellow.CardSlot)i).ToString(), battle.cardHandYellow.gameObject));
 
 		battle.CommanderBlue = Fill(Make<Commander>("CommanderBlue", battleGO));
 		battle.CommanderBlue.team = Team.Human;
 		battle.CommanderYellow = Fill(Make<Commander>("CommanderYellow", battleGO));
 		battle.CommanderYellow.team = Team.Enemy;
+		foreach(Commander commander in new[] { battle.CommanderBlue, battle.CommanderYellow }) {
+			Obj("HpTextOutline", commander.gameObject);
+			Obj("HpTextOutline2", commander.gameObject);
+		}
 
 		battle.deploymentMgr = Make<DeploymentManager>("Deployment", battleGO);
 		battle.deploymentMgr.laneButtonsParent = Obj("LaneButtons", battle.deploymentMgr.gameObject);
@@ -276,6 +285,8 @@ public static class Scenes {
 		battle.calculordRatingMgr = Fill(Make<CalculordRating>("CalculordRating", battleGO));
 		battle.cardPileMgr = Fill(Make<CardPileManager>("CardPiles", battleGO));
 		battle.dashboard = Fill(Make<Dashboard>("Dashboard", battleGO));
+		Make<BTButton>("Fight", battle.dashboard.gameObject).Text = "FIGHT";
+		Make<BTButton>("Options", battle.dashboard.gameObject).Text = "OPTIONS";
 		battle.laneSploder = Fill(Make<LaneSploder>("LaneSploder", battleGO));
 		battle.AI = Fill(Make<PlayerAI>("AI", battleGO));
 		battle.turnMgr = Make<TurnManager>("Turns", battleGO);
@@ -305,5 +316,21 @@ public static class Scenes {
 		Hub();
 		Stage();
 		Fill(Make<Ending>("Ending"));
+	}
+
+	/// <summary>
+	/// What the battle transition shows on the hub while the battle loads: the versus panel, the
+	/// land and the starfield; and the ad callbacks.
+	/// </summary>
+	static void BattleTransitionParts(GameObject hub) {
+		hub.AddComponent<ChartBoostMgr>();
+		VersusPanel versus = Make<VersusPanel>("VersusPanel", hub);
+		versus.enemyAvatarSprite = Make<PackedSprite>("EnemyAvatar", versus.gameObject);
+		versus.enemyNameLabel = Make<SpriteText>("EnemyName", versus.gameObject);
+		Label("Versus", versus.gameObject, "VS");
+		PackedSprite land = Make<PackedSprite>("Land", hub);
+		land.SetSprite("land");
+		land.transform.localPosition = new Vector3(0, -300, 0);
+		Make<PackedSprite>("Starfield", hub).SetSprite("starfield");
 	}
 }

@@ -75,6 +75,34 @@ public class BattleMgr : MonoBehaviour {
         LogMgr.S.Debugg("BattleMgr - ContinueTapped");
     }
 
+    /// <summary>
+    /// Wires the piles into the pile manager and starts the battle: first turn, both decks loaded
+    /// and dealt, numerals dealt, both commanders at full health.
+    /// </summary>
     public void Start() {
+        string deckName = The.S.battleTransitionMgr.deckNameToLoad;
+        CommanderInfo enemy = CsvMgr.S.commanderDict[GameMgr.S.opposingCommander];
+        LogMgr.S.Debugg("BattleMgr - Start: " + deckName + " against " + enemy.name);
+        LogMgr.S.StartMatch();
+        fuseBlown = false;
+        cardPileMgr.drawPileBlueGO = drawPileBlueGO;
+        cardPileMgr.drawPileYellowGO = drawPileYellowGO;
+        cardPileMgr.discardPileBlueGO = discardPileBlueGO;
+        cardPileMgr.discardPileYellowGO = discardPileYellowGO;
+        turnMgr.Reset();
+        scoreMgr.Reset();
+        MedalMgr.S.Reset();
+        calculator.Reset();
+        calculator.Deal();
+        cardPileMgr.LoadPlayerPrefDeck(deckName, Team.Human);
+        cardPileMgr.LoadPlayerPrefDeck(enemy.name, Team.Enemy);
+        CommanderBlue.maxHp = CsvMgr.S.xpLevels.FindLast(level => level.xp <= PersistenceMgr.S.xp).startingHealth;
+        CommanderYellow.maxHp = enemy.hp;
+        foreach(Commander commander in new[] { CommanderBlue, CommanderYellow }) {
+            commander.Reset();
+            commander.UpdateHpText();
+        }
+        CommanderYellow.avatar.SetCommander(GameMgr.S.opposingCommander);
+        CommanderYellow.avatar.Portrait();
     }
 }

@@ -37,11 +37,30 @@ public partial class CardHand : MonoBehaviour
 	#region Initialization
 	public void Awake()
 	{
+		_cardSlotGOs = new Dictionary<CardSlot, GameObject>();
+		_cardHolograms = new List<PackedSprite>();
 	}
 
 
+	/// <summary>
+	/// Starts the turn's hand: the cards left from the last hand go to the discard pile, and every
+	/// slot gets the next card of the team's draw pile, dealt.
+	/// </summary>
 	public void Reset()
 	{
+		_cardsUsedThisTurn = 0;
+		_cardHolograms.Clear();
+		List<GameObject> discardPile = BattleMgr.S.cardPileMgr.discardPiles[team];
+		for( int i = 0; i < (int)CardSlot.Length; i++ )
+		{
+			CardSlot cardSlot = (CardSlot)i;
+			if( _cardSlotGOs.ContainsKey( cardSlot ) && !discardPile.Contains( _cardSlotGOs[cardSlot] ) ) discardPile.Add( _cardSlotGOs[cardSlot] );
+			GameObject cardGO = BattleMgr.S.cardPileMgr.DrawCard( team );
+			cardGO.transform.parent = transform;
+			cardGO.name = cardSlot.ToString();
+			_cardSlotGOs[cardSlot] = cardGO;
+			DealCard( cardSlot );
+		}
 	}
 
 

@@ -42,6 +42,11 @@ public class CardHandYellow : MonoBehaviour {
 
 		// Deal tweens last half a second.
 		this._dealSpeed = 1.0f / 2f;
+
+		// Each slot is the hand's child named after it, holding a CombatCardYellow.
+		this._cardSlotGOs = new Dictionary<CardSlot, GameObject>();
+		for (int i = 0; i < (int)CardSlot.Length; i++)
+			this._cardSlotGOs[(CardSlot)i] = this.gameObject.FindChild(((CardSlot)i).ToString());
 	}
 
 	public void Reset() {

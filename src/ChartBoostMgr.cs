@@ -8,9 +8,13 @@ public class ChartBoostMgr : MonoBehaviour {
     /// OnEnable and OnDisable pair the callback subscription so handlers do not stack on re-enable.
     /// </summary>
     void OnEnable() {
+        BannerViewManager.didFailToLoadInterstitialEvent += didFailToLoadInterstitialEventHandler;
+        BannerViewManager.didCloseInterstitialEvent += didCloseInterstitialEventHandler;
     }
 
     void OnDisable() {
+        BannerViewManager.didFailToLoadInterstitialEvent -= didFailToLoadInterstitialEventHandler;
+        BannerViewManager.didCloseInterstitialEvent -= didCloseInterstitialEventHandler;
     }
 
     /// <summary>
@@ -29,10 +33,12 @@ public class ChartBoostMgr : MonoBehaviour {
     /// Each interstitial callback gets the location string the ad was requested for.
     /// </summary>
     void didFailToLoadInterstitialEventHandler( string location ) {
+        LogMgr.S.Debugg("ChartBoostMgr - didFailToLoadInterstitialEventHandler: " + location);
     }
     void didDismissInterstitialEventHandler( string location ) {
     }
     void didCloseInterstitialEventHandler( string location ) {
+        LogMgr.S.Debugg("ChartBoostMgr - didCloseInterstitialEventHandler: " + location);
     }
     void didClickInterstitialEventHandler( string location ) {
     }

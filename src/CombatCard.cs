@@ -267,6 +267,7 @@ public partial class CombatCard : MonoBehaviour {
 			// assumed.
 			SetArray ownerSet = TKDataProvider.DB.GetSetAt(((int)Owner.Options.Value)-1);
 			Card card = CardFactory.GetCardByName(cardName, ownerSet.name);
+			this._card = card;
 			this.RedrawCard(card);
 		}
 	}

@@ -24,13 +24,24 @@ public class Dashboard : MonoBehaviour {
 	
 	public void OnDisable() {}
 
-	public void Start() {}
+	public void Start() {
+		this.Reset();
+	}
 
-	public void Reset() {}
+	/// <summary>
+	/// The dashboard starts a turn with every button usable.
+	/// </summary>
+	public void Reset() {
+		this.EnableAll();
+	}
 	
-	public void DisableAll() {}
+	public void DisableAll() {
+		foreach (BTButton button in this.GetComponentsInChildren<BTButton>(true)) button.isTouchable = false;
+	}
 	
-	public void EnableAll() {}
+	public void EnableAll() {
+		foreach (BTButton button in this.GetComponentsInChildren<BTButton>(true)) button.isTouchable = true;
+	}
 	
 	public void OptionTapped() {
 	}

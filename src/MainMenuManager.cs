@@ -98,7 +98,7 @@ public partial class MainMenuManager : MonoBehaviour {
   public void BattleConfirmStartBattle() {
     SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
     Hide();
-    StartCoroutine(TransitionManager.S.AnimateConfirmMenuToBattle());
+    TransitionManager.S.StartCoroutine(TransitionManager.S.AnimateConfirmMenuToBattle());
   }
   
   public void DeckEditorTapped() {

@@ -64,8 +64,15 @@ public class TurnManager : MonoBehaviour {
 
 	/// <summary>
 	/// Reset this instance.
+	/// The first turn: the player deploys, no turn counted yet.
 	/// </summary>
 	public void Reset() {
+		_phase = Phase.Deployment;
+		_currentTeam = Team.Human;
+		currentTurnCounts = new Dictionary<int, int> { { (int)Team.Human, 0 }, { (int)Team.Enemy, 0 } };
+		_yellowDamageDialogThisTurn = false;
+		_blueDamageDialogThisTurn = false;
+		_turnStartTactics = new Dictionary<Team, List<string>> { { Team.Human, new List<string>() }, { Team.Enemy, new List<string>() } };
 	}
 
 	/// <summary>
@@ -73,6 +80,7 @@ public class TurnManager : MonoBehaviour {
 	/// </summary>
 	public bool yellowDamageDialogThisTurn {
 		set {
+			_yellowDamageDialogThisTurn = value;
 		}
 	}
 
@@ -81,6 +89,7 @@ public class TurnManager : MonoBehaviour {
 	/// </summary>
 	public bool blueDamageDialogThisTurn {
 		set {
+			_blueDamageDialogThisTurn = value;
 		}
 	}
 
@@ -89,6 +98,7 @@ public class TurnManager : MonoBehaviour {
 	/// </summary>
 	public Dictionary<Team, List<string>> turnStartTactics {
 		set {
+			_turnStartTactics = value;
 		}
 	}
 
@@ -100,6 +110,7 @@ public class TurnManager : MonoBehaviour {
 			return _currentTeam;
 		}
 		set {
+			_currentTeam = value;
 		}
 	}
 
@@ -107,7 +118,9 @@ public class TurnManager : MonoBehaviour {
 	/// Sets the phase of the global script
 	/// </summary>
 	public Phase phase {
+		get { return _phase; }
 		set { 
+			_phase = value;
 		}
 	}
 
