@@ -99,6 +99,7 @@ public static class Scenes {
 			Obj("label", go, false);
 			Make<tk2dSprite>("Multi_Label", go).gameObject.AddComponent<tk2dSpriteAnimator>();
 			Fill(go.GetComponent<NumeralButton>());
+			go.GetComponent<NumeralButton>().overloadSprite.SetSprite("numeral_overload");
 		});
 		Engine.MakePrefab("CombatCardClosed", go => CombatCardParts(go));
 		Engine.MakePrefab("AbilityCard", go => Make<SpriteText>("text", go));
@@ -242,8 +243,10 @@ public static class Scenes {
 		Label("Operand 1", battle.calculator._numberSpaceGO, "");
 		for(int i = 1; i <= 9; i++) Make<tk2dSprite>("Card " + i, battle.calculator._numberSpaceGO);
 		battle.calculator._equationContainerGO = Obj("Equation", battle.calculator.gameObject);
-		Obj("Add sign", battle.calculator._equationContainerGO);
-		Obj("Subtract sign", battle.calculator._equationContainerGO);
+		Label("Add sign", battle.calculator._equationContainerGO, "+");
+		Label("Subtract sign", battle.calculator._equationContainerGO, "-");
+		Label("Multiply sign", battle.calculator._equationContainerGO, "x");
+		foreach(string operation in new[] { "Add", "Subtract", "Multiply" }) Make<UIStateToggleBtn>(operation, battle.calculator.gameObject);
 		battle.calculator.selectedCalculatorMarkHumian = Make<tk2dSpriteAnimator>("SelectedMark", battle.calculator.gameObject).gameObject;
 		Fill(battle.calculator);
 

@@ -43,6 +43,9 @@ public partial class Calculator : MonoBehaviour
 	List<string> _deck;          // All card numerals (the full deck)
 	List<int> _drawPile;         // Drawn from this pile when dealing cards
 	CardSlot _maxPosition;
+	int? _runningValue;          // The number made so far, null before the first numeral
+	public const int MaxPoints = 99; // The most the display holds; past it the calculator overloads
+	int _lockedNumerals;         // How many of the deck's last entries are locked
 
 	/// <summary>
 	/// The numeral deck used when the player has not chosen one.
@@ -76,11 +79,13 @@ public partial class Calculator : MonoBehaviour
 	/// </summary>
 	public int allocatedPoints
 	{
-		get { return 0; }
+		get { return _isOverloaded ? 0 : _runningValue ?? 0; }
 	}
 
 	public void SpendPoints( int points )
 	{
+		_runningValue -= points;
+		_showEquation();
 	}
 
 	public int activePointsCost()
@@ -190,6 +195,11 @@ public partial class Calculator : MonoBehaviour
 		_cardSlotGOs[CardSlot.BottomLeft] = _numberSpaceGO.FindChild( "Card 7" );
 		_cardSlotGOs[CardSlot.BottomCenter] = _numberSpaceGO.FindChild( "Card 8" );
 		_cardSlotGOs[CardSlot.BottomRight] = _numberSpaceGO.FindChild( "Card 9" );
+
+		AddLockedNumerals();
+		_drawPile = new List<int>();
+		CopyDeckAsDrawPile();
+		_clearRunningValue();
 	}
 
 
@@ -526,122 +536,258 @@ public partial class Calculator : MonoBehaviour
 	#endregion
 
 
+	// The deck's numerals as the deck editor saved them, else the numeral table's default deck
 	public void LoadPlayerPrefDeck( string deckName )
 	{
+		_deck = ES2.Exists( deckName + "Numerals" ) ? The.S.deckMgr.LoadDeck( deckName + "Numerals" ) : _numbersOf( DefaultDeckName );
 	}
 
 
+	// The numerals of the commander fought: locked, one spent stays hidden in its slot till next turn
 	void AddLockedNumerals()
 	{
+		List<string> locked = _numbersOf( GameMgr.S.opposingCommander.ToString() );
+		_lockedNumerals = locked.Count;
+		_deck.AddRange( locked );
+	}
+
+
+	List<string> _numbersOf( string commander )
+	{
+		return CsvMgr.S.numbers.Cast<CsvNumber>().Where( row => row.commander.Replace( " ", "" ).Replace( ".", "" ) == commander ).Select( row => row.number ).ToList();
 	}
 
 
 	void CopyDeckAsDrawPile()
 	{
+		_drawPile.AddRange( Enumerable.Range( 0, _deck.Count ).OrderBy( i => UnityEngine.Random.value ) );
 	}
 
 
 	public void Deal()
 	{
+		for( int i = 0; i < (int)CardSlot.Length; i++ )
+		{
+			CardSlot cardSlot = (CardSlot)i;
+			if( _numeralIn( cardSlot ) != null ) continue;
+			// SaveState writes nine draw pile entries
+			if( _drawPile.Count <= (int)CardSlot.Length ) CopyDeckAsDrawPile();
+			int deckIndex = _drawPile[0];
+			_drawPile.RemoveAt( 0 );
+			GameObject numeralButtonGO = Debugging.ThrowingInstantiate( _numeralPrefab, Vector3.zero, Quaternion.identity ) as GameObject;
+			numeralButtonGO.transform.parent = _numberSpaceGO.transform;
+			numeralButtonGO.transform.position = _numberSpaceGO.FindChild( "Card " + ( i + 1 ) ).transform.position;
+			numeralButtonGO.name = "Card " + ( i + 1 );
+			NumeralButton numeralButton = numeralButtonGO.GetComponent<NumeralButton>();
+			numeralButton.cardSlot = cardSlot;
+			numeralButton.locked = deckIndex >= _deck.Count - _lockedNumerals;
+			numeralButton.card = Convert.ToInt32( _deck[deckIndex] );
+			_cardSlotGOs[cardSlot] = numeralButtonGO;
+		}
 	}
 
 
 	public void Purge( CardSlot cardSlot )
 	{
+		_numeralIn( cardSlot ).Purge();
 	}
 
 
 	public void ClearTapped()
 	{
+		LogMgr.S.Debugg( "Calculator - ClearTapped" );
+		foreach( NumeralButton numeralButton in _numerals( NumeralButton.State.Disabled ) )
+		{
+			ResetNumeralInSlot( numeralButton.cardSlot );
+			EnableNumeralInSlot( numeralButton.cardSlot );
+		}
+		_clearRunningValue();
+		if( ClearTappedEvent != null ) ClearTappedEvent();
 	}
 
 
 	public void AddTapped()
 	{
+		_operationTapped( "Add" );
 	}
 
 
 	public void SubtractTapped()
 	{
+		_operationTapped( "Subtract" );
 	}
 
 
 	public void MultiplyTapped()
 	{
+		_operationTapped( "Multiply" );
+	}
+
+
+	void _operationTapped( string operation )
+	{
+		if( _runningValue == null || _isOverloaded ) return;
+		_currentOperation = operation;
+		_showEquation();
+		if( MathButtonTappedEvent != null ) MathButtonTappedEvent( gameObject.FindChild( operation ).GetComponent<UIStateToggleBtn>() );
 	}
 
 
 	public void TapNumeralButton( CardSlot cardSlot )
 	{
+		NumeralTapped( _cardSlotGOs[cardSlot] );
 	}
 
 
+	// The numeral starts the running value or joins it by the operation set
 	public void NumeralTapped( GameObject go )
 	{
+		NumeralButton numeralButton = go.GetComponent<NumeralButton>();
+		if( numeralButton == null || numeralButton.state != NumeralButton.State.Enabled || _isOverloaded || ( _runningValue != null && _currentOperation == null ) ) return;
+		LogMgr.S.Debugg( "Calculator - NumeralTapped: " + numeralButton.card );
+		selectedNumeralGO = go;
+		if( NumeralTappedEvent != null ) NumeralTappedEvent( numeralButton );
+		int numeral = numeralButton.card;
+		if( _currentOperation == "Add" ) _runningValue += numeral;
+		else if( _currentOperation == "Subtract" ) _runningValue -= numeral;
+		else if( _currentOperation == "Multiply" ) _runningValue *= numeral;
+		else _runningValue = numeral;
+		_currentOperation = null;
+		DisableNumeralInSlot( numeralButton.cardSlot );
+		numeralsUsedThisOperation = _numerals( NumeralButton.State.Disabled ).Count;
+		_showEquation();
+		if( _runningValue > MaxPoints ) Overload();
 	}
 
 
 	public void EnableNumeralInSlot( CardSlot cardSlot )
 	{
+		_numeralIn( cardSlot ).Enable( true );
 	}
 
 
 	public void DisableNumeralInSlot( CardSlot cardSlot )
 	{
+		_numeralIn( cardSlot ).Enable( false );
 	}
 
 
 	public void ResetNumeralInSlot( CardSlot cardSlot )
 	{
+		_numeralIn( cardSlot ).Reset();
 	}
 
 
 	public void PurgeHiddenNumeralInSlot( CardSlot cardSlot )
 	{
+		NumeralButton numeralButton = _numeralIn( cardSlot );
+		if( numeralButton.state == NumeralButton.State.Hidden && !numeralButton.locked ) numeralButton.Purge();
 	}
 
 
 	public void EnableAllNumerals()
 	{
+		foreach( NumeralButton n in _numerals() ) EnableNumeralInSlot( n.cardSlot );
 	}
 
 
 	public void DisableAllNumerals()
 	{
+		foreach( NumeralButton n in _numerals() ) DisableNumeralInSlot( n.cardSlot );
 	}
 
 
 	public void ResetAllNumerals()
 	{
+		foreach( NumeralButton n in _numerals() ) ResetNumeralInSlot( n.cardSlot );
 	}
 
 
 	public void PurgeAllHiddenNumerals()
 	{
+		foreach( NumeralButton n in _numerals() ) PurgeHiddenNumeralInSlot( n.cardSlot );
 	}
 
 
 	public void PurgeAllNumerals()
 	{
+		foreach( NumeralButton n in _numerals() ) Purge( n.cardSlot );
 	}
 
 
 	public void TurnStartedEventHandler()
 	{
+		isCalculord = false;
+		isDoubleCalculord = false;
+		numeralsUsedThisTurn = 0;
+		BattleMgr.S.calculordRatingMgr.ResetTurn();
+		_clearRunningValue();
+		ResetAllNumerals();
+		EnableAllNumerals();
+		Deal();
 	}
 
 
 	public void ClearSelectedNumeral()
 	{
+		selectedNumeralGO = null;
 	}
 
 
+	// The running value's numerals are spent on the card; spending every numeral dealt is a calculord
 	public void CardSuccessfullyUsedEventHandler( Card card )
 	{
+		LogMgr.S.Debugg( "Calculator - CardSuccessfullyUsedEventHandler" );
+		foreach( NumeralButton n in _numerals( NumeralButton.State.Disabled ) ) n.Hide();
+		PurgeAllHiddenNumerals();
+		ClearSelectedNumeral();
+		numeralsUsedThisTurn = _numeralsUsedThisTurn + _numeralsUsedThisOperation;
+		BattleMgr.S.calculordRatingMgr.numeralsUsed = _numeralsUsedThisTurn;
+		if( _numeralsUsedThisOperation > 0 && _numerals( NumeralButton.State.Enabled ).Count == 0 )
+		{
+			isDoubleCalculord = _isCalculord;
+			isCalculord = true;
+			BattleMgr.S.bonusMgr.doubleCalculordBonus = _isMultiCalculord;
+			BattleMgr.S.bonusMgr.ShowCalculordBonus();
+		}
 	}
 
 
+	// Past MaxPoints the running value takes no more numerals and buys nothing until cleared
 	public void Overload()
 	{
+		LogMgr.S.Debugg( "Calculator - Overload: " + _runningValue );
+		isOverloaded = true;
+		foreach( NumeralButton n in _numerals( NumeralButton.State.Disabled ) ) n.overloadSprite.Show();
+	}
+
+
+	void _clearRunningValue()
+	{
+		_runningValue = null;
+		_currentOperation = null;
+		isOverloaded = false;
+		numeralsUsedThisOperation = 0;
+		ClearSelectedNumeral();
+		_showEquation();
+	}
+
+
+	void _showEquation()
+	{
+		_operand1GO.GetComponent<SpriteText>().Text = _runningValue.ToString();
+		foreach( Transform sign in _equationContainerGO.transform ) sign.gameObject.SetActive( sign.name == _currentOperation + " sign" );
+	}
+
+
+	NumeralButton _numeralIn( CardSlot cardSlot )
+	{
+		return _cardSlotGOs[cardSlot] == null ? null : _cardSlotGOs[cardSlot].GetComponent<NumeralButton>();
+	}
+
+
+	List<NumeralButton> _numerals( NumeralButton.State? state = null )
+	{
+		return _cardSlotGOs.Keys.Select( _numeralIn ).Where( n => n != null && ( state == null || n.state == state ) ).ToList();
 	}
 }

@@ -34,7 +34,7 @@ public class NumeralButton : MonoBehaviour
 	/// <summary>
 	/// Write-only. Code that needs to know the tap state has to track it itself.
 	/// </summary>
-	public bool tapEnabled {set{}}
+	public bool tapEnabled {set{ _tapEnabled = value; }}
 	
 	/// <summary>
 	/// Current numeral the button displays
@@ -45,15 +45,17 @@ public class NumeralButton : MonoBehaviour
 	/// value after it changes.
 	/// </summary>
 	private int _originalNumeral;
-	public int originalNumeral {set{}}
-	public int numeral {set{}}
+	public int originalNumeral {set{ _originalNumeral = value; }}
+	public int numeral {set{ _numeral = value; ReBake(); }}
 	/// <summary>
-	/// The numeral under the name the calculator's save uses.
+	/// The numeral under the name the calculator's save uses; setting it deals a new original.
 	/// </summary>
-	public int card { get { return _numeral; } set { numeral = value; } }
+	public int card { get { return _numeral; } set { numeral = originalNumeral = value; } }
 
 	public void Awake()
 	{
+		_tapEnabled = true;
+		overloadSprite.Hide( true );
 	}
 
 	/// <summary>
@@ -61,6 +63,7 @@ public class NumeralButton : MonoBehaviour
 	/// </summary>
 	public void Tapped()
 	{
+		if( _tapEnabled ) Calculator.S.NumeralTapped( gameObject );
 	}
 	
 	public void TapAction()
@@ -68,23 +71,50 @@ public class NumeralButton : MonoBehaviour
 		Tapped();
 	}
 
-	public void Reset()
+	/// <summary>
+	/// Enabled it can be tapped; disabled it is used in the running value.
+	/// </summary>
+	public void Enable( bool enabled )
 	{
+		state = enabled ? State.Enabled : State.Disabled;
+		tapEnabled = enabled;
+		ReBake();
 	}
 
+	/// <summary>
+	/// Brings back the original numeral, shown, without the overload sprite.
+	/// </summary>
+	public void Reset()
+	{
+		numeral = _originalNumeral;
+		overloadSprite.Hide( true );
+		Show();
+	}
+
+	/// <summary>
+	/// Redraws the numeral and whether it is used.
+	/// </summary>
 	public void ReBake()
 	{
+		gameObject.FindChild( "number_label" ).GetComponent<tk2dTextMesh>().text = _numeral.ToString();
+		GetComponent<tk2dSprite>().SetSprite( state == State.Enabled ? "numeral" : "numeral_used" );
 	}
 	
 	public void Purge()
 	{
+		state = State.Purged;
+		Destroy( gameObject );
 	}
 
 	public void Hide()
 	{
+		state = State.Hidden;
+		_tapEnabled = false;
+		gameObject.SetActive( false );
 	}
 	
 	public void Show()
 	{
+		gameObject.SetActive( true );
 	}
 }
