@@ -218,7 +218,8 @@ public static class Scenes {
 		transitions.mainMenu = mainMenu;
 		transitions.deckEditor = deckEditor;
 		transitions.store = Fill(Make<Store>("Store", menus), 3);
-		transitions.optionsMenu = Fill(Make<OptionsMenu>("OptionsMenu", menus));
+		transitions.optionsMenu = Options(menus);
+		Fill(Make<Ending>("Ending"));
 	}
 
 	static void Battle() {
@@ -286,10 +287,10 @@ public static class Scenes {
 		GameObject expanded = Obj("ExpandedCard");
 		CombatCardParts(Obj("Card", expanded));
 		Fill(expanded.AddComponent<CombatCardExpanded>());
-		Fill(Make<Overlay>("Overlay"));
+		Fill(Make<Overlay>("Overlay")).gameObject.AddComponent<BTButton>();
 		Make<TapToContinue>("TapToContinue").gameObject.AddComponent<TouchableSpriteAnimation>();
 		Make<tk2dSpriteAnimator>("Mark", GameObject.Find("TapToContinue"));
-		Fill(Make<OptionsMenu>("OptionsMenu"));
+		Options(null);
 		Fill(Make<Ending>("Ending"));
 	}
 
@@ -305,5 +306,21 @@ public static class Scenes {
 		Hub();
 		Stage();
 		Fill(Make<Ending>("Ending"));
+	}
+
+	/// <summary>
+	/// The options screen: its button sets and dialogs carry their texts, the turbo flame its sprite.
+	/// </summary>
+	static OptionsMenu Options(GameObject parent) {
+		OptionsMenu options = Fill(Make<OptionsMenu>("OptionsMenu", parent));
+		options.TurboFlame.SetSprite("turbo_flame");
+		Label("Buttons", options.ButtonWrapperBattle, "RESTART  QUIT  DRAW AGAIN  VICTORY NOW");
+		Label("Buttons", options.ButtonWrapperOther, "CREDITS  FEEDBACK  RATE  FILL LIBRARY  NUKE LIBRARY");
+		Label("Question", options.FillLibraryDialogGO, "PUT EVERY CARD IN THE LIBRARY?");
+		Label("Question", options.NukeLibraryDialogGO, "EMPTY THE LIBRARY?");
+		Label("Question", options.quitMenuGO, "QUIT TO THE TITLE?");
+		Label("Question", options.restartMenuGO, "RESTART THIS BATTLE?");
+		Label("Question", options.rateMenuGO, "RATE THIS GAME?");
+		return options;
 	}
 }

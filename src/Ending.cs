@@ -27,26 +27,90 @@ public class Ending : MonoBehaviour {
     private bool isScroll;
     private bool _isEnded;
 
+    private const string endingText = "HATE BIT FALLS SILENT.\nTHE NUMERALS ARE FREE AGAIN.\nPEACE RETURNS TO THE GRID.";
+    private const string creditsText = "A MATH WAR\n\nDESIGN\nTHE ORDER OF THE ABACUS\n\nART\nTHE PIXEL BRIGADE\n\nMUSIC AND SOUND\nTHE SQUARE ROOTS\n\nTESTING\nEVERY COMMANDER WHO LOST\n\nTHANK YOU FOR PLAYING";
+
+    /// <summary>
+    /// A victory shows the rainbow over the fallen Hate Bit.
+    /// </summary>
     public bool isVictory {
         set {
+            rainbowSprite.Hide(!value);
+            hateBitSprite.Hide(!value);
         }
     }
 
     public bool isScrolling {
         set {
+            isScroll = value;
+            timeSinceLastScroll = 0;
         }
     }
 
     public void Awake() {
         _thisInstance = this;
+        Reset();
     }
+
+    /// <summary>
+    /// Reveals the ending text a character at a time, then scrolls the credits up; a line that
+    /// passes the top is cut from the label. Credits alone close when the last line is gone.
+    /// </summary>
     public void Update() {
+        timeSinceLastScroll += Time.deltaTime;
+        if(_isEnding && !isScroll && timeSinceLastScroll >= slowTextDelay) {
+            timeSinceLastScroll = 0;
+            creditsLabel.Text = endingText.Substring(0, creditsLabel.Text.Length + 1);
+            if(creditsLabel.Text == endingText) {
+                creditsLabel.Text += "\n\n" + creditsText;
+                isScrolling = true;
+            }
+        } else if(isScroll && timeSinceLastScroll >= scrollDelay) {
+            timeSinceLastScroll = 0;
+            creditsLabel.transform.Translate(new Vector3(0, 0.1f, 0));
+            if(creditsLabel.transform.localPosition.y < 0.99f) return;
+            creditsLabel.transform.Translate(new Vector3(0, -1, 0));
+            int cut = creditsLabel.Text.IndexOf('\n');
+            if(cut >= 0) creditsLabel.Text = creditsLabel.Text.Substring(cut + 1);
+            else if(!_isEnding) Reset();
+            else {
+                isScrolling = false;
+                _isEnding = false;
+                _isEnded = true;
+            }
+        }
     }
+
+    /// <summary>
+    /// Hides everything and stops.
+    /// </summary>
     public void Reset() {
+        _isEnding = false;
+        _isEnded = false;
+        isScrolling = false;
+        isVictory = false;
+        backgroundSprite.Hide(true);
+        creditsLabel.Hide(true);
+        creditsLabel.Text = "";
+        creditsLabel.transform.localPosition = Vector3.zero;
     }
+
     public void PlayEnding() {
+        LogMgr.S.Debugg("Ending - PlayEnding");
+        Reset();
+        _isEnding = true;
+        isVictory = true;
+        backgroundSprite.Hide(false);
+        creditsLabel.Hide(false);
     }
+
     public void PlayOnlyCredits() {
+        LogMgr.S.Debugg("Ending - PlayOnlyCredits");
+        Reset();
+        backgroundSprite.Hide(false);
+        creditsLabel.Hide(false);
+        creditsLabel.Text = creditsText;
+        isScrolling = true;
     }
 
     public void SaveState(ES2Writer writer) {

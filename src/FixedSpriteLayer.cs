@@ -9,6 +9,8 @@ public class FixedSpriteLayer : MonoBehaviour {
 
     public int subLayer {
         set {
+            _subLayer = value;
+            UpdateZ();
         }
     }
 
@@ -16,5 +18,9 @@ public class FixedSpriteLayer : MonoBehaviour {
     /// Recomputes Z from layer and sub-layer.
     /// </summary>
     public void UpdateZ() {
+        // Ten sub-layers a layer; a higher one sits nearer the camera (lower Z).
+        Vector3 p = transform.localPosition;
+        p.z = -((int)layer * 10 + _subLayer);
+        transform.localPosition = p;
     }
 }

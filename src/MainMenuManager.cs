@@ -108,7 +108,7 @@ public partial class MainMenuManager : MonoBehaviour {
   }
   
   public void OptionsTapped() {
-    StartCoroutine(TransitionManager.S.AnimateMainMenuToOptions());
+    TransitionManager.S.StartCoroutine(TransitionManager.S.AnimateMainMenuToOptions());
   }
 
   public void TutorialTapped() {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// The primary class for all options related popups and flow in the app.
@@ -36,30 +37,66 @@ public class OptionsMenu : MonoBehaviour
 
 	public void Awake()
 	{
+		musicVolumeSliderAdjustIncrement = 0.1f;
+		MusicVolumeSlider.AddInputDelegate(MusicVolumeSliderInputDelegate);
+		SoundFXVolumeSlider.AddInputDelegate(SoundFXVolumeSliderInputDelegate);
 	}
 
 	public void Start()
 	{
+		// In a battle the options wait closed until the dashboard opens them.
+		if(BattleMgr.S != null) Hide();
 	}
 
 	public void ResetDialogs()
 	{
+		foreach(GameObject dialog in new[] { PopupOverlayGO, FillLibraryDialogGO, NukeLibraryDialogGO, quitMenuGO, restartMenuGO, rateMenuGO }) dialog.SetActive(false);
 	}
 
 	public void SaveChanges()
 	{
+		LogMgr.S.Debugg("OptionsMenu - SaveChanges");
+		// The XP field is a debug tool: a number typed there becomes the player's XP.
+		int xp;
+		if(int.TryParse(XPTextField.Text, out xp)) PersistenceMgr.S.xp = xp;
+		PersistenceMgr.S.SavePrefs();
 	}
 
 	public void Refresh()
 	{
+		LogMgr.S.Debugg("OptionsMenu - Refresh");
+		foreach(Transform child in transform) child.gameObject.SetActive(true);
+		ResetDialogs();
+		ButtonWrapperBattle.SetActive(BattleMgr.S != null);
+		ButtonWrapperOther.SetActive(BattleMgr.S == null);
+		MusicVolumeSlider.Value = SoundMgr.S.musicVolume;
+		SoundFXVolumeSlider.Value = SoundMgr.S.soundFXVolume;
+		TurboFlame.Hide(!PersistenceMgr.S.isTurboMode);
+		XPTextField.Text = PersistenceMgr.S.xp.ToString();
+		DevBackgroundButton.Hide(!Config.debugModeUnlocked);
+	}
+
+	/// <summary>
+	/// Closes any dialog and shows this one over the popup overlay.
+	/// </summary>
+	private void ShowDialog(GameObject dialog)
+	{
+		SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
+		ResetDialogs();
+		PopupOverlayGO.SetActive(true);
+		dialog.SetActive(true);
 	}
 
 	public void Hide()
 	{
+		foreach(Transform child in transform) child.gameObject.SetActive(false);
+		// Out of a battle the options are a menu screen of their own: back to the main menu.
+		if(BattleMgr.S == null) TransitionManager.S.StartCoroutine(TransitionManager.S.AnimateToMainMenu());
 	}
 
 	public void OverlayTapped()
 	{
+		ResetDialogs();
 	}
 	
 	/// <summary>
@@ -68,10 +105,18 @@ public class OptionsMenu : MonoBehaviour
 	/// </summary>
 	private void MusicVolumeSliderInputDelegate(ref POINTER_INFO ptr)
 	{
+		// While the knob is held the volume follows it once per increment; the release sets the last value.
+		if(ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE && ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE_OFF && Time.time < nextMusicVolumeSliderAdjustTime) return;
+		nextMusicVolumeSliderAdjustTime = Time.time + musicVolumeSliderAdjustIncrement;
+		SoundMgr.S.SetMusicVolume(MusicVolumeSlider.Value);
 	}
 
 	private void SoundFXVolumeSliderInputDelegate(ref POINTER_INFO ptr)
 	{
+		// Set on release, with a sound to hear the new volume by.
+		if(ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE && ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE_OFF) return;
+		SoundMgr.S.SetSoundFXVolume(SoundFXVolumeSlider.Value);
+		SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
 	}
 
 	/// <summary>
@@ -80,18 +125,25 @@ public class OptionsMenu : MonoBehaviour
 	/// </summary>
 	public void TurboModeToggleTapped()
 	{
+		SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
+		PersistenceMgr.S.isTurboMode = !PersistenceMgr.S.isTurboMode;
+		TurboFlame.Hide(!PersistenceMgr.S.isTurboMode);
 	}
 
 	public void VictoryNowButtonTapped()
 	{
+		GameMgr.S.isPlayerVictory = true;
+		GameMgr.S.EndCombat();
 	}
 
 	public void FillLibraryButtonTapped()
 	{
+		ShowDialog(FillLibraryDialogGO);
 	}
 
 	public void NukeLibraryButtonTapped()
 	{
+		ShowDialog(NukeLibraryDialogGO);
 	}
 
 	/// <summary>
@@ -99,50 +151,73 @@ public class OptionsMenu : MonoBehaviour
 	/// </summary>
 	public void FillLibraryOkTapped()
 	{
+		LogMgr.S.Debugg("OptionsMenu - FillLibraryOkTapped");
+		The.S.deckMgr.SaveLibrary(new List<string>(CsvMgr.S.cardLookup.Keys));
+		ResetDialogs();
 	}
 
 	public void NukeLibraryOkTapped()
 	{
+		LogMgr.S.Debugg("OptionsMenu - NukeLibraryOkTapped");
+		The.S.deckMgr.SaveLibrary(new List<string>());
+		ResetDialogs();
 	}
 
 	public void PopupCancelTapped()
 	{
+		ResetDialogs();
 	}
 
 	public void ViewCreditsButtonTapped()
 	{
+		SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
+		Ending.S.PlayOnlyCredits();
 	}
 
 	public void RestartButtonTapped()
 	{
+		ShowDialog(restartMenuGO);
 	}
 
 	public void RestartConfirmTapped()
 	{
+		// The deck in use (kept in the prefs), through the transition that starts a battle from the menu.
+		The.S.battleTransitionMgr.deckNameToLoad = SaveLoad.LoadString(SaveKeys.playeprCurrentDeckName, "deck1");
 	}
 
 	public void QuitButtonTapped()
 	{
+		ShowDialog(quitMenuGO);
 	}
 
 	public void QuitConfirmTapped()
 	{
+		LogMgr.S.Debugg("OptionsMenu - QuitConfirmTapped");
+		Application.LoadLevel("Title");
 	}
 
 	public void FeedbackButtonTapped()
 	{
+		Application.OpenURL("mailto:feedback@mathwar.example");
 	}
 
 	public void RateButtonTapped()
 	{
+		ShowDialog(rateMenuGO);
 	}
 
 
 	public void RateConfirmTapped()
 	{
+		ResetDialogs();
+		Application.OpenURL("https://mathwar.example/rate");
 	}
 
 	public void DrawAgainTapped()
 	{
+		// Fresh numerals: the dealt ones purged and new ones dealt.
+		Calculator.S.PurgeAllNumerals();
+		Calculator.S.Deal();
+		Hide();
 	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Pooler. Disables dead things and enables live things.
@@ -17,10 +18,16 @@ public class Pooler : MonoBehaviour
 	/// Controls whether the pool may create more elements than poolSize.
 	/// </summary>
 	bool _allowRegenerate;
-	public bool allowRegenerate {set{}}
+	public bool allowRegenerate {set{ _allowRegenerate = value; }}
+	
+	/// <summary>
+	/// The pooled elements, kept disabled.
+	/// </summary>
+	Queue<GameObject> _pool = new Queue<GameObject>();
 	
 	public void Awake()
 	{
+		for(int i = 0; i < poolSize; i++) Add((GameObject)Instantiate(Resources.Load(prefabPath)));
 	}
 	
 	/// <summary>
@@ -35,6 +42,10 @@ public class Pooler : MonoBehaviour
 	/// </summary>
 	public void Add(GameObject go)
 	{
+		if(_pool.Count >= poolSize && !_allowRegenerate) { Destroy(go); return; }
+		go.SetActive(false);
+		go.transform.parent = transform;
+		_pool.Enqueue(go);
 	}
 	
 	/// <summary>
@@ -42,5 +53,7 @@ public class Pooler : MonoBehaviour
 	/// </summary>
 	public void Clear()
 	{
+		foreach(GameObject go in _pool) Destroy(go);
+		_pool.Clear();
 	}
 }

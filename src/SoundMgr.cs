@@ -1,5 +1,7 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 public class SoundMgr : MonoBehaviour
 {
@@ -119,45 +121,127 @@ public class SoundMgr : MonoBehaviour
 	private List<AudioSource> _musicAudioSources;
 	private List<AudioSource> _soundFXAudioSources;
 
+	/// <summary>
+	/// The slider volumes (0 to 1), kept in the prefs file; each source plays at its maximum times these.
+	/// </summary>
+	public float musicVolume { get { return _musicVolume; } }
+	public float soundFXVolume { get { return _soundFXVolume; } }
+	private float _musicVolume;
+	private float _soundFXVolume;
+	private const string _musicVolumeTag = "persistenceMgr?tag=musicVolume";
+	private const string _soundFXVolumeTag = "persistenceMgr?tag=soundFXVolume";
+
 	public void Awake()
 	{
 		_thisInstance = this;
+		_musicAudioSources = new List<AudioSource> { themeBattleSource, themeDefeatSource, themeMainSource, themeVictorySource };
+		_soundFXAudioSources = new List<AudioSource>();
+		maxVolumes = new Dictionary<AudioSource, float>();
+		foreach(AudioSource source in GetComponentsInChildren<AudioSource>(true))
+		{
+			maxVolumes[source] = source.volume;
+			if(!_musicAudioSources.Contains(source)) _soundFXAudioSources.Add(source);
+		}
+		SetMusicVolume(ES2.Exists(_musicVolumeTag) ? ES2.Load<float>(_musicVolumeTag) : 1);
+		SetSoundFXVolume(ES2.Exists(_soundFXVolumeTag) ? ES2.Load<float>(_soundFXVolumeTag) : 1);
+	}
+
+	/// <summary>
+	/// The source field named after the sound; numbered variants play on the first one's source.
+	/// </summary>
+	private AudioSource Source(SoundName soundName)
+	{
+		string name = soundName == SoundName.JRPGText ? "jrpg" : System.Text.RegularExpressions.Regex.Replace(soundName.ToString(), "[2-5]$", "1");
+		return (AudioSource)GetType().GetField(name + "Source", BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance).GetValue(this);
 	}
 
 	public void PlayOneShot(SoundName sourceName)
 	{
+		if(!sfxEnabled) return;
+		LogMgr.S.Debugg("SoundMgr - PlayOneShot: " + sourceName);
+		AudioSource source = Source(sourceName);
+		source.PlayOneShot(source.clip);
 	}
 
+	/// <summary>
+	/// Stops every theme and plays this one looped from the start.
+	/// </summary>
 	public void RestartLoopedTheme(SoundName themeName)
 	{
+		foreach(AudioSource source in _musicAudioSources) source.Stop();
+		UnpauseLoopedTheme(themeName);
 	}
 
+	/// <summary>
+	/// Plays the theme looped at the music volume, on from where it was paused.
+	/// </summary>
 	public void UnpauseLoopedTheme(SoundName themeName)
 	{
+		if(!musicEnabled) return;
+		LogMgr.S.Debugg("SoundMgr - UnpauseLoopedTheme: " + themeName);
+		AudioSource theme = Source(themeName);
+		StopAllCoroutines();
+		theme.volume = maxVolumes[theme] * _musicVolume;
+		theme.loop = true;
+		theme.Play();
 	}
 
 	public void FadeInTheme(SoundName themeName)
 	{
+		if(!musicEnabled) return;
+		AudioSource theme = Source(themeName);
+		if(!theme.isPlaying) theme.volume = 0;
+		theme.loop = true;
+		theme.Play();
+		StopAllCoroutines();
+		StartCoroutine(Fade(theme, maxVolumes[theme] * _musicVolume));
 	}
 
 	public void FadeOutTheme(SoundName themeName)
 	{
+		StopAllCoroutines();
+		StartCoroutine(Fade(Source(themeName), 0));
+	}
+
+	/// <summary>
+	/// Moves the theme's volume to the target over a second; faded out, it is paused.
+	/// </summary>
+	private IEnumerator Fade(AudioSource theme, float target)
+	{
+		float start = theme.volume;
+		for(float t = 0; t < 1; t += Time.deltaTime)
+		{
+			theme.volume = Mathf.Lerp(start, target, t);
+			yield return null;
+		}
+		theme.volume = target;
+		if(target == 0) theme.Pause();
 	}
 
 	public void Stop(SoundName soundName)
 	{
+		Source(soundName).Stop();
 	}
 
 	public void StopAll()
 	{
+		foreach(AudioSource source in maxVolumes.Keys) source.Stop();
 	}
 
 	// for the Settings > Sound & Music options
 	// change volume controls
 	public void SetMusicVolume(float newVolume)
 	{
+		LogMgr.S.Debugg("SoundMgr - SetMusicVolume: " + newVolume);
+		_musicVolume = newVolume;
+		foreach(AudioSource source in _musicAudioSources) source.volume = maxVolumes[source] * newVolume;
+		ES2.Save(newVolume, _musicVolumeTag);
 	}
 	public void SetSoundFXVolume(float newVolume)
 	{
+		LogMgr.S.Debugg("SoundMgr - SetSoundFXVolume: " + newVolume);
+		_soundFXVolume = newVolume;
+		foreach(AudioSource source in _soundFXAudioSources) source.volume = maxVolumes[source] * newVolume;
+		ES2.Save(newVolume, _soundFXVolumeTag);
 	}
 }
