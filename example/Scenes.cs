@@ -103,7 +103,10 @@ public static class Scenes {
 		Engine.MakePrefab("CombatCardClosed", go => CombatCardParts(go));
 		Engine.MakePrefab("AbilityCard", go => Make<SpriteText>("text", go));
 		Engine.MakePrefab("UnlockBox", go => go.AddComponent<PackedSprite>().SetSprite("unlock_box"));
-		Engine.MakePrefab("Zone", go => Fill(go.AddComponent<Zone>()));
+		Engine.MakePrefab("Zone", go => {
+			Fill(go.AddComponent<Zone>());
+			Make<tk2dSlicedSprite>("Border", go);
+		});
 		Engine.MakePrefab("TroopSprite", go => Fill(go.AddComponent<TroopSprite>()));
 		Engine.MakePrefab("TubeSeal", go => go.AddComponent<PackedSprite>().SetSprite("tube_seal"));
 		Engine.MakePrefab("NumeralListItem", go => Fill(go.AddComponent<NumeralCardListItem>()));
@@ -145,6 +148,7 @@ public static class Scenes {
 		the.xpMgr = go.AddComponent<XPManager>();
 		the.speechMgr = go.AddComponent<SpeechManager>();
 		the.battleTransitionMgr = go.AddComponent<BattleTransitionManager>();
+		BattleTransitionParts(go);
 		foreach(FieldInfo field in typeof(The).GetFields()) {
 			if(field.FieldType != typeof(Pooler)) continue;
 			Pooler pooler = Make<Pooler>(field.Name, go);
@@ -189,6 +193,7 @@ public static class Scenes {
 		title.tapGO.SetActive(false);
 		title.subtitleGO = Label("Subtitle", titleGO, "A MATH WAR").gameObject;
 		Fill(title);
+		Fill(titleGO.AddComponent<HudHoverGlow>());
 		Make<PackedSprite>("Logo", titleGO).SetSprite("logo");
 		Make<BGSprite>("BG", titleGO).gameObject.AddComponent<PackedSprite>().SetSprite("story_sheet_bg_0001");
 	}
@@ -203,7 +208,9 @@ public static class Scenes {
 		foreach(string commander in new[] { "Fancybot", "CplKrak", "Cytosinor", "SgtBlok", "Cosblast", "Uracillon", "HateBit" }) {
 			Label(commander, mainMenu.commanderMenuGO, commander);
 		}
-		mainMenu.medalsGO = Obj("Medals", mainMenu.gameObject);
+		mainMenu.medalsGO = Obj("Medals", mainMenu.commanderMenuGO);
+		mainMenu.playerXPLabel = Make<SpriteText>("PlayerXP", mainMenu.commanderMenuGO);
+		mainMenu.protipLabel = Make<SpriteText>("Protip", mainMenu.commanderMenuGO);
 		mainMenu.confirmMenuGO = Obj("ConfirmMenu", mainMenu.gameObject);
 		mainMenu.enemyAvatarConfirmSprite = Make<PackedSprite>("EnemyAvatar", mainMenu.confirmMenuGO);
 		mainMenu.enemyNameConfirmSprite = Make<PackedSprite>("EnemyName", mainMenu.confirmMenuGO);
@@ -217,7 +224,7 @@ public static class Scenes {
 		TransitionManager transitions = TransitionManager.FindObjectOfType<TransitionManager>();
 		transitions.mainMenu = mainMenu;
 		transitions.deckEditor = deckEditor;
-		transitions.store = Fill(Make<Store>("Store", menus), 3);
+		transitions.store = StoreScreen(menus);
 		transitions.optionsMenu = Options(menus);
 		Fill(Make<Ending>("Ending"));
 	}
@@ -256,11 +263,16 @@ public static class Scenes {
 		battle.CardHandGO = battle.cardHand.gameObject;
 		battle.cardHandYellow = Make<CardHandYellow>("CardHandYellow", battleGO);
 		battle.cardHandYellow.team = Team.Enemy;
+		for(int i = 0; i < (int)CardHandYellow.CardSlot.Length; i++) Fill(Make<CombatCardYellow>(((CardHandYellow.CardSlot)i).ToString(), battle.cardHandYellow.gameObject));
 
 		battle.CommanderBlue = Fill(Make<Commander>("CommanderBlue", battleGO));
 		battle.CommanderBlue.team = Team.Human;
 		battle.CommanderYellow = Fill(Make<Commander>("CommanderYellow", battleGO));
 		battle.CommanderYellow.team = Team.Enemy;
+		foreach(Commander commander in new[] { battle.CommanderBlue, battle.CommanderYellow }) {
+			Obj("HpTextOutline", commander.gameObject);
+			Obj("HpTextOutline2", commander.gameObject);
+		}
 
 		battle.deploymentMgr = Make<DeploymentManager>("Deployment", battleGO);
 		battle.deploymentMgr.laneButtonsParent = Obj("LaneButtons", battle.deploymentMgr.gameObject);
@@ -277,6 +289,8 @@ public static class Scenes {
 		battle.calculordRatingMgr = Fill(Make<CalculordRating>("CalculordRating", battleGO));
 		battle.cardPileMgr = Fill(Make<CardPileManager>("CardPiles", battleGO));
 		battle.dashboard = Fill(Make<Dashboard>("Dashboard", battleGO));
+		Make<BTButton>("Fight", battle.dashboard.gameObject).Text = "FIGHT";
+		Make<BTButton>("Options", battle.dashboard.gameObject).Text = "OPTIONS";
 		battle.laneSploder = Fill(Make<LaneSploder>("LaneSploder", battleGO));
 		battle.AI = Fill(Make<PlayerAI>("AI", battleGO));
 		battle.turnMgr = Make<TurnManager>("Turns", battleGO);
@@ -306,6 +320,49 @@ public static class Scenes {
 		Hub();
 		Stage();
 		Fill(Make<Ending>("Ending"));
+	}
+
+	/// <summary>
+	/// The store: a row per pack with its owned mark (hidden), the buttons, and the hidden preview
+	/// panel (three card places) and popup (label, spinner).
+	/// </summary>
+	static Store StoreScreen(GameObject menus) {
+		Store store = Make<Store>("Store", menus);
+		store.gameObject.AddComponent<TouchableSprite>();
+		Label("Title", store.gameObject, "STORE");
+		foreach(string[] pack in new[] { new[] { "Traxx", "TRAXX" }, new[] { "Andoroid", "ANDOROID" }, new[] { "Blob", "BLOB" }, new[] { "Capt", "LONGBOW" }, new[] { "Panzer", "DEFENSOR" }, new[] { "FunClub", "FUN CLUB" } }) {
+			PackedSprite owned = Make<PackedSprite>("Owned", Label(pack[0], store.gameObject, pack[1] + (pack[0] == "FunClub" ? "" : " PACK  PREVIEW  BUY")).gameObject);
+			owned.SetSprite("owned");
+			owned.Hide();
+			typeof(Store).GetField("owned" + pack[0] + "Sprite").SetValue(store, owned);
+		}
+		Label("Buttons", store.gameObject, "RESTORE PURCHASES  MAIN MENU  FUN CLUB");
+		store.previewPanelGO = Obj("Preview", store.gameObject, false);
+		Label("PreviewButtons", store.previewPanelGO, "BUY  CLOSE");
+		store.previewCardPlaceholderGOs = new List<GameObject>();
+		for(int i = 1; i <= 3; i++) store.previewCardPlaceholderGOs.Add(Obj("Card " + i, store.previewPanelGO));
+		store.popupPanelGO = Obj("Popup", store.gameObject, false);
+		store.popupLabel = Label("PopupLabel", store.popupPanelGO, "");
+		store.spinner = Make<Spinner>("Spinner", store.popupPanelGO);
+		store.spinner.gameObject.AddComponent<PackedSprite>().SetSprite("spinner");
+		Label("PopupButtons", store.popupPanelGO, "OK  CANCEL");
+		return Fill(store);
+	}
+
+	/// <summary>
+	/// What the battle transition shows on the hub while the battle loads: the versus panel, the
+	/// land and the starfield; and the ad callbacks.
+	/// </summary>
+	static void BattleTransitionParts(GameObject hub) {
+		hub.AddComponent<ChartBoostMgr>();
+		VersusPanel versus = Make<VersusPanel>("VersusPanel", hub);
+		versus.enemyAvatarSprite = Make<PackedSprite>("EnemyAvatar", versus.gameObject);
+		versus.enemyNameLabel = Make<SpriteText>("EnemyName", versus.gameObject);
+		Label("Versus", versus.gameObject, "VS");
+		PackedSprite land = Make<PackedSprite>("Land", hub);
+		land.SetSprite("land");
+		land.transform.localPosition = new Vector3(0, -300, 0);
+		Make<PackedSprite>("Starfield", hub).SetSprite("starfield");
 	}
 
 	/// <summary>

@@ -108,7 +108,7 @@ public partial class MainMenuManager : MonoBehaviour {
   }
   
   public void OptionsTapped() {
-    TransitionManager.S.StartCoroutine(TransitionManager.S.AnimateMainMenuToOptions());
+    StartCoroutine(TransitionManager.S.AnimateMainMenuToOptions());
   }
 
   public void TutorialTapped() {

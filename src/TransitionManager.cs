@@ -21,20 +21,22 @@ public class TransitionManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The menus open on the main menu, the other screens hidden.
+	/// The menus open on the debrief when there is one, else on the commander choice.
 	/// </summary>
 	public void Start() {
-		if(mainMenu != null) StartCoroutine(ShowOnly(mainMenu));
+		if(debrief != null) StartCoroutine(ShowOnly(debrief));
+		else if(mainMenu != null) StartCoroutine(ShowOnly(mainMenu, mainMenu.commanderMenuGO));
 	}
 
 	/// <summary>
 	/// Shows the one screen and hides the other menu screens; the main menu shows the given part.
+	/// The main menu's own object stays active, since the transitions run as its coroutines.
 	/// </summary>
 	private IEnumerator ShowOnly(MonoBehaviour screen, GameObject mainMenuPart = null) {
-		foreach(MonoBehaviour other in new MonoBehaviour[] { mainMenu, deckEditor, store, optionsMenu, debrief }) {
-			if(other != null) other.gameObject.SetActive(other == screen || (other == mainMenu && mainMenuPart != null));
+		foreach(MonoBehaviour other in new MonoBehaviour[] { deckEditor, store, optionsMenu, debrief }) {
+			if(other != null) other.gameObject.SetActive(other == screen);
 		}
-		if(mainMenuPart != null) {
+		if(mainMenu != null) {
 			mainMenu.commanderMenuGO.SetActiveRecursively(mainMenuPart == mainMenu.commanderMenuGO);
 			mainMenu.confirmMenuGO.SetActiveRecursively(mainMenuPart == mainMenu.confirmMenuGO);
 		}
@@ -90,8 +92,24 @@ public class TransitionManager : MonoBehaviour {
 
 	public IEnumerator AnimateToMainMenu() {
 		LogMgr.S.Debugg("TransitionManager - AnimateToMainMenu");
-		yield return StartCoroutine(ShowOnly(mainMenu, mainMenu.commanderMenuGO));
+		// Show turns on every part of the main menu; ShowOnly then keeps the commander menu.
 		mainMenu.Show();
+		yield return StartCoroutine(ShowOnly(mainMenu, mainMenu.commanderMenuGO));
+	}
+
+	/// <summary>
+	/// The store's main menu button: its closing tween ends here.
+	/// </summary>
+	public void MenuStartSequence() {
+		StartCoroutine(AnimateToMainMenu());
+	}
+
+	/// <summary>
+	/// The store's club button: the main menu with the club splash.
+	/// </summary>
+	public void FunClubStartSequence() {
+		MenuStartSequence();
+		MenuScreen.Instance.ConfigureSplashObject();
 	}
 
 	public void DebriefToLevelSelect() {
