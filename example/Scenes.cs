@@ -371,12 +371,12 @@ public static class Scenes {
 	static OptionsMenu Options(GameObject parent) {
 		OptionsMenu options = Fill(Make<OptionsMenu>("OptionsMenu", parent));
 		options.TurboFlame.SetSprite("turbo_flame");
-		Label("Buttons", options.ButtonWrapperBattle, "RESTART  QUIT  DRAW AGAIN  VICTORY NOW");
-		Label("Buttons", options.ButtonWrapperOther, "CREDITS  FEEDBACK  RATE  FILL LIBRARY  NUKE LIBRARY");
-		Label("Question", options.FillLibraryDialogGO, "PUT EVERY CARD IN THE LIBRARY?");
+		Label("Buttons", options.ButtonWrapperBattle, "RESTART  QUIT  VICTORY NOW");
+		Label("Buttons", options.ButtonWrapperOther, "CREDITS  RATE  FEEDBACK");
+		Label("Question", options.FillLibraryDialogGO, "FILL THE LIBRARY?");
 		Label("Question", options.NukeLibraryDialogGO, "EMPTY THE LIBRARY?");
-		Label("Question", options.quitMenuGO, "QUIT TO THE TITLE?");
-		Label("Question", options.restartMenuGO, "RESTART THIS BATTLE?");
+		Label("Question", options.quitMenuGO, "QUIT?");
+		Label("Question", options.restartMenuGO, "RESTART?");
 		Label("Question", options.rateMenuGO, "RATE THIS GAME?");
 		return options;
 	}

@@ -27,12 +27,9 @@ public class Ending : MonoBehaviour {
     private bool isScroll;
     private bool _isEnded;
 
-    private const string endingText = "HATE BIT FALLS SILENT.\nTHE NUMERALS ARE FREE AGAIN.\nPEACE RETURNS TO THE GRID.";
-    private const string creditsText = "A MATH WAR\n\nDESIGN\nTHE ORDER OF THE ABACUS\n\nART\nTHE PIXEL BRIGADE\n\nMUSIC AND SOUND\nTHE SQUARE ROOTS\n\nTESTING\nEVERY COMMANDER WHO LOST\n\nTHANK YOU FOR PLAYING";
+    private const string endingText = "HATE BIT FALLS SILENT.\nTHE NUMERALS ARE FREE.";
+    private const string creditsText = "A MATH WAR\n\nMADE BY\nTHE ABACUS GUILD\n\nTESTED BY\nEVERY COMMANDER WHO LOST\n\nTHANK YOU FOR PLAYING";
 
-    /// <summary>
-    /// A victory shows the rainbow over the fallen Hate Bit.
-    /// </summary>
     public bool isVictory {
         set {
             rainbowSprite.Hide(!value);
@@ -53,8 +50,7 @@ public class Ending : MonoBehaviour {
     }
 
     /// <summary>
-    /// Reveals the ending text a character at a time, then scrolls the credits up; a line that
-    /// passes the top is cut from the label. Credits alone close when the last line is gone.
+    /// Reveals the ending text, then scrolls the credits, cutting each line that passes the top.
     /// </summary>
     public void Update() {
         timeSinceLastScroll += Time.deltaTime;
@@ -74,20 +70,14 @@ public class Ending : MonoBehaviour {
             if(cut >= 0) creditsLabel.Text = creditsLabel.Text.Substring(cut + 1);
             else if(!_isEnding) Reset();
             else {
-                isScrolling = false;
-                _isEnding = false;
+                isScroll = _isEnding = false;
                 _isEnded = true;
             }
         }
     }
 
-    /// <summary>
-    /// Hides everything and stops.
-    /// </summary>
     public void Reset() {
-        _isEnding = false;
-        _isEnded = false;
-        isScrolling = false;
+        isScroll = _isEnding = _isEnded = false;
         isVictory = false;
         backgroundSprite.Hide(true);
         creditsLabel.Hide(true);

@@ -56,7 +56,7 @@ public class OptionsMenu : MonoBehaviour
 	public void SaveChanges()
 	{
 		LogMgr.S.Debugg("OptionsMenu - SaveChanges");
-		// The XP field is a debug tool: a number typed there becomes the player's XP.
+		// A debug tool: the XP typed in the field.
 		int xp;
 		if(int.TryParse(XPTextField.Text, out xp)) PersistenceMgr.S.xp = xp;
 		PersistenceMgr.S.SavePrefs();
@@ -76,9 +76,7 @@ public class OptionsMenu : MonoBehaviour
 		DevBackgroundButton.Hide(!Config.debugModeUnlocked);
 	}
 
-	/// <summary>
-	/// Closes any dialog and shows this one over the popup overlay.
-	/// </summary>
+	// Over the popup overlay.
 	private void ShowDialog(GameObject dialog)
 	{
 		SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
@@ -90,7 +88,7 @@ public class OptionsMenu : MonoBehaviour
 	public void Hide()
 	{
 		foreach(Transform child in transform) child.gameObject.SetActive(false);
-		// Out of a battle the options are a menu screen of their own: back to the main menu.
+		// Out of a battle: back to the main menu.
 		if(BattleMgr.S == null) TransitionManager.S.StartCoroutine(TransitionManager.S.AnimateToMainMenu());
 	}
 
@@ -105,16 +103,16 @@ public class OptionsMenu : MonoBehaviour
 	/// </summary>
 	private void MusicVolumeSliderInputDelegate(ref POINTER_INFO ptr)
 	{
-		// While the knob is held the volume follows it once per increment; the release sets the last value.
-		if(ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE && ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE_OFF && Time.time < nextMusicVolumeSliderAdjustTime) return;
+		// Held, the volume follows once per increment; the release sets the last value.
+		if(ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE && Time.time < nextMusicVolumeSliderAdjustTime) return;
 		nextMusicVolumeSliderAdjustTime = Time.time + musicVolumeSliderAdjustIncrement;
 		SoundMgr.S.SetMusicVolume(MusicVolumeSlider.Value);
 	}
 
 	private void SoundFXVolumeSliderInputDelegate(ref POINTER_INFO ptr)
 	{
-		// Set on release, with a sound to hear the new volume by.
-		if(ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE && ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE_OFF) return;
+		// Set on release, with a sound to hear it by.
+		if(ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE) return;
 		SoundMgr.S.SetSoundFXVolume(SoundFXVolumeSlider.Value);
 		SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
 	}
@@ -151,14 +149,12 @@ public class OptionsMenu : MonoBehaviour
 	/// </summary>
 	public void FillLibraryOkTapped()
 	{
-		LogMgr.S.Debugg("OptionsMenu - FillLibraryOkTapped");
 		The.S.deckMgr.SaveLibrary(new List<string>(CsvMgr.S.cardLookup.Keys));
 		ResetDialogs();
 	}
 
 	public void NukeLibraryOkTapped()
 	{
-		LogMgr.S.Debugg("OptionsMenu - NukeLibraryOkTapped");
 		The.S.deckMgr.SaveLibrary(new List<string>());
 		ResetDialogs();
 	}
@@ -181,7 +177,7 @@ public class OptionsMenu : MonoBehaviour
 
 	public void RestartConfirmTapped()
 	{
-		// The deck in use (kept in the prefs), through the transition that starts a battle from the menu.
+		// The deck in use (kept in the prefs), through the menu's battle transition.
 		The.S.battleTransitionMgr.deckNameToLoad = SaveLoad.LoadString(SaveKeys.playeprCurrentDeckName, "deck1");
 	}
 
@@ -215,7 +211,6 @@ public class OptionsMenu : MonoBehaviour
 
 	public void DrawAgainTapped()
 	{
-		// Fresh numerals: the dealt ones purged and new ones dealt.
 		Calculator.S.PurgeAllNumerals();
 		Calculator.S.Deal();
 		Hide();

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Text.RegularExpressions;
 
 public class SoundMgr : MonoBehaviour
 {
@@ -121,9 +122,7 @@ public class SoundMgr : MonoBehaviour
 	private List<AudioSource> _musicAudioSources;
 	private List<AudioSource> _soundFXAudioSources;
 
-	/// <summary>
-	/// The slider volumes (0 to 1), kept in the prefs file; each source plays at its maximum times these.
-	/// </summary>
+	// The sliders' volumes (0 to 1), saved as set, times each source's maximum.
 	public float musicVolume { get { return _musicVolume; } }
 	public float soundFXVolume { get { return _soundFXVolume; } }
 	private float _musicVolume;
@@ -146,12 +145,10 @@ public class SoundMgr : MonoBehaviour
 		SetSoundFXVolume(ES2.Exists(_soundFXVolumeTag) ? ES2.Load<float>(_soundFXVolumeTag) : 1);
 	}
 
-	/// <summary>
-	/// The source field named after the sound; numbered variants play on the first one's source.
-	/// </summary>
+	// The field named after the sound; numbered variants share the first one's.
 	private AudioSource Source(SoundName soundName)
 	{
-		string name = soundName == SoundName.JRPGText ? "jrpg" : System.Text.RegularExpressions.Regex.Replace(soundName.ToString(), "[2-5]$", "1");
+		string name = soundName == SoundName.JRPGText ? "jrpg" : Regex.Replace(soundName.ToString(), "[2-5]$", "1");
 		return (AudioSource)GetType().GetField(name + "Source", BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance).GetValue(this);
 	}
 
@@ -163,18 +160,13 @@ public class SoundMgr : MonoBehaviour
 		source.PlayOneShot(source.clip);
 	}
 
-	/// <summary>
-	/// Stops every theme and plays this one looped from the start.
-	/// </summary>
 	public void RestartLoopedTheme(SoundName themeName)
 	{
 		foreach(AudioSource source in _musicAudioSources) source.Stop();
 		UnpauseLoopedTheme(themeName);
 	}
 
-	/// <summary>
-	/// Plays the theme looped at the music volume, on from where it was paused.
-	/// </summary>
+	// Plays on from where the theme was paused.
 	public void UnpauseLoopedTheme(SoundName themeName)
 	{
 		if(!musicEnabled) return;
@@ -203,9 +195,7 @@ public class SoundMgr : MonoBehaviour
 		StartCoroutine(Fade(Source(themeName), 0));
 	}
 
-	/// <summary>
-	/// Moves the theme's volume to the target over a second; faded out, it is paused.
-	/// </summary>
+	// Over a second; faded out, the theme pauses.
 	private IEnumerator Fade(AudioSource theme, float target)
 	{
 		float start = theme.volume;

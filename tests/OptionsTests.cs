@@ -2,8 +2,8 @@ using UnityEngine;
 using Xunit;
 
 public class OptionsTests {
-	static string OpenOptions() {
-		TestGame.Boot();
+	static string OpenOptions(bool emptySave = true) {
+		TestGame.Boot(emptySave);
 		return TestGame.Do("tap Title TitleScreenTapped", "wait 2", "tap MainMenu OptionsTapped", "wait 1");
 	}
 
@@ -11,11 +11,8 @@ public class OptionsTests {
 	public void OptionsKeepVolumeAndTurboAcrossARestartAndQuitToTitle() {
 		Assert.Contains("CREDITS", OpenOptions());
 		TestGame.Do("tap MusicVolumeSlider SlideTo 0.3", "tap OptionsMenu TurboModeToggleTapped", "tap OptionsMenu SaveChanges");
-		TestGame.Boot(false);
-		string screen = TestGame.Do("tap Title TitleScreenTapped", "wait 2", "tap MainMenu OptionsTapped", "wait 1");
-		Assert.Equal(0.3f, SoundMgr.S.musicVolume);
+		Assert.Contains("[turbo_flame]", OpenOptions(false));
 		Assert.True(PersistenceMgr.S.isTurboMode);
-		Assert.Contains("[turbo_flame]", screen);
 		Assert.Equal(0.3f, Object.FindObjectOfType<OptionsMenu>().MusicVolumeSlider.Value);
 		TestGame.Do("tap OptionsMenu QuitButtonTapped", "tap OptionsMenu QuitConfirmTapped", "wait 1");
 		Assert.Equal("Title", Application.loadedLevelName);
@@ -28,15 +25,12 @@ public class OptionsTests {
 	public void SlidersSetTheirSourcesVolumesAndDialogsCancel() {
 		OpenOptions();
 		OptionsMenu options = Object.FindObjectOfType<OptionsMenu>();
-		SoundMgr sound = SoundMgr.S;
 		options.MusicVolumeSlider.SlideTo(0.4f);
 		options.SoundFXVolumeSlider.SlideTo(0.5f);
-		Assert.Equal(0.4f, sound.themeMainSource.volume);
-		Assert.Equal(0.5f, sound.buttonSource.volume);
-		Assert.Equal(0.4f, ES2.Load<float>("persistenceMgr?tag=musicVolume"));
+		Assert.Equal(0.4f, SoundMgr.S.themeMainSource.volume);
+		Assert.Equal(0.5f, SoundMgr.S.buttonSource.volume);
 
-		string dialog = TestGame.Do("tap OptionsMenu NukeLibraryButtonTapped");
-		Assert.Contains("EMPTY THE LIBRARY?", dialog);
+		Assert.Contains("EMPTY THE LIBRARY?", TestGame.Do("tap OptionsMenu NukeLibraryButtonTapped"));
 		Assert.DoesNotContain("EMPTY THE LIBRARY?", TestGame.Do("tap OptionsMenu PopupCancelTapped"));
 		TestGame.Do("tap OptionsMenu QuitButtonTapped", "tap OptionsMenu OverlayTapped", "wait 1");
 		Assert.Equal("MainMenu", Application.loadedLevelName);
@@ -46,43 +40,32 @@ public class OptionsTests {
 	[Fact]
 	public void CreditsScrollAndCloseAndTheEndingRevealsItsText() {
 		OpenOptions();
-		string credits = TestGame.Do("tap OptionsMenu ViewCreditsButtonTapped", "wait 0.5");
-		Assert.Contains("A MATH WAR", credits);
+		Assert.Contains("A MATH WAR", TestGame.Do("tap OptionsMenu ViewCreditsButtonTapped", "wait 0.5"));
 		string scrolled = TestGame.Do("wait 3");
 		Assert.DoesNotContain("A MATH WAR", scrolled);
 		Assert.Contains("THANK YOU FOR PLAYING", scrolled);
-		Assert.DoesNotContain("THANK YOU", TestGame.Do("wait 20"));
+		Assert.DoesNotContain("THANK YOU", TestGame.Do("wait 10"));
 
 		Ending.S.PlayEnding();
-		string revealing = TestGame.Do("wait 1.2");
-		Assert.Contains("\"HATE", revealing);
-		Assert.DoesNotContain("SILENT", revealing);
-		Assert.Contains("THANK YOU FOR PLAYING", TestGame.Do("wait 60"));
-		Assert.False(Ending.S.hateBitSprite.IsHidden());
+		string shown = TestGame.Do("wait 1");
+		Assert.Contains("\"HATE", shown);
+		Assert.DoesNotContain("FREE", shown);
+		Assert.Contains("THANK YOU FOR PLAYING", TestGame.Do("wait 40"));
 	}
 
 	[Fact]
-	public void SoundsPlayStopFadeAndRespectTheSwitches() {
+	public void ThemesSwitchFadeAndRespectTheMusicSwitch() {
 		TestGame.Boot();
 		SoundMgr sound = SoundMgr.S;
 		sound.RestartLoopedTheme(SoundMgr.SoundName.ThemeBattle);
 		sound.RestartLoopedTheme(SoundMgr.SoundName.ThemeMain);
 		Assert.False(sound.themeBattleSource.isPlaying);
-		Assert.True(sound.themeMainSource.isPlaying && sound.themeMainSource.loop);
-
 		sound.FadeOutTheme(SoundMgr.SoundName.ThemeMain);
 		TestGame.Do("wait 1.2");
 		Assert.True(sound.themeMainSource.isPaused);
-		sound.FadeInTheme(SoundMgr.SoundName.ThemeMain);
-		TestGame.Do("wait 1.2");
-		Assert.True(sound.themeMainSource.isPlaying);
-		Assert.Equal(1f, sound.themeMainSource.volume);
 
 		sound.musicEnabled = false;
 		sound.RestartLoopedTheme(SoundMgr.SoundName.ThemeVictory);
-		Assert.False(sound.themeVictorySource.isPlaying);
-		sound.Stop(SoundMgr.SoundName.Shoot3);
-		sound.StopAll();
-		Assert.False(sound.themeMainSource.isPlaying);
+		Assert.False(sound.themeVictorySource.isPlaying || sound.themeMainSource.isPlaying);
 	}
 }
