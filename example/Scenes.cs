@@ -226,7 +226,8 @@ public static class Scenes {
 		transitions.mainMenu = mainMenu;
 		transitions.deckEditor = deckEditor;
 		transitions.store = StoreScreen(menus);
-		transitions.optionsMenu = Fill(Make<OptionsMenu>("OptionsMenu", menus));
+		transitions.optionsMenu = Options(menus);
+		Fill(Make<Ending>("Ending"));
 	}
 
 	static void Battle() {
@@ -303,10 +304,10 @@ public static class Scenes {
 		GameObject expanded = Obj("ExpandedCard");
 		CombatCardParts(Obj("Card", expanded));
 		Fill(expanded.AddComponent<CombatCardExpanded>());
-		Fill(Make<Overlay>("Overlay"));
+		Fill(Make<Overlay>("Overlay")).gameObject.AddComponent<BTButton>();
 		Make<TapToContinue>("TapToContinue").gameObject.AddComponent<TouchableSpriteAnimation>();
 		Make<tk2dSpriteAnimator>("Mark", GameObject.Find("TapToContinue"));
-		Fill(Make<OptionsMenu>("OptionsMenu"));
+		Options(null);
 		Fill(Make<Ending>("Ending"));
 	}
 
@@ -365,5 +366,21 @@ public static class Scenes {
 		land.SetSprite("land");
 		land.transform.localPosition = new Vector3(0, -300, 0);
 		Make<PackedSprite>("Starfield", hub).SetSprite("starfield");
+	}
+
+	/// <summary>
+	/// The options screen: its button sets and dialogs carry their texts, the turbo flame its sprite.
+	/// </summary>
+	static OptionsMenu Options(GameObject parent) {
+		OptionsMenu options = Fill(Make<OptionsMenu>("OptionsMenu", parent));
+		options.TurboFlame.SetSprite("turbo_flame");
+		Label("Buttons", options.ButtonWrapperBattle, "RESTART  QUIT  VICTORY NOW");
+		Label("Buttons", options.ButtonWrapperOther, "CREDITS  RATE  FEEDBACK");
+		Label("Question", options.FillLibraryDialogGO, "FILL THE LIBRARY?");
+		Label("Question", options.NukeLibraryDialogGO, "EMPTY THE LIBRARY?");
+		Label("Question", options.quitMenuGO, "QUIT?");
+		Label("Question", options.restartMenuGO, "RESTART?");
+		Label("Question", options.rateMenuGO, "RATE THIS GAME?");
+		return options;
 	}
 }
