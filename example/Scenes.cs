@@ -108,6 +108,7 @@ public static class Scenes {
 		Engine.MakePrefab("TubeSeal", go => go.AddComponent<PackedSprite>().SetSprite("tube_seal"));
 		Engine.MakePrefab("NumeralListItem", go => Fill(go.AddComponent<NumeralCardListItem>()));
 		Engine.MakePrefab("NumeralCard", go => go.AddComponent<PackedSprite>());
+		Engine.MakePrefab("CombatCardListItem", go => { go.AddComponent<UIListItemContainer>(); Fill(go.AddComponent<CombatCardListItem>()); });
 	}
 
 	/// <summary>
@@ -213,7 +214,9 @@ public static class Scenes {
 		DeckEditor deckEditor = Make<DeckEditor>("DeckEditor", menus);
 		deckEditor.numeralListItemPrefab = (GameObject)Engine.prefabs["NumeralListItem"];
 		deckEditor.numeralCardPrefab = (GameObject)Engine.prefabs["NumeralCard"];
+		DeckEditorParts(deckEditor);
 		Fill(deckEditor, 3);
+		for(int i = 0; i < 3; i++) deckEditor.overviewSprites[i].SetSprite("deck_editor_overview_" + (i + 1));
 		TransitionManager transitions = TransitionManager.FindObjectOfType<TransitionManager>();
 		transitions.mainMenu = mainMenu;
 		transitions.deckEditor = deckEditor;
@@ -305,5 +308,24 @@ public static class Scenes {
 		Hub();
 		Stage();
 		Fill(Make<Ending>("Ending"));
+	}
+
+	// The deck editor's lists, sort indicators and popups, named for the typed commands.
+	static void DeckEditorParts(DeckEditor deckEditor) {
+		GameObject go = deckEditor.gameObject;
+		deckEditor.combatCardListsContainerGO = Obj("CardLists", go);
+		deckEditor.combatCardLibraryScrollList = Make<UIScrollList>("Library", deckEditor.combatCardListsContainerGO);
+		deckEditor.combatCardDeckScrollList = Make<UIScrollList>("Deck", deckEditor.combatCardListsContainerGO);
+		deckEditor.numberEditorContainer = Obj("NumberEditor", go);
+		deckEditor.numeralLibraryScrollList = Make<UIScrollList>("NumeralLibrary", deckEditor.numberEditorContainer);
+		deckEditor.numeralDeckScrollList = Make<UIScrollList>("NumeralDeck", deckEditor.numberEditorContainer);
+		deckEditor.sortIndicatorDutyGO = Label("SortDuty", go, "SORT: DUTY").gameObject;
+		deckEditor.sortIndicatorTypeGO = Label("SortType", go, "SORT: TYPE").gameObject;
+		deckEditor.sortIndicatorAlphaGO = Label("SortAlpha", go, "SORT: A-Z").gameObject;
+		deckEditor.sortIndicatorCostGO = Label("SortCost", go, "SORT: COST").gameObject;
+		deckEditor.saveDeckPopupContainer = Label("SavePopup", go, "SAVE THIS DECK?").gameObject;
+		deckEditor.loadDeckPopupContainer = Label("LoadPopup", go, "LOAD DECK 1, 2 OR 3?").gameObject;
+		deckEditor.loadChosenDeckPopupContainer = Obj("LoadChosenPopup", go);
+		deckEditor.loadChosenDeckLabel = Make<SpriteText>("Label", deckEditor.loadChosenDeckPopupContainer);
 	}
 }

@@ -58,9 +58,20 @@ public class CombatCardListItem : MonoBehaviour {
 
 	public void Show() {
 
-		if (_cardShell != null) return;
+		// The shell lives while the row is within a screen width of the list's view.
+		this._leftThreshold = -Screen.width;
+		this._rightThreshold = 2 * Screen.width;
+
+		if (_cardShell != null || this.transform.localPosition.x < this._leftThreshold || this.transform.localPosition.x > this._rightThreshold) return;
 
 		this._cardShell = ComponentMethods.Spawn<CombatCard>("CombatCardClosed");
+		this._cardShell.name = "Card";
+		this._cardShell.transform.parent = this.transform;
+		this._cardShell.card = CsvMgr.S.cardLookup[this._cardName];
+		this._cardShell.deckEditor = true;
+		this._cardShell.RedrawCard(this._cardShell.card);
+		// A tap raises the shell's deck editor tap event.
+		this._cardShell.GetComponent<PackedSprite>().AddInputDelegate(this._cardShell.InputDelegate);
 	}
 
 	public void Hide() {

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Holds the card library and numeral library in memory and persists them and decks through Easy
@@ -71,6 +72,30 @@ public class DeckManager : MonoBehaviour {
   private Dictionary<string, int> _libraryNumeralDict;
   private SortedDictionary<int, int> _libraryNumeralIntDict;
 
+  /// <summary>
+  /// Fills the lists and dictionaries from the saved library, or on a fresh save from the deck
+  /// table's rows of the three decks (not the decks as saved) and the player's numerals.
+  /// </summary>
+  public void LoadLibrary() {
+    string tag = DeckEditor.S.libraryDeckEditorTag, numeralTag = DeckEditor.S.libraryDeckEditorNumeralTag;
+    string[] startingDecks = { DeckEditor.S.library1DeckEditorTag, DeckEditor.S.library2DeckEditorTag, DeckEditor.S.library3DeckEditorTag };
+    _libraryList = ES2.Exists(tag + "?tag=_count") ? new List<string>() : CsvMgr.S.decks.Cast<CsvDeck>().Where(row => startingDecks.Contains(row.deck_name)).SelectMany(row => Enumerable.Repeat(row.card, int.Parse(row.qty))).ToList();
+    _libraryNumeralList = ES2.Exists(numeralTag + "?tag=_count") ? new List<string>() : StartingNumerals();
+    for(int i = 0; ES2.Exists(tag + "?tag=_count") && i < ES2.Load<int>(tag + "?tag=_count"); i ++) _libraryList.Add(ES2.Load<string>(tag + "?tag=card-" + i));
+    for(int i = 0; ES2.Exists(numeralTag + "?tag=_count") && i < ES2.Load<int>(numeralTag + "?tag=_count"); i ++) _libraryNumeralList.Add(ES2.Load<string>(numeralTag + "?tag=numeral-" + i));
+    _libraryCardDict = _libraryList.GroupBy(name => CsvMgr.S.cardLookup[name]).ToDictionary(group => group.Key, group => group.Count());
+    _libraryDict = _libraryList.Distinct().ToDictionary(name => name, name => _libraryCardDict[CsvMgr.S.cardLookup[name]]);
+    _libraryNumeralDict = _libraryNumeralList.Distinct().ToDictionary(numeral => numeral, numeral => 1);
+    _libraryNumeralIntDict = new SortedDictionary<int, int>(_libraryNumeralDict.ToDictionary(pair => Convert.ToInt32(pair.Key), pair => 1));
+  }
+
+  /// <summary>
+  /// The player's numerals in the number table: a fresh library's, and a deck's until it is saved.
+  /// </summary>
+  public List<string> StartingNumerals() {
+    return CsvMgr.S.numbers.Cast<CsvNumber>().Where(row => row.commander == "Player").Select(row => row.number).ToList();
+  }
+
   public void SaveLibrary(List<string> cardNames) {
     StartCoroutine(SubSaveLibrary(cardNames));
   }
@@ -120,7 +145,7 @@ public class DeckManager : MonoBehaviour {
     _libraryList.Clear();
     _libraryDict.Clear();
     _libraryCardDict.Clear();
-    // The stored count is reset to 0 and not written again in this loop.
+    // The stored count grows with each card saved, so a load reads only the cards saved so far.
     ES2.Save<int>(0, DeckEditor.S.libraryDeckEditorTag + "?tag=_count");
     for(int i = 0; i < cardNames.Count; i ++) {
       _libraryList.Add(cardNames[i]);
@@ -134,6 +159,7 @@ public class DeckManager : MonoBehaviour {
       // Card's total.
       _libraryDict[cardNames[i]] = _libraryCardDict[CsvMgr.S.cardLookup[cardNames[i]]];
       ES2.Save(cardNames[i], DeckEditor.S.libraryDeckEditorTag + "?tag=card-" + i);
+      ES2.Save<int>(i + 1, DeckEditor.S.libraryDeckEditorTag + "?tag=_count");
       // Yielding after each save spreads the disk writes over frames.
       yield return null;
     }
@@ -151,18 +177,19 @@ public class DeckManager : MonoBehaviour {
       // recorded only once.
       if(!_libraryNumeralIntDict.ContainsKey(Convert.ToInt32(cardNames[i]))) _libraryNumeralIntDict[Convert.ToInt32(cardNames[i])] = 1;
       ES2.Save(cardNames[i], DeckEditor.S.libraryDeckEditorNumeralTag + "?tag=numeral-" + i);
+      ES2.Save<int>(i + 1, DeckEditor.S.libraryDeckEditorNumeralTag + "?tag=_count");
       yield return null;
     }
   }
 
   /// <summary>
-  /// Writes indexed entries only; entries beyond the new length from a longer earlier deck are left
-  /// in place.
+  /// Writes indexed entries, then drops the entries beyond the new length left by a longer earlier deck.
   /// </summary>
   private IEnumerator SubSaveDeck(List<string> cardNames, string deckName) {
     for(int i = 0; i < cardNames.Count; i ++) {
       ES2.Save(cardNames[i], deckName + "?tag=card-" + i);
       yield return null;
     }
+    for(int i = cardNames.Count; ES2.Exists(deckName + "?tag=card-" + i); i ++) ES2.Delete(deckName + "?tag=card-" + i);
   }
 }

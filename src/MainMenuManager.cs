@@ -104,7 +104,7 @@ public partial class MainMenuManager : MonoBehaviour {
   public void DeckEditorTapped() {
     SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
     Hide();
-    StartCoroutine(TransitionManager.S.AnimateMainMenuToDeckEditor());
+    TransitionManager.S.StartCoroutine(TransitionManager.S.AnimateMainMenuToDeckEditor());
   }
   
   public void OptionsTapped() {

@@ -25,9 +25,12 @@ public class NumeralCardListItem : MonoBehaviour
 	/// <summary>
 	/// Write-only. The quantity can also be given through HowMany.
 	/// </summary>
-	public int qty {set{}}
+	public int qty {set{ HowMany(value); }}
 	
 	public void HowMany(int howMany)
 	{
+		_qty = howMany;
+		PackedSprite[] stack = { emptyCard2, emptyCard3, emptyCard4, emptyCard5, emptyCard6, emptyCard7, emptyCard8 };
+		for (int i = 0; i < stack.Length; i++) stack[i].Hide(howMany < i + 2);
 	}
 }
