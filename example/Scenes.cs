@@ -293,8 +293,12 @@ public static class Scenes {
 		battle.laneSploder = Fill(Make<LaneSploder>("LaneSploder", battleGO));
 		battle.AI = Fill(Make<PlayerAI>("AI", battleGO));
 		battle.turnMgr = Make<TurnManager>("Turns", battleGO);
-		battle.tutorialMgr = Fill(Make<TutorialManager>("Tutorial", battleGO));
+		battle.tutorialMgr = Make<TutorialManager>("Tutorial", battleGO);
+		battle.tutorialMgr.gunnyAI = battle.AI;
+		Fill(battle.tutorialMgr);
 		battle.tactics = Fill(Make<Tactics>("Tactics", battleGO));
+		battle.yellowBubbleGO = Obj("YellowBubble", battleGO, false);
+		battle.yellowSpriteText = Make<SpriteText>("YellowSpeech", battle.yellowBubbleGO);
 		Fill(battle);
 
 		GameObject expanded = Obj("ExpandedCard");

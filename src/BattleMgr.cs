@@ -104,5 +104,7 @@ public class BattleMgr : MonoBehaviour {
         }
         CommanderYellow.avatar.SetCommander(GameMgr.S.opposingCommander);
         CommanderYellow.avatar.Portrait();
+        AI.Reset();
+        AI.StartCombat();
     }
 }

@@ -276,8 +276,27 @@ public partial class Battlefield : MonoBehaviour
 
 
 	#region Data Capture
+	/// <summary>
+	/// Per lane and team: the push cards standing there (pushers), the zones they push (their
+	/// attack added up) and the rearmost standing troop, the one the push moves up.
+	/// </summary>
 	void UpdatePushStats( ref Dictionary<LaneID, Dictionary<Team, int>> pushCounts, ref Dictionary<LaneID, Dictionary<Team, List<TroopSprite>>> pushers, ref Dictionary<LaneID, Dictionary<Team, TroopSprite>> rearPushers )
 	{
+		pushCounts = new Dictionary<LaneID, Dictionary<Team, int>>();
+		pushers = new Dictionary<LaneID, Dictionary<Team, List<TroopSprite>>>();
+		rearPushers = new Dictionary<LaneID, Dictionary<Team, TroopSprite>>();
+		foreach( LaneID laneID in _zones.Keys )
+		{
+			pushCounts[laneID] = new Dictionary<Team, int>();
+			pushers[laneID] = new Dictionary<Team, List<TroopSprite>>();
+			rearPushers[laneID] = new Dictionary<Team, TroopSprite>();
+			foreach( Team team in new[] { Team.Human, Team.Enemy } )
+			{
+				pushers[laneID][team] = _ownedTroops.FindAll( t => t.laneID == laneID && t.team == team && t.card.role == CardRole.PUSH_MOVE );
+				pushCounts[laneID][team] = pushers[laneID][team].Sum( t => t.attackPoints );
+				rearPushers[laneID][team] = _ownedTroops.Where( t => t.laneID == laneID && t.team == team && t.healthPoints > 0 ).OrderBy( t => team == Team.Human ? (int)t.zoneID : -(int)t.zoneID ).FirstOrDefault();
+			}
+		}
 	}
 	#endregion
 	
@@ -468,7 +487,8 @@ public partial class Battlefield : MonoBehaviour
 		_field.SetAll( GetFieldValuesIn( laneID, zoneID ), laneID, zoneID );
 
 		_cardThatWasUsed = card;
-		if( CardSuccessfullyUsedEvent != null ) CardSuccessfullyUsedEvent( card );
+		// The enemy pays its cards from its meta points, not from the calculator.
+		if( team == Team.Human && CardSuccessfullyUsedEvent != null ) CardSuccessfullyUsedEvent( card );
 	}
 
 
@@ -487,12 +507,129 @@ public partial class Battlefield : MonoBehaviour
 	{
 		LogMgr.S.Debugg( "Battlefield - processCard: " + card.cardName );
 	}
+	#endregion
 
 
+	#region Turn phases
+	/// <summary>
+	/// The current team's troops move one zone on, lane by lane.
+	/// </summary>
 	System.Collections.IEnumerator _advance()
 	{
-		yield return null;
+		Team team = BattleMgr.S.turnMgr.currentTeam;
+		foreach( LaneID laneID in _zones.Keys )
+		{
+			foreach( TroopSprite troop in _ownedTroops.FindAll( t => t.team == team && t.laneID == laneID && t.healthPoints > 0 ) ) _move( troop, 1 );
+			yield return new WaitForSeconds( 0.5f );
+		}
+		_recount();
 		if( AdvancementPhaseFinishedEvent != null ) AdvancementPhaseFinishedEvent();
+	}
+
+
+	/// <summary>
+	/// Each push card moves its team's rearmost troop in its lane on by its attack in zones, then
+	/// leaves the field.
+	/// </summary>
+	public System.Collections.IEnumerator Push()
+	{
+		Dictionary<LaneID, Dictionary<Team, int>> pushCounts = null;
+		Dictionary<LaneID, Dictionary<Team, List<TroopSprite>>> pushers = null;
+		Dictionary<LaneID, Dictionary<Team, TroopSprite>> rearPushers = null;
+		UpdatePushStats( ref pushCounts, ref pushers, ref rearPushers );
+		foreach( LaneID laneID in pushers.Keys )
+		{
+			foreach( Team team in pushers[laneID].Keys )
+			{
+				if( rearPushers[laneID][team] != null ) _move( rearPushers[laneID][team], pushCounts[laneID][team] );
+				foreach( TroopSprite pusher in pushers[laneID][team] )
+				{
+					_ownedTroops.Remove( pusher );
+					Destroy( pusher.gameObject );
+				}
+			}
+		}
+		_recount();
+		yield return new WaitForSeconds( 0.5f );
+	}
+
+
+	/// <summary>
+	/// Troops of both teams in one zone fight: each strikes the first enemy troop deployed into its
+	/// zone for its attack, all at once; the troops left without health are the casualties.
+	/// </summary>
+	public System.Collections.IEnumerator Fight()
+	{
+		_casualties.Clear();
+		Dictionary<TroopSprite, int> damage = new Dictionary<TroopSprite, int>();
+		foreach( LaneID laneID in _zones.Keys )
+		{
+			_validTargets[laneID] = _ownedTroops.FindAll( t => t.laneID == laneID && _engaged( t ) );
+			foreach( TroopSprite troop in _validTargets[laneID] )
+			{
+				TroopSprite target = _validTargets[laneID].Find( t => t.team != troop.team && t.zoneID == troop.zoneID );
+				damage[target] = ( damage.ContainsKey( target ) ? damage[target] : 0 ) + troop.attackPoints;
+			}
+		}
+		foreach( KeyValuePair<TroopSprite, int> hit in damage )
+		{
+			LogMgr.S.Debugg( "Battlefield - Fight: " + hit.Key.name + " takes " + hit.Value );
+			if( hit.Key.TakeDamage( hit.Value ) == false ) continue;
+			_casualties.Add( hit.Key );
+			_ownedTroops.Remove( hit.Key );
+			BattleMgr.S.turnMgr.DamageDialog( hit.Key.team );
+		}
+		_recount();
+		yield return new WaitForSeconds( 0.5f );
+	}
+
+
+	/// <summary>
+	/// A standing troop sharing its zone with a standing enemy troop.
+	/// </summary>
+	bool _engaged( TroopSprite troop )
+	{
+		return troop.healthPoints > 0 && _ownedTroops.Exists( t => t.team != troop.team && t.laneID == troop.laneID && t.zoneID == troop.zoneID && t.healthPoints > 0 );
+	}
+
+
+	/// <summary>
+	/// Moves a troop up to that many zones towards the other end of its lane (the player's from
+	/// Zero up, the enemy's from Five down); an engaged troop stays. Past the end, and from the
+	/// single tube zone, it hits the other commander for its attack and leaves the field, unless
+	/// the tube is sealed for its team.
+	/// </summary>
+	void _move( TroopSprite troop, int zones )
+	{
+		for( int i = 0; i < zones && _engaged( troop ) == false; i++ )
+		{
+			int next = (int)troop.zoneID + ( troop.team == Team.Human ? 1 : -1 );
+			if( troop.laneID == LaneID.Tube || next < 0 || next > (int)ZoneID.Five )
+			{
+				if( troop.laneID == LaneID.Tube && tubeSeals[troop.team].Count > 0 ) return;
+				LogMgr.S.Debugg( "Battlefield - _move: " + troop.name + " hits the commander for " + troop.attackPoints );
+				_ownedTroops.Remove( troop );
+				( troop.team == Team.Human ? BattleMgr.S.CommanderYellow : BattleMgr.S.CommanderBlue ).TakeDamage( troop.attackPoints );
+				Destroy( troop.gameObject );
+				return;
+			}
+			troop.zoneID = (ZoneID)next;
+			troop.zoneGO = _zones[troop.laneID][troop.zoneID].gameObject;
+			Vector3 localPosition = Vector3.zero;
+			_slotTroop( troop, ref localPosition );
+			troop.transform.localPosition = localPosition;
+			troop.UpdateLabel();
+		}
+	}
+
+
+	/// <summary>
+	/// Brings our copy of the field up to the troops standing now.
+	/// </summary>
+	void _recount()
+	{
+		foreach( Dictionary<ZoneID, Zone> lane in _zones.Values )
+			foreach( Zone zone in lane.Values ) _field.SetAll( GetFieldValuesIn( zone.laneID, zone.zoneID ), zone.laneID, zone.zoneID );
 	}
 	#endregion
 }

@@ -90,6 +90,24 @@ public class Commander : MonoBehaviour {
 		this.currentHp += hpToAdd;
 	}
 
+	/// <summary>
+	/// Lowers the hit points, not below zero; the enemy commander speaks of it once a turn, or at
+	/// zero of the battle's end, and CommanderDeathEvent is raised.
+	/// </summary>
+	public void TakeDamage(int damage) {
+
+		this.isTakingDamage = true;
+		this.currentHp = Mathf.Max(0, this.currentHp - damage);
+		this.UpdateHpText();
+		this.isTakingDamage = false;
+		if (this.currentHp > 0) {
+			BattleMgr.S.turnMgr.DamageDialog(this.team);
+			return;
+		}
+		The.S.speechMgr.Speak(this.team == Team.Enemy ? "player_victory" : "player_defeat", false);
+		if (CommanderDeathEvent != null) CommanderDeathEvent(this);
+	}
+
 	public void StartIncrementingHp() {
 
 		this.StartCoroutine(this.IncrementHpCoroutine());

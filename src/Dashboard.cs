@@ -44,12 +44,17 @@ public class Dashboard : MonoBehaviour {
 	}
 	
 	public void OptionTapped() {
+		FindObjectOfType<OptionsMenu>().Refresh();
 	}
 
 	/// <summary>
 	/// Listeners are notified before the terrain scene starts loading.
+	/// The player's deployment ends: the speech goes and the buttons wait for the next turn.
 	/// </summary>
 	public void FightTapped() {
+
+		this.DisableAll();
+		The.S.speechMgr.HideAllSpeech();
 
 		if (_fightButtonTappedEvent != null)
 			_fightButtonTappedEvent();

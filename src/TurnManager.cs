@@ -62,6 +62,16 @@ public class TurnManager : MonoBehaviour {
 	public void Awake() {
 	}
 
+	public void OnEnable() {
+		Dashboard.FightButtonTappedEvent += BeginPushingPhase;
+		Battlefield.AdvancementPhaseFinishedEvent += AdvancementPhaseFinishedEventHandler;
+	}
+
+	public void OnDisable() {
+		Dashboard.FightButtonTappedEvent -= BeginPushingPhase;
+		Battlefield.AdvancementPhaseFinishedEvent -= AdvancementPhaseFinishedEventHandler;
+	}
+
 	/// <summary>
 	/// Reset this instance.
 	/// The first turn: the player deploys, no turn counted yet.
@@ -142,11 +152,54 @@ public class TurnManager : MonoBehaviour {
 	/// Kicks off the Advancement->Pushing phases.
 	/// </summary>
 	public void BeginPushingPhase() {
+		LogMgr.S.Debugg("TurnManager - BeginPushingPhase: " + _currentTeam);
+		_phase = Phase.Advancement;
+		BattleMgr.S.battlefield.EndCombatContinueTapped();
+	}
+
+	/// <summary>
+	/// Pushing, then combat, then the other team's turn; a battle whose commander has fallen hands
+	/// no turn on.
+	/// </summary>
+	public void AdvancementPhaseFinishedEventHandler() {
+		StartCoroutine(_pushAndFight());
+	}
+
+	System.Collections.IEnumerator _pushAndFight() {
+		_phase = Phase.Pushing;
+		yield return StartCoroutine(BattleMgr.S.battlefield.Push());
+		_phase = Phase.Combat;
+		yield return StartCoroutine(BattleMgr.S.battlefield.Fight());
+		if(BattleMgr.S.CommanderBlue.currentHp > 0 && BattleMgr.S.CommanderYellow.currentHp > 0) EndCombatPhase();
+	}
+
+	/// <summary>
+	/// The enemy commander speaks once a turn for each team that takes damage (a troop killed or
+	/// its commander hit): "damage_taken" for its own team, "damage_dealt" for the player's.
+	/// </summary>
+	public void DamageDialog(Team team) {
+		if(team == Team.Enemy ? _yellowDamageDialogThisTurn : _blueDamageDialogThisTurn) return;
+		if(team == Team.Enemy) _yellowDamageDialogThisTurn = true; else _blueDamageDialogThisTurn = true;
+		The.S.speechMgr.Speak(team == Team.Enemy ? "damage_taken" : "damage_dealt");
 	}
 
 	/// <summary>
 	/// Ends the combat phase
+	/// Counts the turn and hands the next one to the other team; the player's turn starts with both
+	/// hands dealt again and the dashboard usable.
 	/// </summary>
 	public void EndCombatPhase() {
+		currentTurnCounts[(int)_currentTeam]++;
+		_currentTeam = _currentTeam == Team.Human ? Team.Enemy : Team.Human;
+		_phase = Phase.Deployment;
+		_yellowDamageDialogThisTurn = false;
+		_blueDamageDialogThisTurn = false;
+		LogMgr.S.Debugg("TurnManager - EndCombatPhase: " + _currentTeam + " turn " + (currentTurnCounts[(int)_currentTeam] + 1));
+		if(_currentTeam == Team.Human) {
+			BattleMgr.S.cardHand.Reset();
+			BattleMgr.S.cardPileMgr.FinishLoadingYellowDeck();
+			BattleMgr.S.dashboard.Reset();
+		}
+		if(TurnStartedEvent != null) TurnStartedEvent();
 	}
 }
