@@ -156,6 +156,7 @@ public partial class CardHand : MonoBehaviour
 
 	public void DiscardAll()
 	{
+		StartCoroutine( _discardAll() );
 	}
 	
 	

@@ -28,6 +28,7 @@ public class TurnTests {
 		Assert.Matches("Enemy [^/]+/label: \"[^\"]+ Hallway (Four|Three)\"", screen);
 		Assert.Equal(Team.Human, BattleMgr.S.turnMgr.currentTeam);
 		Assert.Equal(6, BattleMgr.S.cardPileMgr.discardPiles[Team.Human].Count);
+		Assert.Equal(6, System.Text.RegularExpressions.Regex.Matches(screen, "CardHand/\\w+/cardNameText").Count);
 		Assert.Matches("YellowBubble/YellowSpeech: \"[^\"]+\"", screen);
 	}
 
