@@ -717,6 +717,8 @@ public partial class Calculator : MonoBehaviour
 
 	public void TurnStartedEventHandler()
 	{
+		// The numerals are the player's: they are dealt again when the player's turn starts.
+		if( BattleMgr.S.turnMgr.currentTeam != Team.Human ) return;
 		isCalculord = false;
 		isDoubleCalculord = false;
 		numeralsUsedThisTurn = 0;
