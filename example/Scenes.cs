@@ -307,12 +307,20 @@ public static class Scenes {
 		Fill(Make<Ending>("Ending"));
 	}
 
+	/// <summary>
+	/// The main menu with the debrief shown over it: its loot and level-up texts, a slot per medal.
+	/// </summary>
 	static void Debrief() {
-		Hub();
-		Stage();
+		MainMenu();
 		DebriefMgr debrief = Make<DebriefMgr>("Debrief");
 		debrief.numberCardPrefab = (GameObject)Engine.prefabs["NumeralCard"];
-		Fill(debrief, 3);
+		debrief.lootGO = Label("Loot", debrief.gameObject, "").gameObject;
+		debrief.levelUpGO = Obj("LevelUp", debrief.gameObject);
+		debrief.levelUpNewLevelText = Make<SpriteText>("NewLevel", debrief.levelUpGO);
+		debrief.levelUpLootText = Make<SpriteText>("LevelUpLoot", debrief.levelUpGO);
+		Label("Buttons", debrief.gameObject, "LEVEL SELECT  DECK EDITOR  FUN CLUB");
+		Fill(debrief, 14);
+		TransitionManager.FindObjectOfType<TransitionManager>().debrief = debrief;
 	}
 
 	static void EndingScene() {

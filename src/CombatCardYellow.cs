@@ -47,10 +47,19 @@ public class CombatCardYellow : MonoBehaviour {
 		this._card = card;
 	}
 
+	/// <summary>
+	/// A unit card leaving the hand is a cleared unit.
+	/// </summary>
 	public void Recycle() {
 
+		if (this._card != null && this._card.role == CardRole.UNIT && ClearedUnitEvent != null) ClearedUnitEvent();
 		this.card = null;
 		this.gameObject.SetActive(false);
 		this.isGimmick = false;
+	}
+
+	public void Tapped() {
+
+		if (TappedYellowCombatCardEvent != null) TappedYellowCombatCardEvent(this);
 	}
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 public partial class DebriefMgr : MonoBehaviour {
   private static DebriefMgr _thisInstance;
@@ -99,6 +100,45 @@ public partial class DebriefMgr : MonoBehaviour {
     } else {
       enemyAvatar.UpdateWithCommander(GameMgr.S.opposingCommander.ToString());
     }
+  }
+
+  /// <summary>
+  /// Shows the battle just ended: the result, its medals, points and XP, and a victory's loot,
+  /// which goes into the library; then an interstitial and, after a moment, any level-up.
+  /// </summary>
+  public System.Collections.IEnumerator Start() {
+    Reset();
+    _isVictory = GameMgr.S.isPlayerVictory;
+    LogMgr.S.Debugg("DebriefMgr - Start. Victory?:" + _isVictory);
+    backgroundSprite.SetSprite(_isVictory ? "VICTORY" : "DEFEAT");
+    if(_isVictory) enemyAvatar.Defeated();
+    List<string> medals = MedalMgr.S.medalsAwardedThisBattle.Distinct().ToList();
+    for(int i = 0; i < medalSprites.Count; i++) {
+      medalSprites[i].Hide(i >= medals.Count);
+      medalTexts[i].Hide(i >= medals.Count);
+      if(i >= medals.Count) continue;
+      medalSprites[i].SetSprite(medals[i]);
+      medalTexts[i].Text = medals[i].Replace('_', ' ').ToUpper();
+    }
+    combatPointsText.Text = "COMBAT POINTS: " + ScoreManager.S.currentScore;
+    victoryPointsText.Text = "VICTORY POINTS: " + ScoreManager.S.victoryPoints;
+    finalScoreLeftText.Text = "FINAL SCORE: " + (ScoreManager.S.currentScore + ScoreManager.S.victoryPoints);
+    finalScoreRightText.Text = "XP +" + XPManager.S.xpAdded + "  TOTAL XP: " + PersistenceMgr.S.xp;
+    if(_isVictory) {
+      // The enemy drops one card of its deck.
+      List<string> enemyDeck = The.S.deckMgr.LoadDeck(CsvMgr.S.commanderDict[GameMgr.S.opposingCommander].name);
+      _droppedCardNames.Add(enemyDeck[Random.Range(0, enemyDeck.Count)]);
+      lootGO.GetComponent<SpriteText>().Text = "LOOT: " + string.Join(", ", _droppedCardNames.ToArray());
+    }
+    _isShowingAd = true;
+    BannerViewManager.S.ShowInterstitial("Debrief");
+    yield return new WaitForSeconds(1.0f);
+    if(XPManager.S.isLevelUp) {
+      levelUpGO.SetActive(true);
+      levelUpNewLevelText.Text = "LEVEL " + XPManager.S.levelInfo.level;
+      levelUpLootText.Text = XPManager.S.levelInfo.levelUpFlavorText;
+    }
+    foreach(string cardName in _droppedCardNames) The.S.deckMgr.AddCardToLibrary(cardName);
   }
 
   public void LevelSelectTapped() {

@@ -9,6 +9,22 @@ public partial class GameMgr : MonoBehaviour {
     _thisInstance = this;
   }
 
+  public void OnEnable() {
+    Commander.CommanderDeathEvent += CommanderDeathEventHandler;
+  }
+
+  public void OnDisable() {
+    Commander.CommanderDeathEvent -= CommanderDeathEventHandler;
+  }
+
+  /// <summary>
+  /// A fallen commander ends the battle: a victory when it is the enemy's.
+  /// </summary>
+  public void CommanderDeathEventHandler(Commander commander) {
+    _isPlayerVictory = commander.team == Team.Enemy;
+    EndCombat();
+  }
+
   public PackedSprite victorySprite { get { return _victorySprite; } set { _victorySprite = value; } }
   public EnemyCommander opposingCommander { get { return _opposingCommander; } set { _opposingCommander = value; } }
   public List<TroopSprite> allTroopSprites { get { return _allTroopSprites; } set { _allTroopSprites = value; } }
@@ -102,7 +118,24 @@ public partial class GameMgr : MonoBehaviour {
     StartCoroutine(SubEndCombat());
   }
 
+  /// <summary>
+  /// Stops the battle, awards and saves medals and XP, then shows the debrief, or the ending after
+  /// the last commander falls.
+  /// </summary>
   private System.Collections.IEnumerator SubEndCombat() {
+    yield return new WaitForSeconds(1.0f);
+    BattleMgr.S.turnMgr.StopAllCoroutines();
+    BattleMgr.S.cardPileMgr.EndCombat();
+    MedalMgr.S.medalsAwardedThisBattle = new List<String>();
+    MedalMgr.S.AwardMedals();
+    MedalMgr.S.SaveMedalsWon();
+    XPManager.S.AddXP(_isPlayerVictory ? (int)((ScoreManager.S.currentScore + ScoreManager.S.victoryPoints) * XPManager.S.levelInfo.multiplier[_opposingCommander]) : 0);
+    PersistenceMgr.S.SavePrefs();
+    The.S.UnloadBattle();
+    PersistenceMgr.S.erasingState = false;
+    bool isEnding = _isPlayerVictory && _opposingCommander == EnemyCommander.HateBit;
+    Application.LoadLevel(isEnding ? "Ending" : "Debrief");
     yield return null;
+    if(isEnding) Ending.S.PlayEnding();
   }
 }

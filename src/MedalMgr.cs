@@ -300,6 +300,7 @@ public partial class MedalMgr : MonoBehaviour {
       _cardsUsedThisTurn += 1;
       LogMgr.S.Debugg("MedalMgr - CardSuccessfullyUsedEventHandler. cardsUsedThisturn:" + _cardsUsedThisTurn);
     }
+    if(card.role == CardRole.TACTIC) _isTactician = true;
   }
   
   public void FinishedDeployingTroopSpriteEventHandler(TroopSprite troopSprite) {
@@ -321,21 +322,53 @@ public partial class MedalMgr : MonoBehaviour {
     }
   }
 
+  /// <summary>
+  /// An enemy troop killed scores and counts for the turn (five in a turn: master killer); one
+  /// killed in the player's own end zone makes a border guard, one killed in the tube a hoplite.
+  /// </summary>
   public void TroopKilledEventHandler(TroopSprite troopSprite) {
+    if(troopSprite.team != Team.Enemy) return;
+    LogMgr.S.Debugg("MedalMgr - TroopKilledEventHandler: " + troopSprite.name);
+    ScoreManager.S.AddPoints((int)CsvMgr.S.scoreAmountDict["troop_killed"]);
+    ScoreManager.S.TroopsKilledThisTurn += 1;
+    if(ScoreManager.S.TroopsKilledThisTurn >= 5) _isMasterKiller = true;
+    if(troopSprite.zoneID == ZoneID.Zero) _isBorderGuard = true;
+    if(troopSprite.laneID == LaneID.Tube) _isHoplite = true;
   }
 
   public void TappedYellowCombatCardEventHandler(CombatCardYellow combatCardYellow) {
+    LogMgr.S.Debugg("MedalMgr - TappedYellowCombatCardEventHandler: " + combatCardYellow.name);
   }
 
+  /// <summary>
+  /// The enemy's fall sets the medals of the commanders' hit points: full health is
+  /// indestructible, three or fewer a purple heart, the enemy at exactly zero a perfectionist;
+  /// a score of 1000 makes an epic star nerd; a win without tactic cards is a barbarian's.
+  /// </summary>
   public void CommanderDeathEventHandler(Commander commander) {
+    if(commander.team != Team.Enemy) return;
+    int hp = BattleMgr.S.CommanderBlue.currentHp;
+    _isIndestructible = hp >= XPManager.S.levelInfo.startingHealth;
+    _isPurpleHeart = hp <= 3;
+    _isPerfectionist = commander.currentHp == 0;
+    _isEpicStarNerd = ScoreManager.S.currentScore >= 1000;
+    _isBarbarian = !_isTactician;
   }
 
+  /// <summary>
+  /// Five of the player's troops on the field at once.
+  /// </summary>
   public void CheckInvader() {
+    int troops = 0;
+    foreach(TroopSprite troop in FindObjectsOfType<TroopSprite>()) if(troop.team == Team.Human) troops++;
+    if(troops >= 5) _isInvader = true;
   }
 
   public void CheckCollector() {
+    if(_squashedUnitsYellowTotal >= 5) _isCollector = true;
   }
 
   public void CheckEpicCollector() {
+    if(_squashedUnitsYellowTotal >= 10) _isEpicCollector = true;
   }
 }

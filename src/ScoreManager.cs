@@ -18,8 +18,14 @@ public partial class ScoreManager : MonoBehaviour {
   /// </summary>
   public int TroopsKilledThisTurn { get { return _troopsKilledThisTurn; } set { _troopsKilledThisTurn = value; CheckOverkill(); } }
   
+  /// <summary>
+  /// The victory bonus of the scoring table, added to the final score; none on defeat.
+  /// </summary>
+  public int victoryPoints { get { return GameMgr.S.isPlayerVictory ? (int)CsvMgr.S.scoreAmountDict["victory"] : 0; } }
+
   private int _currentScore;
   private int _troopsKilledThisTurn;
+  private int _enemyHp;
 
   public void OnEnable() {
     Commander.CommanderDeathEvent += CommanderDeathEventHandler;
@@ -81,18 +87,52 @@ public partial class ScoreManager : MonoBehaviour {
     // This overwrites the medal counter with the active points cost instead of adding to it, so it
     // may conflict with MedalMgr's own increment.
     MedalMgr.S.cardsUsedThisTurn = Calculator.S.activePointsCost();
+    // Every numeral of a full calculator spent on one card.
+    if(MedalMgr.S.cardsUsedThisTurn >= XPManager.S.levelInfo.maxCalcSize) MedalMgr.S.isTrueCalculord = true;
+    AddPoints((int)CsvMgr.S.scoreAmountDict[cardUsed.role == CardRole.TACTIC ? "tactic_used" : "card_used"]);
   }
   
+  /// <summary>
+  /// Scores the damage dealt to the enemy commander since the last turn start (ten or more is
+  /// shock and awe), then clears the turn's counts and the overkill sprite.
+  /// </summary>
   public void TurnStartedEventHandler() {
-
+    int hp = BattleMgr.S.CommanderYellow.currentHp;
+    MedalMgr.S.damageDoneThisTurn = Mathf.Max(0, _enemyHp - hp);
+    _enemyHp = hp;
+    AddPoints(MedalMgr.S.damageDoneThisTurn * (int)CsvMgr.S.scoreAmountDict["damage_dealt"]);
+    if(MedalMgr.S.damageDoneThisTurn >= 10) MedalMgr.S.isShockAndAwe = true;
+    MedalMgr.S.cardsUsedThisTurn = 0;
+    TroopsKilledThisTurn = 0;
+    overkillSprite.Hide(true);
   }
 
+  /// <summary>
+  /// From the third enemy troop killed in a turn, each kill is an overkill: the sprite shows and
+  /// the overkill bonus is scored.
+  /// </summary>
   public void CheckOverkill() {
+    if(_troopsKilledThisTurn < 3) return;
+    LogMgr.S.Debugg("ScoreManager - CheckOverkill: " + _troopsKilledThisTurn);
+    overkillSprite.Show();
+    AddPoints((int)CsvMgr.S.scoreAmountDict["overkill"]);
   }
 
+  /// <summary>
+  /// The enemy commander brought to exactly zero hit points is a perfectionist's kill.
+  /// </summary>
   public void CommanderDeathEventHandler(Commander commander) {
+    if(commander.team != Team.Enemy || commander.currentHp != 0) return;
+    perfectionistSprite.Show();
+    AddPoints((int)CsvMgr.S.scoreAmountDict["perfectionist"]);
   }
 
+  /// <summary>
+  /// A tap on the overkill or perfectionist sprite puts it away.
+  /// </summary>
   public void SpriteTappedEventHandler(GameObject spriteGO) {
+    foreach(PackedSprite sprite in new[] { overkillSprite, perfectionistSprite }) {
+      if(sprite.gameObject == spriteGO) sprite.Hide(true);
+    }
   }
 }

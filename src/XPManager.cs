@@ -16,10 +16,23 @@ public class XPManager : MonoBehaviour
 	/// Null until a level is set through levelInfo.
 	/// </summary>
 	private XPLevel _levelInfo = null;
+	private int _xpAdded;
+	private bool _isLevelUp;
 	
 	public XPLevel levelInfo
 	{
-		set { }
+		get { return _levelInfo; }
+		set { _levelInfo = value; }
+	}
+
+	/// <summary>
+	/// The XP of the last AddXP and whether it reached a new level, for the debrief.
+	/// </summary>
+	public int xpAdded { get { return _xpAdded; } }
+	public bool isLevelUp { get { return _isLevelUp; } }
+
+	public void Start() {
+		RefreshLevelInfo();
 	}
 	
 	/// <summary>
@@ -28,6 +41,12 @@ public class XPManager : MonoBehaviour
 	/// <param name="xpToAdd">The amount of XP to add</param>
 	public void AddXP(int xpToAdd)
 	{
+		LogMgr.S.Debugg("XPManager - AddXP: " + xpToAdd);
+		int level = _levelInfo.level;
+		_xpAdded = xpToAdd;
+		PersistenceMgr.S.xp += xpToAdd;
+		RefreshLevelInfo();
+		_isLevelUp = _levelInfo.level > level;
 	}
 
 	public void SaveState(ES2Writer writer)
@@ -38,11 +57,16 @@ public class XPManager : MonoBehaviour
 	public void RestoreState(ES2Reader reader)
 	{
 		PersistenceMgr.S.xp = reader.Read<int>("xpMgr.xp");
+		RefreshLevelInfo();
 	}
 
 	#region XP Animation Change Stuff
+	/// <summary>
+	/// The level is the last of the level table whose XP the player has reached.
+	/// </summary>
 	public void RefreshLevelInfo()
 	{
+		levelInfo = CsvMgr.S.xpLevels.FindLast(level => level.xp <= PersistenceMgr.S.xp);
 	}
 	#endregion
 }
