@@ -54,6 +54,8 @@ public partial class ScoreManager : MonoBehaviour {
     gameObject.transform.GetChild(0).transform.position = new Vector3(0, 0, 10);
     gameObject.transform.position = new Vector3(-380, 185, 1);
     scoreSpriteText.Text = "SCORE: 0";
+    overkillSprite.Hide(true);
+    perfectionistSprite.Hide(true);
   }
 
   public void SaveState(ES2Writer writer) {
