@@ -112,6 +112,7 @@ public static class Scenes {
 		Engine.MakePrefab("TubeSeal", go => go.AddComponent<PackedSprite>().SetSprite("tube_seal"));
 		Engine.MakePrefab("NumeralListItem", go => Fill(go.AddComponent<NumeralCardListItem>()));
 		Engine.MakePrefab("NumeralCard", go => go.AddComponent<PackedSprite>());
+		Engine.MakePrefab("CombatCardListItem", go => { go.AddComponent<UIListItemContainer>(); Fill(go.AddComponent<CombatCardListItem>()); });
 	}
 
 	/// <summary>
@@ -221,12 +222,15 @@ public static class Scenes {
 		DeckEditor deckEditor = Make<DeckEditor>("DeckEditor", menus);
 		deckEditor.numeralListItemPrefab = (GameObject)Engine.prefabs["NumeralListItem"];
 		deckEditor.numeralCardPrefab = (GameObject)Engine.prefabs["NumeralCard"];
+		DeckEditorParts(deckEditor);
 		Fill(deckEditor, 3);
+		for(int i = 0; i < 3; i++) deckEditor.overviewSprites[i].SetSprite("deck_editor_overview_" + (i + 1));
 		TransitionManager transitions = TransitionManager.FindObjectOfType<TransitionManager>();
 		transitions.mainMenu = mainMenu;
 		transitions.deckEditor = deckEditor;
 		transitions.store = StoreScreen(menus);
-		transitions.optionsMenu = Fill(Make<OptionsMenu>("OptionsMenu", menus));
+		transitions.optionsMenu = Options(menus);
+		Fill(Make<Ending>("Ending"));
 	}
 
 	static void Battle() {
@@ -303,10 +307,10 @@ public static class Scenes {
 		GameObject expanded = Obj("ExpandedCard");
 		CombatCardParts(Obj("Card", expanded));
 		Fill(expanded.AddComponent<CombatCardExpanded>());
-		Fill(Make<Overlay>("Overlay"));
+		Fill(Make<Overlay>("Overlay")).gameObject.AddComponent<BTButton>();
 		Make<TapToContinue>("TapToContinue").gameObject.AddComponent<TouchableSpriteAnimation>();
 		Make<tk2dSpriteAnimator>("Mark", GameObject.Find("TapToContinue"));
-		Fill(Make<OptionsMenu>("OptionsMenu"));
+		Options(null);
 		Fill(Make<Ending>("Ending"));
 	}
 
@@ -373,5 +377,40 @@ public static class Scenes {
 		land.SetSprite("land");
 		land.transform.localPosition = new Vector3(0, -300, 0);
 		Make<PackedSprite>("Starfield", hub).SetSprite("starfield");
+	}
+
+	/// <summary>
+	/// The options screen: its button sets and dialogs carry their texts, the turbo flame its sprite.
+	/// </summary>
+	static OptionsMenu Options(GameObject parent) {
+		OptionsMenu options = Fill(Make<OptionsMenu>("OptionsMenu", parent));
+		options.TurboFlame.SetSprite("turbo_flame");
+		Label("Buttons", options.ButtonWrapperBattle, "RESTART  QUIT  VICTORY NOW");
+		Label("Buttons", options.ButtonWrapperOther, "CREDITS  RATE  FEEDBACK");
+		Label("Question", options.FillLibraryDialogGO, "FILL THE LIBRARY?");
+		Label("Question", options.NukeLibraryDialogGO, "EMPTY THE LIBRARY?");
+		Label("Question", options.quitMenuGO, "QUIT?");
+		Label("Question", options.restartMenuGO, "RESTART?");
+		Label("Question", options.rateMenuGO, "RATE THIS GAME?");
+		return options;
+	}
+
+	// The deck editor's lists, sort indicators and popups, named for the typed commands.
+	static void DeckEditorParts(DeckEditor deckEditor) {
+		GameObject go = deckEditor.gameObject;
+		deckEditor.combatCardListsContainerGO = Obj("CardLists", go);
+		deckEditor.combatCardLibraryScrollList = Make<UIScrollList>("Library", deckEditor.combatCardListsContainerGO);
+		deckEditor.combatCardDeckScrollList = Make<UIScrollList>("Deck", deckEditor.combatCardListsContainerGO);
+		deckEditor.numberEditorContainer = Obj("NumberEditor", go);
+		deckEditor.numeralLibraryScrollList = Make<UIScrollList>("NumeralLibrary", deckEditor.numberEditorContainer);
+		deckEditor.numeralDeckScrollList = Make<UIScrollList>("NumeralDeck", deckEditor.numberEditorContainer);
+		deckEditor.sortIndicatorDutyGO = Label("SortDuty", go, "SORT: DUTY").gameObject;
+		deckEditor.sortIndicatorTypeGO = Label("SortType", go, "SORT: TYPE").gameObject;
+		deckEditor.sortIndicatorAlphaGO = Label("SortAlpha", go, "SORT: A-Z").gameObject;
+		deckEditor.sortIndicatorCostGO = Label("SortCost", go, "SORT: COST").gameObject;
+		deckEditor.saveDeckPopupContainer = Label("SavePopup", go, "SAVE THIS DECK?").gameObject;
+		deckEditor.loadDeckPopupContainer = Label("LoadPopup", go, "LOAD DECK 1, 2 OR 3?").gameObject;
+		deckEditor.loadChosenDeckPopupContainer = Obj("LoadChosenPopup", go);
+		deckEditor.loadChosenDeckLabel = Make<SpriteText>("Label", deckEditor.loadChosenDeckPopupContainer);
 	}
 }
