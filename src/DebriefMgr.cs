@@ -139,6 +139,8 @@ public partial class DebriefMgr : MonoBehaviour {
       levelUpLootText.Text = XPManager.S.levelInfo.levelUpFlavorText;
     }
     foreach(string cardName in _droppedCardNames) The.S.deckMgr.AddCardToLibrary(cardName);
+    // AddCardToLibrary keeps no count, so the library is saved whole.
+    if(_droppedCardNames.Count > 0) The.S.deckMgr.SaveLibrary(new List<string>(The.S.deckMgr.libraryList));
   }
 
   public void LevelSelectTapped() {

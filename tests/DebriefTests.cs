@@ -19,6 +19,7 @@ public class DebriefTests {
 	[Fact]
 	public void EnemyDeathShowsDebriefWithMedalsScoreAndXpThenLevelSelectKeepsTheMedalBox() {
 		ToBattle();
+		int library = The.S.deckMgr.libraryList.Count;
 		BattleMgr.S.CommanderYellow.currentHp = 0;
 		GameMgr.S.CommanderDeathEventHandler(BattleMgr.S.CommanderYellow);
 		string debrief = TestGame.Do("wait 5");
@@ -27,16 +28,19 @@ public class DebriefTests {
 		Assert.Contains("FINAL SCORE: 100", debrief);
 		Assert.Contains("XP +120  TOTAL XP: 120", debrief);
 		Assert.Contains("LEVEL 2", debrief);
+		Assert.Contains("LOOT: ", debrief);
 		string menu = TestGame.Do("tap Debrief LevelSelectTapped", "wait 2");
 		Assert.Contains("XP: 120", menu);
 		Assert.Equal(1, MainMenuManager.S.medalsGO.transform.childCount);
 		Assert.DoesNotContain("PURPLE HEART", menu);
+		Assert.Equal(library + 1, The.S.deckMgr.libraryList.Count);
 
 		TestGame.Boot(false);
 		menu = TestGame.Do("tap Title TitleScreenTapped", "wait 1", "tap MainMenu TitleScreenTapped", "wait 2");
 		Assert.Contains("XP: 120", menu);
 		Assert.Equal(new[] { "purple_heart" }, MedalMgr.S.medalsWon[EnemyCommander.CplKrak]);
 		Assert.Equal(1, MainMenuManager.S.medalsGO.transform.childCount);
+		Assert.Equal(library + 1, The.S.deckMgr.libraryList.Count);
 	}
 
 	[Fact]
