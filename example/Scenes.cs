@@ -102,7 +102,11 @@ public static class Scenes {
 			go.GetComponent<NumeralButton>().overloadSprite.SetSprite("numeral_overload");
 		});
 		Engine.MakePrefab("CombatCardClosed", go => CombatCardParts(go));
-		Engine.MakePrefab("AbilityCard", go => Make<SpriteText>("text", go));
+		Engine.MakePrefab("AbilityCard", go => {
+			CombatCardAbility ability = go.AddComponent<CombatCardAbility>();
+			ability.abilityText = Make<SpriteText>("text", go);
+			Fill(ability);
+		});
 		Engine.MakePrefab("UnlockBox", go => go.AddComponent<PackedSprite>().SetSprite("unlock_box"));
 		Engine.MakePrefab("Zone", go => {
 			Fill(go.AddComponent<Zone>());
@@ -282,6 +286,9 @@ public static class Scenes {
 		battle.deploymentMgr.laneButtonA.laneID = LaneID.Hallway;
 		battle.deploymentMgr.laneButtonB = Make<LaneButton>("LaneButtonTube", battle.deploymentMgr.laneButtonsParent);
 		battle.deploymentMgr.laneButtonB.laneID = LaneID.Tube;
+		GameObject expanded = Obj("ExpandedCard");
+		CombatCardParts(Obj("Card", expanded));
+		battle.deploymentMgr.expandedCard = Fill(expanded.AddComponent<CombatCardExpanded>());
 		Fill(battle.deploymentMgr);
 
 		battle.scoreMgr = Make<ScoreManager>("Score", battleGO);
@@ -297,12 +304,11 @@ public static class Scenes {
 		battle.AI = Fill(Make<PlayerAI>("AI", battleGO));
 		battle.turnMgr = Make<TurnManager>("Turns", battleGO);
 		battle.tutorialMgr = Fill(Make<TutorialManager>("Tutorial", battleGO));
-		battle.tactics = Fill(Make<Tactics>("Tactics", battleGO));
+		battle.tactics = Make<Tactics>("Tactics", battleGO);
+		foreach(string runner in new[] { "guerrillaStrike", "strafingRun", "medicDispatch" }) typeof(Tactics).GetField(runner + "Prefab").SetValue(battle.tactics, TacticRunner(runner, battle.tactics.gameObject));
+		Fill(battle.tactics);
 		Fill(battle);
 
-		GameObject expanded = Obj("ExpandedCard");
-		CombatCardParts(Obj("Card", expanded));
-		Fill(expanded.AddComponent<CombatCardExpanded>());
 		Fill(Make<Overlay>("Overlay"));
 		Make<TapToContinue>("TapToContinue").gameObject.AddComponent<TouchableSpriteAnimation>();
 		Make<tk2dSpriteAnimator>("Mark", GameObject.Find("TapToContinue"));
@@ -365,5 +371,18 @@ public static class Scenes {
 		land.SetSprite("land");
 		land.transform.localPosition = new Vector3(0, -300, 0);
 		Make<PackedSprite>("Starfield", hub).SetSprite("starfield");
+	}
+
+	/// <summary>
+	/// A tactic's runner: its sprite crosses a lane, shown while it runs.
+	/// </summary>
+	static GameObject TacticRunner(string name, GameObject parent) {
+		LaneRunner runner = Make<LaneRunner>(name, parent);
+		runner.endX = 600;
+		runner.animLength = 1;
+		PackedSprite sprite = Make<PackedSprite>("Sprite", runner.gameObject);
+		sprite.SetSprite(name);
+		runner.spriteGO = sprite.gameObject;
+		return runner.gameObject;
 	}
 }

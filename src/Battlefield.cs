@@ -450,12 +450,19 @@ public partial class Battlefield : MonoBehaviour
 
 	#region Deployment
 	/// <summary>
-	/// Puts the card's troop on the field at the near end of the lane for the team whose turn it
-	/// is, and tells the listeners the card was used.
+	/// Tells the listeners the card was used, then puts the card's troop on the field at the near
+	/// end of the lane for the team whose turn it is; a tactic card goes to Tactics instead.
 	/// </summary>
 	public void DeployTroop( Card card, LaneID laneID )
 	{
 		Team team = BattleMgr.S.turnMgr.currentTeam;
+		_cardThatWasUsed = card;
+		if( CardSuccessfullyUsedEvent != null ) CardSuccessfullyUsedEvent( card );
+		if( card.role == CardRole.TACTIC )
+		{
+			BattleMgr.S.tactics.Play( card, laneID, team );
+			return;
+		}
 		ZoneID zoneID = laneID == LaneID.Tube || team == Team.Human ? ZoneID.Zero : ZoneID.Five;
 		GameObject entityGO = StandardInstantiate( troopSpriteGO, _troopSprites( laneID ) );
 		TroopSprite troopSprite = entityGO.GetComponent<TroopSprite>();
@@ -466,9 +473,6 @@ public partial class Battlefield : MonoBehaviour
 		entityGO.transform.localPosition = localPosition;
 		troopSprite.Deploy( card, team, laneID, zoneID );
 		_field.SetAll( GetFieldValuesIn( laneID, zoneID ), laneID, zoneID );
-
-		_cardThatWasUsed = card;
-		if( CardSuccessfullyUsedEvent != null ) CardSuccessfullyUsedEvent( card );
 	}
 
 

@@ -145,6 +145,7 @@ public partial class CardHand : MonoBehaviour
 		
 		CombatCard combatCard = cardGO.GetComponent<CombatCard>();
 		combatCard.blindCard.Discard();
+		cardGO.SetActive( false );
 
 		// Remove hologram from card case
 		_cardsUsedThisTurn++;
@@ -156,6 +157,7 @@ public partial class CardHand : MonoBehaviour
 
 	public void DiscardAll()
 	{
+		StartCoroutine( _discardAll() );
 	}
 	
 	
@@ -218,6 +220,7 @@ public partial class CardHand : MonoBehaviour
 	
 	public void DisableAllCards()
 	{
+		foreach( GameObject cardGO in _cardSlotGOs.Values ) cardGO.GetComponent<tk2dUIItem>().enabled = false;
 	}
 	
 	public void EnableAllCards()
@@ -246,6 +249,8 @@ public partial class CardHand : MonoBehaviour
 		
 			CombatCard combatCard = cardGO.GetComponent<CombatCard>();
 			Card card = combatCard.blindCard.card;
+			combatCard.blindCard.Discard();
+			cardGO.SetActive( false );
 		
 			// Discard that cardGO!
 			tk2dAnimatedSprite animatedSprite = cardGO.GetComponent<tk2dAnimatedSprite>();

@@ -250,6 +250,10 @@ public partial class CombatCard : MonoBehaviour {
 	public void Awake() {
 
 		this.costTextSurplus.SetText("0");
+		// The card's button feeds the input delegate, so a disabled button takes no taps.
+		tk2dUIItem button = this.GetComponent<tk2dUIItem>();
+		button.OnDown += () => { POINTER_INFO ptr = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.PRESS }; this.InputDelegate(ref ptr); };
+		button.OnClick += () => { POINTER_INFO ptr = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP }; this.InputDelegate(ref ptr); };
 	}
 
 	/// <summary>

@@ -42,6 +42,7 @@ public class CombatCardExpanded : MonoBehaviour {
 	public void Awake() {
 
 		this._combatCard = this.gameObject.GetComponentInChildren<CombatCard>();
+		this._combatCard.GetComponent<PackedSprite>().AddInputDelegate(this.InputDelegate);
 	}
 	
 	public void Start() {
@@ -85,6 +86,7 @@ public class CombatCardExpanded : MonoBehaviour {
 
 		this.backgroundSprite.SetSprite(set.backgroundPath);
 		this._combatCard.card = card;
+		this._combatCard.Redraw();
 		typeLabel.Text = CardRoleMethods.FriendlyName(card.role) + "";
 		rarityLabel.Text = RarityMethods.FriendlyName(card.rarity) + "";
 		ownerLabel.Text = card.owner.ToUpper();

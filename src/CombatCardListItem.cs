@@ -113,6 +113,12 @@ public class CombatCardListItem : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// The stacked empty card backs take the back of the card's role.
+	/// </summary>
 	public void SetRole(CardRole role) {
+
+		this.emptyCard2.SetSprite("empty_card_" + role.ToString().ToLower());
+		this.emptyCard3.SetSprite("empty_card_" + role.ToString().ToLower());
 	}
 }

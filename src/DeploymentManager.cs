@@ -14,6 +14,11 @@ public class DeploymentManager : MonoBehaviour {
   public LaneButton laneButtonB;
   public LaneButton laneButtonC;
   public PackedSprite selectLaneSprite;
+  public CombatCardExpanded expandedCard;
+  /// <summary>
+  /// Added to a troop card's cost on the Tube, which takes a troop straight to the enemy commander.
+  /// </summary>
+  public const int TUBE_SURCHARGE = 2;
 
   public static event Action<Card> CardSuccessfullyUsedEvent;
 
@@ -33,6 +38,7 @@ public class DeploymentManager : MonoBehaviour {
 
   private Card _nextCardToDeploy;
   private bool _didSelect;
+  private GameObject _selectedCardGO;
 
   public void SaveState(ES2Writer writer) {
     writer.Write(_nextCardToDeploy != null ? _nextCardToDeploy.cardName : "", "deploymentMgr._nextCardToDeploy");
@@ -53,6 +59,33 @@ public class DeploymentManager : MonoBehaviour {
     
   }
 
+  public void OnEnable() {
+    CombatCard.CombatCardSingleTapEvent += CombatCardSingleTapEventHandler;
+  }
+
+  public void OnDisable() {
+    CombatCard.CombatCardSingleTapEvent -= CombatCardSingleTapEventHandler;
+  }
+
+  public void Start() {
+    HideLaneButtons();
+  }
+
+  /// <summary>
+  /// A tapped hand card is shown enlarged and waits for a lane.
+  /// </summary>
+  public void CombatCardSingleTapEventHandler(CombatCard combatCard) {
+    LogMgr.S.Debugg("DeploymentMgr - CombatCardSingleTapEventHandler: " + combatCard.card.cardName);
+    expandedCard.Hide();
+    expandedCard.Show(combatCard.card, false, true);
+    expandedCard.tapEnabled = true;
+    _selectedCardGO = combatCard.gameObject;
+    BattleMgr.S.cardPileMgr.selectedCardGO = _selectedCardGO;
+    nextCardToDeploy = combatCard.card;
+    didSelect = true;
+    ShowLaneButtons();
+  }
+
   public void ShowLaneButtons() {
     LogMgr.S.Debugg("DeploymentMgr - ShowLaneButtons");
     selectLaneSprite.gameObject.SetActiveRecursively(true);
@@ -62,6 +95,7 @@ public class DeploymentManager : MonoBehaviour {
   public void LaneButtonTapped(LaneID laneID) {
     LogMgr.S.Debugg("DeploymentMgr - LaneButtonTapped");
     // Cost plus lane surcharge, e.g. cost "4" with surcharge 2 needs 6 allocated points.
+    GameMgr.S.laneSurcharge = laneID == LaneID.Tube && _nextCardToDeploy.role != CardRole.TACTIC ? TUBE_SURCHARGE : 0;
     int fullCost = Convert.ToInt32(_nextCardToDeploy.cost) + GameMgr.S.laneSurcharge;
     if(fullCost <= Calculator.S.allocatedPoints) {
       // Keeps a reference because the field is cleared before the event is raised.
@@ -71,6 +105,9 @@ public class DeploymentManager : MonoBehaviour {
       DeploymentManager.S.nextCardToDeploy = null;
       DeploymentManager.S.didSelect = false;
       _nextCardToDeploy = null;
+      BattleMgr.S.cardHand.Discard(_selectedCardGO);
+      BattleMgr.S.cardPileMgr.DiscardSelectedCard();
+      expandedCard.Hide();
       if(CardSuccessfullyUsedEvent != null) {
         CardSuccessfullyUsedEvent(usedCard);
       }
@@ -89,6 +126,7 @@ public class DeploymentManager : MonoBehaviour {
 
   public void CancelDeployment() {
     HideLaneButtons();
+    expandedCard.Hide();
     DeploymentManager.S.didSelect = false;
     _nextCardToDeploy = null;
     DeploymentManager.S.nextCardToDeploy = null;

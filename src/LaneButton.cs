@@ -15,12 +15,20 @@ public class LaneButton : MonoBehaviour {
 
     public bool tapEnabled {
         set {
+            _tapEnabled = value;
         }
     }
 
     public void Awake() {
+        _tapEnabled = true;
     }
 
+    /// <summary>
+    /// Deploys the picked card in this button's lane.
+    /// </summary>
     public void Tapped() {
+        if (!_tapEnabled) return;
+        DeploymentManager.S.LaneButtonTapped(laneID);
+        if (LaneButtonTapEvent != null) LaneButtonTapEvent();
     }
 }
