@@ -145,7 +145,7 @@ public partial class Tactics : MonoBehaviour
 		Team enemy = team == Team.Human ? Team.Enemy : Team.Human;
 		if( card.tacticTargetType == TacticTargetType.ENEMY_HAND )
 		{
-			if( enemy == Team.Enemy ) BattleMgr.S.cardHandYellow.DiscardAll();
+			if( team == Team.Human ) BattleMgr.S.cardHandYellow.DiscardAll();
 			else BattleMgr.S.cardHand.PsychicAssault();
 			_used();
 			return;
