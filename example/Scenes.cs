@@ -102,7 +102,11 @@ public static class Scenes {
 			go.GetComponent<NumeralButton>().overloadSprite.SetSprite("numeral_overload");
 		});
 		Engine.MakePrefab("CombatCardClosed", go => CombatCardParts(go));
-		Engine.MakePrefab("AbilityCard", go => Make<SpriteText>("text", go));
+		Engine.MakePrefab("AbilityCard", go => {
+			CombatCardAbility ability = go.AddComponent<CombatCardAbility>();
+			ability.abilityText = Make<SpriteText>("text", go);
+			Fill(ability);
+		});
 		Engine.MakePrefab("UnlockBox", go => go.AddComponent<PackedSprite>().SetSprite("unlock_box"));
 		Engine.MakePrefab("Zone", go => {
 			Fill(go.AddComponent<Zone>());
@@ -286,6 +290,9 @@ public static class Scenes {
 		battle.deploymentMgr.laneButtonA.laneID = LaneID.Hallway;
 		battle.deploymentMgr.laneButtonB = Make<LaneButton>("LaneButtonTube", battle.deploymentMgr.laneButtonsParent);
 		battle.deploymentMgr.laneButtonB.laneID = LaneID.Tube;
+		GameObject expanded = Obj("ExpandedCard");
+		CombatCardParts(Obj("Card", expanded));
+		battle.deploymentMgr.expandedCard = Fill(expanded.AddComponent<CombatCardExpanded>());
 		Fill(battle.deploymentMgr);
 
 		battle.scoreMgr = Make<ScoreManager>("Score", battleGO);
@@ -303,14 +310,13 @@ public static class Scenes {
 		battle.tutorialMgr = Make<TutorialManager>("Tutorial", battleGO);
 		battle.tutorialMgr.gunnyAI = battle.AI;
 		Fill(battle.tutorialMgr);
-		battle.tactics = Fill(Make<Tactics>("Tactics", battleGO));
+		battle.tactics = Make<Tactics>("Tactics", battleGO);
+		foreach(string runner in new[] { "guerrillaStrike", "strafingRun", "medicDispatch" }) typeof(Tactics).GetField(runner + "Prefab").SetValue(battle.tactics, TacticRunner(runner, battle.tactics.gameObject));
+		Fill(battle.tactics);
 		battle.yellowBubbleGO = Obj("YellowBubble", battleGO, false);
 		battle.yellowSpriteText = Make<SpriteText>("YellowSpeech", battle.yellowBubbleGO);
 		Fill(battle);
 
-		GameObject expanded = Obj("ExpandedCard");
-		CombatCardParts(Obj("Card", expanded));
-		Fill(expanded.AddComponent<CombatCardExpanded>());
 		Fill(Make<Overlay>("Overlay")).gameObject.AddComponent<BTButton>();
 		Make<TapToContinue>("TapToContinue").gameObject.AddComponent<TouchableSpriteAnimation>();
 		Make<tk2dSpriteAnimator>("Mark", GameObject.Find("TapToContinue"));
@@ -416,5 +422,18 @@ public static class Scenes {
 		deckEditor.loadDeckPopupContainer = Label("LoadPopup", go, "LOAD DECK 1, 2 OR 3?").gameObject;
 		deckEditor.loadChosenDeckPopupContainer = Obj("LoadChosenPopup", go);
 		deckEditor.loadChosenDeckLabel = Make<SpriteText>("Label", deckEditor.loadChosenDeckPopupContainer);
+	}
+
+	/// <summary>
+	/// A tactic's runner: its sprite crosses a lane, shown while it runs.
+	/// </summary>
+	static GameObject TacticRunner(string name, GameObject parent) {
+		LaneRunner runner = Make<LaneRunner>(name, parent);
+		runner.endX = 600;
+		runner.animLength = 1;
+		PackedSprite sprite = Make<PackedSprite>("Sprite", runner.gameObject);
+		sprite.SetSprite(name);
+		runner.spriteGO = sprite.gameObject;
+		return runner.gameObject;
 	}
 }
