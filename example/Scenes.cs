@@ -309,6 +309,11 @@ public static class Scenes {
 		battle.turnMgr = Make<TurnManager>("Turns", battleGO);
 		battle.tutorialMgr = Make<TutorialManager>("Tutorial", battleGO);
 		battle.tutorialMgr.gunnyAI = battle.AI;
+		foreach(string arrow in new[] { "arrowStraight", "arrow45" }) {
+			GameObject arrowGO = Obj(arrow, battle.tutorialMgr.gameObject, false);
+			arrowGO.AddComponent<PackedSprite>().SetSprite(arrow);
+			typeof(TutorialManager).GetField(arrow).SetValue(battle.tutorialMgr, arrowGO);
+		}
 		Fill(battle.tutorialMgr);
 		battle.tactics = Make<Tactics>("Tactics", battleGO);
 		foreach(string runner in new[] { "guerrillaStrike", "strafingRun", "medicDispatch" }) typeof(Tactics).GetField(runner + "Prefab").SetValue(battle.tactics, TacticRunner(runner, battle.tactics.gameObject));

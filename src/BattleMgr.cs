@@ -106,5 +106,6 @@ public class BattleMgr : MonoBehaviour {
         CommanderYellow.avatar.Portrait();
         AI.Reset();
         AI.StartCombat();
+        if(TutorialManager.ACTIVE) tutorialMgr.Reset();
     }
 }

@@ -83,10 +83,11 @@ public class CardPileManager : MonoBehaviour {
         if(team == Team.Human) FinishLoadingBlueDeck(); else FinishLoadingYellowDeck();
     }
     /// <summary>
-    /// Shuffles the player's draw pile and deals the hand from it.
+    /// Shuffles the player's draw pile and deals the hand from it; the tutorial deals its deck in
+    /// order.
     /// </summary>
     public void FinishLoadingBlueDeck() {
-        Shuffle(_drawPiles[Team.Human]);
+        if(!TutorialManager.ACTIVE) Shuffle(_drawPiles[Team.Human]);
         BattleMgr.S.cardHand.Reset();
     }
     /// <summary>

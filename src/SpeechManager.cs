@@ -57,6 +57,8 @@ public class SpeechManager : MonoBehaviour {
 	/// <param name="wait">If set to <c>true</c> wait.</param>
 	/// <param name="turn">Speaks only on this turn of the enemy's (-1: on any turn).</param>
 	public void Speak(string situation, bool wait=true, int turn=-1) {
+		// The tutorial's lines hold the bubble: the opponent keeps quiet.
+		if(TutorialManager.ACTIVE) return;
 		if(turn != -1 && turn != BattleMgr.S.turnMgr.currentTurnCounts[(int)Team.Enemy]) return;
 		string quote = RandomQuote(CsvMgr.S.commanderDict[GameMgr.S.opposingCommander].name, situation);
 		if(quote == "") return;

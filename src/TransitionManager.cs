@@ -59,6 +59,7 @@ public class TransitionManager : MonoBehaviour {
 	public IEnumerator AnimateConfirmMenuToBattle() {
 		LogMgr.S.Debugg("TransitionManager - AnimateConfirmMenuToBattle");
 		yield return StartCoroutine(ShowOnly(null));
+		TutorialManager.ACTIVE = false;
 		The.S.battleTransitionMgr.deckNameToLoad = DeckEditor.S.currentDataTag;
 	}
 
@@ -81,6 +82,7 @@ public class TransitionManager : MonoBehaviour {
 		LogMgr.S.Debugg("TransitionManager - AnimateMainMenuToTutorial");
 		yield return StartCoroutine(ShowOnly(null));
 		TutorialManager.ACTIVE = true;
+		GameMgr.S.opposingCommander = EnemyCommander.Fancybot;
 		The.S.battleTransitionMgr.deckNameToLoad = "tutorial";
 	}
 
