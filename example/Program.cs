@@ -34,7 +34,10 @@ public static class Program {
 		Console.WriteLine("> " + line.Trim());
 		try {
 			switch(words[0]) {
-				case "quit": return false;
+				case "quit":
+					// Leaving sends the engine's pause message, as a device does when the app goes away.
+					foreach(GameObject go in Engine.objects.Where(g => g.transform.parent == null).ToList()) go.BroadcastMessage("OnApplicationPause", true);
+					return false;
 				case "wait": Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), Scenes.frameStep); break;
 				case "screen": Console.Write(Screen()); break;
 				case "tap": Tap(Find(words[1]), words[2], words.Count > 3 ? words[3] : null); Engine.Step(Scenes.frameStep); break;

@@ -181,7 +181,7 @@ public static class Scenes {
 		Hub();
 		Stage();
 		Make<FacebookMgr>("Facebook");
-		Fill(Make<Bootstrap>("Bootstrap"));
+		Label("Reload", Fill(Make<Bootstrap>("Bootstrap")).gameObject, "RESUME THE SAVED BATTLE?  CONTINUE  VICTORY  QUIT");
 		GameObject menus = Obj("Menus");
 		Fill(menus.AddComponent<Store>(), 3);
 		GameObject titleGO = Obj("Title", menus);

@@ -51,6 +51,14 @@ public class BattleMgr : MonoBehaviour {
     /// Set once the tube's fuse is blown by a seal; the tube takes no more troops.
     /// </summary>
     public static bool fuseBlown;
+    /// <summary>
+    /// Set to start the battle from the saved game rather than afresh.
+    /// </summary>
+    public static bool restoreSavedGame;
+    /// <summary>
+    /// Set to go on to the debrief: of the saved victory, else of the saved battle won at once.
+    /// </summary>
+    public static bool continueToDebrief;
 
     public static void ToggleSpeed() {
         speedStateEnabled = !speedStateEnabled;
@@ -73,13 +81,29 @@ public class BattleMgr : MonoBehaviour {
     /// </summary>
     public static void ContinueTapped() {
         LogMgr.S.Debugg("BattleMgr - ContinueTapped");
+        continueToDebrief = true;
+        SceneSwitcher.Proceed();
     }
 
     /// <summary>
     /// Wires the piles into the pile manager and starts the battle: first turn, both decks loaded
-    /// and dealt, numerals dealt, both commanders at full health.
+    /// and dealt, numerals dealt, both commanders at full health. A saved battle is restored instead.
     /// </summary>
     public void Start() {
+        if(continueToDebrief && ES2.Exists("Victory")) {
+            // The debrief reads the battle's score, so the battle scene stands until it loads.
+            continueToDebrief = restoreSavedGame = false;
+            ES2Reader reader = ES2Reader.Create("Victory");
+            GameMgr.S.RestoreState(reader);
+            XPManager.S.RestoreState(reader);
+            scoreMgr.RestoreState(reader);
+            MedalMgr.S.RestoreState(reader);
+            GameMgr.S.isPlayerVictory = true;
+            The.S.UnloadBattle();
+            Application.LoadLevel("Debrief");
+            return;
+        }
+        if(restoreSavedGame) GameMgr.S.RestoreState(ES2Reader.Create("Game"));
         string deckName = The.S.battleTransitionMgr.deckNameToLoad;
         CommanderInfo enemy = CsvMgr.S.commanderDict[GameMgr.S.opposingCommander];
         LogMgr.S.Debugg("BattleMgr - Start: " + deckName + " against " + enemy.name);
@@ -93,9 +117,11 @@ public class BattleMgr : MonoBehaviour {
         scoreMgr.Reset();
         MedalMgr.S.Reset();
         calculator.Reset();
-        calculator.Deal();
-        cardPileMgr.LoadPlayerPrefDeck(deckName, Team.Human);
-        cardPileMgr.LoadPlayerPrefDeck(enemy.name, Team.Enemy);
+        if(!restoreSavedGame) {
+            calculator.Deal();
+            cardPileMgr.LoadPlayerPrefDeck(deckName, Team.Human);
+            cardPileMgr.LoadPlayerPrefDeck(enemy.name, Team.Enemy);
+        }
         CommanderBlue.maxHp = CsvMgr.S.xpLevels.FindLast(level => level.xp <= PersistenceMgr.S.xp).startingHealth;
         CommanderYellow.maxHp = enemy.hp;
         foreach(Commander commander in new[] { CommanderBlue, CommanderYellow }) {
@@ -105,6 +131,25 @@ public class BattleMgr : MonoBehaviour {
         CommanderYellow.avatar.SetCommander(GameMgr.S.opposingCommander);
         CommanderYellow.avatar.Portrait();
         AI.Reset();
+        if(restoreSavedGame) {
+            StartCoroutine(_restoreSavedGame());
+            return;
+        }
         AI.StartCombat();
+        PersistenceMgr.S.SaveGameInProgress();
+    }
+
+    /// <summary>
+    /// Restores the saved game once every part of the scene has started (the field its zones).
+    /// </summary>
+    System.Collections.IEnumerator _restoreSavedGame() {
+        yield return null;
+        restoreSavedGame = false;
+        PersistenceMgr.S.RestoreGameInProgress();
+        AI.StartCombat();
+        if(!continueToDebrief) yield break;
+        continueToDebrief = false;
+        GameMgr.S.isPlayerVictory = true;
+        GameMgr.S.EndCombat();
     }
 }

@@ -260,6 +260,9 @@ public partial class Battlefield : MonoBehaviour
 	{
 		// Stores the opposite of the debug flag under "speedState".
 		writer.Write( !Config.debugModeUnlocked, "speedState" );
+		List<TroopSprite> troops = _ownedTroops.FindAll( t => t != null );
+		writer.Write( troops.ConvertAll( t => t.card.cardName ), "battlefield.troopCards" );
+		writer.Write( troops.ConvertAll( t => new[] { (int)t.team, (int)t.laneID, (int)t.zoneID, t.attackPoints, t.healthPoints } ), "battlefield.troops" );
 	}
 
 
@@ -271,6 +274,25 @@ public partial class Battlefield : MonoBehaviour
 		// ToggleSpeed works from.
 		BattleMgr.speedStateEnabled = speedState;
 		BattleMgr.ToggleSpeed();
+
+		// The troops come back on their zones, with the attack and health they had left
+		List<string> cardNames = reader.Read<List<string>>( "battlefield.troopCards" );
+		List<int[]> troops = reader.Read<List<int[]>>( "battlefield.troops" );
+		for( int i = 0; i < troops.Count; i++ )
+		{
+			int[] t = troops[i];
+			TroopSprite troopSprite = StandardInstantiate( troopSpriteGO, _troopSprites( (LaneID)t[1] ) ).GetComponent<TroopSprite>();
+			troopSprite.zoneGO = _zones[(LaneID)t[1]][(ZoneID)t[2]].gameObject;
+			_ownedTroops.Add( troopSprite );
+			Vector3 localPosition = Vector3.zero;
+			_slotTroop( troopSprite, ref localPosition );
+			troopSprite.transform.localPosition = localPosition;
+			troopSprite.Deploy( CsvMgr.S.cardLookup[cardNames[i]], (Team)t[0], (LaneID)t[1], (ZoneID)t[2] );
+			troopSprite.attackPoints = t[3];
+			troopSprite.healthPoints = t[4];
+			troopSprite.UpdateLabel();
+		}
+		_recount();
 	}
 	#endregion
 

@@ -6,10 +6,22 @@ using UnityEngine;
 public class Bootstrap : MonoBehaviour {
 
 	/// <summary>
+	/// The reload prompt shows while a battle or a victory is saved.
+	/// </summary>
+	public void Start()
+	{
+		_reloadGO = gameObject.FindChild( "Reload" );
+		_reloadGO.SetActive( ES2.Exists( "Game" ) || ES2.Exists( "Victory" ) );
+	}
+
+	/// <summary>
 	/// Starts the closing transition; the title scene loads only once it has finished.
 	/// </summary>
 	public void ReloadQuit()
 	{
+		// The saved battle is given up, so the title does not ask again.
+		ES2.Delete( "Game" );
+		ES2.Delete( "Victory" );
 		StartCoroutine( ReloadQuitting() );
 	}
 

@@ -37,8 +37,7 @@ public partial class Calculator : MonoBehaviour
 	int _spawningNumerals;
 	
 	/// <summary>
-	/// The deck holds the numerals themselves. The draw pile holds ints that RestoreState also uses
-	/// as slot indices.
+	/// The deck holds the numerals themselves. The draw pile holds the deck positions still to deal.
 	/// </summary>
 	List<string> _deck;          // All card numerals (the full deck)
 	List<int> _drawPile;         // Drawn from this pile when dealing cards
@@ -266,6 +265,8 @@ public partial class Calculator : MonoBehaviour
 				numeralButton.cardSlot = cardSlot;
 				numeralButton.state = reader.Read<NumeralButton.State>( "cardSlotGO-" + cardSlot );
 				numeralButton.locked = reader.Read<bool>( "locked-" + cardSlot );
+				numeralButtonGO.name = "Card " + ( i + 1 );
+				if( numeralButton.state == NumeralButton.State.Hidden ) numeralButton.Hide(); else numeralButton.Enable( numeralButton.state == NumeralButton.State.Enabled );
 				
 				// Set the text of the numberLabel
 				tk2dTextMesh numberLabel = numeralButtonGO.FindChild( "number_label" ).GetComponent<tk2dTextMesh>();
@@ -512,21 +513,17 @@ public partial class Calculator : MonoBehaviour
 				}
 				else
 				{
-					_characterAnim.Stop();
+					animator.Stop();
 				}
 
 				// Select the the ith card slot to indicate which one is selected
-				int ithCardSlot = reader.Read<int>( "numeral-" + cardSlot );
-				if( ithCardSlot == (int)CardSlot.Length )
+				int ithCardSlot = reader.Read<int>( "selectedNumeralGO" );
+				if( ithCardSlot == i )
 				{
-					continue;
+					selectedNumeralGO = numeralButtonGO;
 				}
-	
-				// Grab a reference to the card slot's NumeralButton so that we can select it.
-				CardSlot ithCardSlotEnum = (CardSlot)_drawPile[ithCardSlot];
-				GameObject ithCardSlotGO = _cardSlotGOs[ithCardSlotEnum];
-				ithCardSlotGO.GetComponent<NumeralButton>().TapAction();
 			}
+			else _cardSlotGOs[cardSlot] = null;
 			
 			// Restore our draw pile
 			drawPileIndex = (int)cardSlot;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 
 public partial class CardHand : MonoBehaviour
@@ -69,12 +70,25 @@ public partial class CardHand : MonoBehaviour
 		// The key includes the team, for example "cardsUsedThisTurn-Human", so both hands can be
 		// saved in one file without clashing.
 		writer.Write( _cardsUsedThisTurn, "cardsUsedThisTurn" + "-" + team );
+		writer.Write( _cardSlotGOs.ToDictionary( pair => pair.Key, pair => CardPileManager.CardNameOf( pair.Value, team ) ), "cards-" + team );
+		writer.Write( _cardSlotGOs.Keys.Where( cardSlot => _cardSlotGOs[cardSlot].activeSelf ).ToList(), "shownCards-" + team );
 	}
 
 
 	public void RestoreState( ES2Reader reader )
 	{
 		_cardsUsedThisTurn = reader.Read<int>( "cardsUsedThisTurn" + "-" + team );
+		// Every card is dealt, so the case has a hologram per slot; the discarded are hidden again.
+		List<CardSlot> shownCards = reader.Read<List<CardSlot>>( "shownCards-" + team );
+		foreach( KeyValuePair<CardSlot, string> pair in reader.Read<Dictionary<CardSlot, string>>( "cards-" + team ) )
+		{
+			GameObject cardGO = BattleMgr.S.cardPileMgr.MakeCard( pair.Value, team );
+			cardGO.transform.parent = transform;
+			cardGO.name = pair.Key.ToString();
+			_cardSlotGOs[pair.Key] = cardGO;
+			DealCard( pair.Key );
+			cardGO.SetActive( shownCards.Contains( pair.Key ) );
+		}
 	}
 	#endregion
 

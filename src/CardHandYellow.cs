@@ -90,14 +90,14 @@ public class CardHandYellow : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Slots stored as null, or whose code no longer maps to a card, are skipped and stay as they
-	/// were.
+	/// Slots stored as null, or whose code no longer maps to a card, are skipped and stay empty.
 	/// </summary>
 	public void RestoreState(ES2Reader reader) {
 
 		string cardCode;
 		CardHandYellow.CardSlot slot;
 		Card card;
+		this.Reset();
 
 		for (int i = 0; i < (int)CardHandYellow.CardSlot.Length; i++) {
 

@@ -44,8 +44,21 @@ public class CardPileManager : MonoBehaviour {
     /// SaveState and RestoreState must stay in matching field order.
     /// </summary>
     public void SaveState( ES2Writer writer ) {
+        foreach(Team team in _decks.Keys) {
+            writer.Write(_decks[team], "cardPileMgr._decks-" + team);
+            writer.Write(_drawPiles[team].ConvertAll(go => CardNameOf(go, team)), "cardPileMgr._drawPiles-" + team);
+            writer.Write(_discardPiles[team].ConvertAll(go => CardNameOf(go, team)), "cardPileMgr._discardPiles-" + team);
+        }
     }
     public void RestoreState( ES2Reader reader ) {
+        foreach(Team team in new[] { Team.Human, Team.Enemy }) {
+            _decks[team] = reader.Read<List<string>>("cardPileMgr._decks-" + team);
+            _drawPiles[team] = reader.Read<List<string>>("cardPileMgr._drawPiles-" + team).ConvertAll(cardName => MakeCard(cardName, team));
+            _discardPiles[team] = reader.Read<List<string>>("cardPileMgr._discardPiles-" + team).ConvertAll(cardName => MakeCard(cardName, team));
+        }
+    }
+    public static string CardNameOf( GameObject cardGO, Team team ) {
+        return team == Team.Human ? cardGO.GetComponent<CombatCard>().card.cardName : cardGO.GetComponent<CombatCardYellow>().card.cardName;
     }
     /// <summary>
     /// The battle is over: every card object of both teams is dropped with its piles.
@@ -63,24 +76,26 @@ public class CardPileManager : MonoBehaviour {
     public void LoadPlayerPrefDeck( string deckName, Team team ) {
         LogMgr.S.Debugg("CardPileManager - LoadPlayerPrefDeck: " + deckName + " " + team);
         _decks[team] = The.S.deckMgr.LoadDeck(deckName);
-        _drawPiles[team] = new List<GameObject>();
+        _drawPiles[team] = _decks[team].ConvertAll(cardName => MakeCard(cardName, team));
         _discardPiles[team] = new List<GameObject>();
-        GameObject pileGO = team == Team.Human ? drawPileBlueGO : drawPileYellowGO;
-        foreach(string cardName in _decks[team]) {
-            // The player's cards are whole card shells; the enemy's hold only their card data.
-            GameObject cardGO;
-            if(team == Team.Human) {
-                cardGO = (GameObject)Instantiate(ResourceCache.ResourceWith("CombatCardClosed"));
-                cardGO.GetComponent<CombatCard>().Configure(cardName);
-            } else {
-                cardGO = new GameObject(cardName);
-                cardGO.AddComponent<CombatCardYellow>().Configure(cardName);
-            }
-            cardGO.transform.parent = pileGO.transform;
-            cardGO.SetActive(false);
-            _drawPiles[team].Add(cardGO);
-        }
         if(team == Team.Human) FinishLoadingBlueDeck(); else FinishLoadingYellowDeck();
+    }
+    /// <summary>
+    /// A hidden card object on the team's draw pile object.
+    /// </summary>
+    public GameObject MakeCard( string cardName, Team team ) {
+        // The player's cards are whole card shells; the enemy's hold only their card data.
+        GameObject cardGO;
+        if(team == Team.Human) {
+            cardGO = (GameObject)Instantiate(ResourceCache.ResourceWith("CombatCardClosed"));
+            cardGO.GetComponent<CombatCard>().Configure(cardName);
+        } else {
+            cardGO = new GameObject(cardName);
+            cardGO.AddComponent<CombatCardYellow>().Configure(cardName);
+        }
+        cardGO.transform.parent = (team == Team.Human ? drawPileBlueGO : drawPileYellowGO).transform;
+        cardGO.SetActive(false);
+        return cardGO;
     }
     /// <summary>
     /// Shuffles the player's draw pile and deals the hand from it.

@@ -77,12 +77,13 @@ public class Commander : MonoBehaviour {
 
 	public void SaveState(ES2Writer writer) {
 
-		writer.Write(this.currentHp, "hitpoints");
+		writer.Write(this.currentHp, "hitpoints" + this.team);
 	}
 
 	public void RestoreState(ES2Reader reader) {
 
-		this.currentHp = reader.Read<int>("hitpoints");
+		this.currentHp = reader.Read<int>("hitpoints" + this.team);
+		this.UpdateHpText();
 	}
 
 	public void AddHp(int hpToAdd) {

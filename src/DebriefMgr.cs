@@ -141,6 +141,8 @@ public partial class DebriefMgr : MonoBehaviour {
     foreach(string cardName in _droppedCardNames) The.S.deckMgr.AddCardToLibrary(cardName);
     // AddCardToLibrary keeps no count, so the library is saved whole.
     if(_droppedCardNames.Count > 0) The.S.deckMgr.SaveLibrary(new List<string>(The.S.deckMgr.libraryList));
+    // The victory is wholly handed out: no longer one to continue after a restart.
+    ES2.Delete("Victory");
   }
 
   public void LevelSelectTapped() {

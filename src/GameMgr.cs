@@ -115,6 +115,7 @@ public partial class GameMgr : MonoBehaviour {
     LogMgr.S.Debugg("GameMgr - EndCombat");
     // Flagging the erase before the coroutine starts lets persistence know state is being cleared.
     PersistenceMgr.S.erasingState = true;
+    ES2.Delete("Game");
     StartCoroutine(SubEndCombat());
   }
 
@@ -131,6 +132,7 @@ public partial class GameMgr : MonoBehaviour {
     MedalMgr.S.SaveMedalsWon();
     XPManager.S.AddXP(_isPlayerVictory ? (int)((ScoreManager.S.currentScore + ScoreManager.S.victoryPoints) * XPManager.S.levelInfo.multiplier[_opposingCommander]) : 0);
     PersistenceMgr.S.SavePrefs();
+    if(_isPlayerVictory) PersistenceMgr.S.SaveVictoryInProgress();
     The.S.UnloadBattle();
     PersistenceMgr.S.erasingState = false;
     bool isEnding = _isPlayerVictory && _opposingCommander == EnemyCommander.HateBit;

@@ -95,17 +95,28 @@ public class PersistenceMgr : MonoBehaviour {
     ES2.Save(_xp, "persistenceMgr?tag=totalXP");
   }
 
+  /// <summary>
+  /// The engine's message when the application goes to the background: a battle on is saved.
+  /// </summary>
+  public void OnApplicationPause(bool isPaused) {
+    if(isPaused && BattleMgr.S) SaveGameInProgress();
+  }
+
+  /// <summary>
+  /// Saved at each turn start and on pause; managers of other scenes than the battle are absent.
+  /// </summary>
   public void SaveGameInProgress() {
+    if(_erasingState) return;
     LogMgr.S.Debugg("PersistenceMgr - SaveGameInProgress()");
 
     // One writer collects every manager's state under the "Game" file and commits once at the end.
     ES2Writer writer = ES2Writer.Create("Game");
     BGManager.S.SaveState(writer);
     DeploymentManager.S.SaveState(writer);
-    MainMenuManager.S.SaveState(writer);
+    if(MainMenuManager.S) MainMenuManager.S.SaveState(writer);
     Ending.S.SaveState(writer);
-    DebriefMgr.S.SaveState(writer);
-    DeckEditor.S.SaveState(writer);
+    if(DebriefMgr.S) DebriefMgr.S.SaveState(writer);
+    if(DeckEditor.S) DeckEditor.S.SaveState(writer);
     Calculator.S.SaveState(writer);
     GameMgr.S.SaveState(writer);
     BattleMgr.S.CommanderYellow.SaveState(writer);
@@ -118,9 +129,50 @@ public class PersistenceMgr : MonoBehaviour {
     TutorialManager.S.SaveState(writer);
     GameMgr.S.SaveState(writer);
     XPManager.S.SaveState(writer);
+    BattleMgr battle = BattleMgr.S;
+    battle.CommanderBlue.SaveState(writer);
+    battle.cardPileMgr.SaveState(writer);
+    battle.cardHand.SaveState(writer);
+    battle.cardHandYellow.SaveState(writer);
+    battle.bonusMgr.SaveState(writer);
+    battle.calculordRatingMgr.SaveState(writer);
+    battle.AI.SaveState(writer);
+    battle.turnMgr.SaveState(writer);
     // Nothing is stored until this call; a throw above leaves the previous save unchanged.
     writer.Save(false);
 
+  }
+
+  /// <summary>
+  /// Reads back in the battle scene what SaveGameInProgress wrote. The field comes before the
+  /// medals, whose counts its troops' deployment would change.
+  /// </summary>
+  public void RestoreGameInProgress() {
+    LogMgr.S.Debugg("PersistenceMgr - RestoreGameInProgress()");
+    ES2Reader reader = ES2Reader.Create("Game");
+    BattleMgr battle = BattleMgr.S;
+    BGManager.S.RestoreState(reader);
+    DeploymentManager.S.RestoreState(reader);
+    if(MainMenuManager.S) MainMenuManager.S.RestoreState(reader);
+    Ending.S.RestoreState(reader);
+    if(DebriefMgr.S) DebriefMgr.S.RestoreState(reader);
+    if(DeckEditor.S) DeckEditor.S.RestoreState(reader);
+    Calculator.S.RestoreState(reader);
+    GameMgr.S.RestoreState(reader);
+    battle.CommanderYellow.RestoreState(reader);
+    battle.CommanderBlue.RestoreState(reader);
+    Battlefield.S.RestoreState(reader);
+    MedalMgr.S.RestoreState(reader);
+    ScoreManager.S.RestoreState(reader);
+    TutorialManager.S.RestoreState(reader);
+    XPManager.S.RestoreState(reader);
+    battle.cardPileMgr.RestoreState(reader);
+    battle.cardHand.RestoreState(reader);
+    battle.cardHandYellow.RestoreState(reader);
+    battle.bonusMgr.RestoreState(reader);
+    battle.calculordRatingMgr.RestoreState(reader);
+    battle.AI.RestoreState(reader);
+    battle.turnMgr.RestoreState(reader);
   }
 
   /// <summary>
@@ -129,9 +181,12 @@ public class PersistenceMgr : MonoBehaviour {
   public void SaveVictoryInProgress() {
     LogMgr.S.Debugg("PersistenceMgr - SaveVictoryInProgress()");
     ES2Writer writer = ES2Writer.Create("Victory");
-    DeckEditor.S.SaveState(writer);
+    if(DeckEditor.S) DeckEditor.S.SaveState(writer);
     GameMgr.S.SaveState(writer);
     XPManager.S.SaveState(writer);
+    // What the debrief shows, for a victory continued after a restart
+    ScoreManager.S.SaveState(writer);
+    MedalMgr.S.SaveState(writer);
     writer.Save(false);
   }
 }

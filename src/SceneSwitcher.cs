@@ -10,6 +10,7 @@ public static class SceneSwitcher {
 
 	public static void Proceed() {
 		LogMgr.S.Debugg("SceneSwitcher - Proceed");
+		BattleMgr.restoreSavedGame = true;
 		Application.LoadLevel(battleSceneName);
 	}
 }

@@ -60,10 +60,13 @@ public partial class ScoreManager : MonoBehaviour {
 
   public void SaveState(ES2Writer writer) {
     writer.Write(_currentScore, typeof(int), "scoreMgr._currentScore");
+    writer.Write(_enemyHp, "scoreMgr._enemyHp");
   }
 
   public void RestoreState(ES2Reader reader) {
     _currentScore = reader.Read<int>("scoreMgr._currentScore");
+    _enemyHp = reader.Read<int>("scoreMgr._enemyHp");
+    RefreshScoreSprite();
   }
 
   public void RefreshScoreSprite() {

@@ -139,6 +139,9 @@ public class TurnManager : MonoBehaviour {
 	/// </summary>
 	/// <param name="writer">ES2 writer.</param>
 	public void SaveState(ES2Writer writer) {
+		writer.Write(_phase, "turnMgr._phase");
+		writer.Write(_currentTeam, "turnMgr._currentTeam");
+		writer.Write(currentTurnCounts, "turnMgr.currentTurnCounts");
 	}
 
 	/// <summary>
@@ -146,6 +149,9 @@ public class TurnManager : MonoBehaviour {
 	/// </summary>
 	/// <param name="reader">ES2 reader.</param>
 	public void RestoreState(ES2Reader reader) {
+		_phase = reader.Read<Phase>("turnMgr._phase");
+		_currentTeam = reader.Read<Team>("turnMgr._currentTeam");
+		currentTurnCounts = reader.Read<Dictionary<int, int>>("turnMgr.currentTurnCounts");
 	}
 
 	/// <summary>
@@ -201,5 +207,6 @@ public class TurnManager : MonoBehaviour {
 			BattleMgr.S.dashboard.Reset();
 		}
 		if(TurnStartedEvent != null) TurnStartedEvent();
+		PersistenceMgr.S.SaveGameInProgress();
 	}
 }
