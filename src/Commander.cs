@@ -97,6 +97,8 @@ public class Commander : MonoBehaviour {
 	/// </summary>
 	public void TakeDamage(int damage) {
 
+		// A fallen commander takes no more hits, so its death is raised once.
+		if (this.currentHp == 0) return;
 		this.isTakingDamage = true;
 		this.currentHp = Mathf.Max(0, this.currentHp - damage);
 		this.UpdateHpText();

@@ -72,6 +72,7 @@ public class TurnTests {
 		System.Action<Commander> onDeath = fallen.Add;
 		Commander.CommanderDeathEvent += onDeath;
 		BattleMgr.S.CommanderYellow.TakeDamage(30);
+		BattleMgr.S.CommanderYellow.TakeDamage(3);
 		Commander.CommanderDeathEvent -= onDeath;
 		Engine.throwExceptions = false;
 		Assert.Equal(new[] { BattleMgr.S.CommanderYellow }, fallen);
