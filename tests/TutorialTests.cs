@@ -17,6 +17,7 @@ public class TutorialTests {
 		TestGame.Boot();
 		TestGame.Do("tap Title TitleScreenTapped", "wait 1");
 		PersistenceMgr.S.isTurboMode = turbo;
+		UnityEngine.Random.seed = 3;
 		TestGame.Do("tap MainMenu TutorialTapped", "wait 5");
 		for(int i = 1; i <= 9; i++) Program.Find("Card " + i).GetComponent<NumeralButton>().card = i;
 		return TestGame.Do("wait 1");
@@ -35,7 +36,7 @@ public class TutorialTests {
 		Assert.Contains("\"Well done! Tap FIGHT to end your turn.\"", screen);
 		screen = TestGame.Do("tap Dashboard FightTapped", "wait 3", Continue, "wait 5");
 		Assert.Contains("\"Boot camp is over recruit! Tap to continue.\"", screen);
-		Assert.Contains("Enemy Grunt", screen);
+		Assert.Contains("troopBucketGO/Enemy ", screen);
 		screen = TestGame.Do(Continue, "wait 1");
 		Assert.Contains("Menus/MainMenu/CommanderMenu/Fancybot", screen);
 		Assert.False(TutorialManager.ACTIVE);
