@@ -185,7 +185,8 @@ public static class Scenes {
 		Hub();
 		Stage();
 		Make<FacebookMgr>("Facebook");
-		Label("Reload", Fill(Make<Bootstrap>("Bootstrap")).gameObject, "RESUME THE SAVED BATTLE?  CONTINUE  VICTORY  QUIT");
+		GameObject reload = Label("Reload", Fill(Make<Bootstrap>("Bootstrap")).gameObject, "RESUME THE SAVED BATTLE?").gameObject;
+		foreach(string button in new[] { "Continue", "Victory", "Quit" }) Label(button, reload, button.ToUpper());
 		GameObject menus = Obj("Menus");
 		Fill(menus.AddComponent<Store>(), 3);
 		GameObject titleGO = Obj("Title", menus);
@@ -400,7 +401,8 @@ public static class Scenes {
 	static OptionsMenu Options(GameObject parent) {
 		OptionsMenu options = Fill(Make<OptionsMenu>("OptionsMenu", parent));
 		options.TurboFlame.SetSprite("turbo_flame");
-		Label("Buttons", options.ButtonWrapperBattle, "RESTART  QUIT  VICTORY NOW");
+		Label("Buttons", options.ButtonWrapperBattle, "RESTART  QUIT");
+		options.DevBackgroundButton.Text = "DEBUG: TURBO  VICTORY NOW  FILL LIBRARY  EMPTY LIBRARY";
 		Label("Buttons", options.ButtonWrapperOther, "CREDITS  RATE  FEEDBACK");
 		Label("Question", options.FillLibraryDialogGO, "FILL THE LIBRARY?");
 		Label("Question", options.NukeLibraryDialogGO, "EMPTY THE LIBRARY?");

@@ -56,7 +56,7 @@ public class BattleMgr : MonoBehaviour {
     /// </summary>
     public static bool restoreSavedGame;
     /// <summary>
-    /// Set to go on to the debrief: of the saved victory, else of the saved battle won at once.
+    /// Set to go on to the debrief of the saved victory.
     /// </summary>
     public static bool continueToDebrief;
 
@@ -148,9 +148,5 @@ public class BattleMgr : MonoBehaviour {
         restoreSavedGame = false;
         PersistenceMgr.S.RestoreGameInProgress();
         AI.StartCombat();
-        if(!continueToDebrief) yield break;
-        continueToDebrief = false;
-        GameMgr.S.isPlayerVictory = true;
-        GameMgr.S.EndCombat();
     }
 }

@@ -6,12 +6,15 @@ using UnityEngine;
 public class Bootstrap : MonoBehaviour {
 
 	/// <summary>
-	/// The reload prompt shows while a battle or a victory is saved.
+	/// The reload prompt shows while a battle or a victory is saved: CONTINUE for the battle,
+	/// VICTORY for the victory.
 	/// </summary>
 	public void Start()
 	{
 		_reloadGO = gameObject.FindChild( "Reload" );
 		_reloadGO.SetActive( ES2.Exists( "Game" ) || ES2.Exists( "Victory" ) );
+		_reloadGO.FindChild( "Continue" ).SetActive( ES2.Exists( "Game" ) );
+		_reloadGO.FindChild( "Victory" ).SetActive( ES2.Exists( "Victory" ) );
 	}
 
 	/// <summary>
@@ -32,6 +35,7 @@ public class Bootstrap : MonoBehaviour {
     public void ReloadContinue()
     {
         Debug.Log("Re1");
+		if( !ES2.Exists( "Game" ) ) return;
 		
 		SceneSwitcher.Proceed();
 		
@@ -44,6 +48,7 @@ public class Bootstrap : MonoBehaviour {
 	/// </summary>
 	public void ReloadContinueVictory()
 	{
+		if( !ES2.Exists( "Victory" ) ) return;
 		BattleMgr.ContinueTapped();
 		
 		_reloadGO.SetActive( false );

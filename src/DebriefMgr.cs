@@ -104,7 +104,8 @@ public partial class DebriefMgr : MonoBehaviour {
 
   /// <summary>
   /// Shows the battle just ended: the result, its medals, points and XP, and a victory's loot,
-  /// which goes into the library; then an interstitial and, after a moment, any level-up.
+  /// which goes into the library at once; the outcome's theme, an interstitial and, after a moment,
+  /// any level-up.
   /// </summary>
   public System.Collections.IEnumerator Start() {
     Reset();
@@ -130,6 +131,12 @@ public partial class DebriefMgr : MonoBehaviour {
       _droppedCardNames.Add(enemyDeck[Random.Range(0, enemyDeck.Count)]);
       lootGO.GetComponent<SpriteText>().Text = "LOOT: " + string.Join(", ", _droppedCardNames.ToArray());
     }
+    foreach(string cardName in _droppedCardNames) The.S.deckMgr.AddCardToLibrary(cardName);
+    // AddCardToLibrary keeps no count, so the library is saved whole.
+    if(_droppedCardNames.Count > 0) The.S.deckMgr.SaveLibrary(new List<string>(The.S.deckMgr.libraryList));
+    // The victory is wholly handed out: no longer one to continue after a restart.
+    ES2.Delete("Victory");
+    SoundMgr.S.RestartLoopedTheme(_isVictory ? SoundMgr.SoundName.ThemeVictory : SoundMgr.SoundName.ThemeDefeat);
     _isShowingAd = true;
     BannerViewManager.S.ShowInterstitial("Debrief");
     yield return new WaitForSeconds(1.0f);
@@ -138,15 +145,11 @@ public partial class DebriefMgr : MonoBehaviour {
       levelUpNewLevelText.Text = "LEVEL " + XPManager.S.levelInfo.level;
       levelUpLootText.Text = XPManager.S.levelInfo.levelUpFlavorText;
     }
-    foreach(string cardName in _droppedCardNames) The.S.deckMgr.AddCardToLibrary(cardName);
-    // AddCardToLibrary keeps no count, so the library is saved whole.
-    if(_droppedCardNames.Count > 0) The.S.deckMgr.SaveLibrary(new List<string>(The.S.deckMgr.libraryList));
-    // The victory is wholly handed out: no longer one to continue after a restart.
-    ES2.Delete("Victory");
   }
 
   public void LevelSelectTapped() {
     SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
+    SoundMgr.S.RestartLoopedTheme(SoundMgr.SoundName.ThemeMain);
     BannerViewManager.S.HideBanner();
     MainMenuManager.S.Show();
     MainMenuManager.S.Show();
@@ -155,6 +158,7 @@ public partial class DebriefMgr : MonoBehaviour {
 
   public void DeckEditorTapped() {
     SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
+    SoundMgr.S.RestartLoopedTheme(SoundMgr.SoundName.ThemeMain);
     BannerViewManager.S.HideBanner();
     MainMenuManager.S.Show();
     DeckEditor.S.Show();

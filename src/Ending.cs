@@ -72,6 +72,8 @@ public class Ending : MonoBehaviour {
             else {
                 isScroll = _isEnding = false;
                 _isEnded = true;
+                // On to the debrief of the win that brought the ending.
+                Application.LoadLevel("Debrief");
             }
         }
     }

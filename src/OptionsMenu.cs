@@ -58,7 +58,7 @@ public class OptionsMenu : MonoBehaviour
 		LogMgr.S.Debugg("OptionsMenu - SaveChanges");
 		// A debug tool: the XP typed in the field.
 		int xp;
-		if(int.TryParse(XPTextField.Text, out xp)) PersistenceMgr.S.xp = xp;
+		if(Config.debugModeUnlocked && int.TryParse(XPTextField.Text, out xp)) PersistenceMgr.S.xp = xp;
 		PersistenceMgr.S.SavePrefs();
 	}
 
@@ -71,8 +71,9 @@ public class OptionsMenu : MonoBehaviour
 		ButtonWrapperOther.SetActive(BattleMgr.S == null);
 		MusicVolumeSlider.Value = SoundMgr.S.musicVolume;
 		SoundFXVolumeSlider.Value = SoundMgr.S.soundFXVolume;
-		TurboFlame.Hide(!PersistenceMgr.S.isTurboMode);
+		TurboFlame.Hide(!PersistenceMgr.S.isTurboMode || !Config.debugModeUnlocked);
 		XPTextField.Text = PersistenceMgr.S.xp.ToString();
+		XPTextField.Hide(!Config.debugModeUnlocked);
 		DevBackgroundButton.Hide(!Config.debugModeUnlocked);
 	}
 
@@ -119,10 +120,11 @@ public class OptionsMenu : MonoBehaviour
 
 	/// <summary>
 	/// The options menu also carries debug tools: turbo mode, instant victory and filling or
-	/// clearing the library.
+	/// clearing the library. They act only while Config.debugModeUnlocked is on.
 	/// </summary>
 	public void TurboModeToggleTapped()
 	{
+		if(!Config.debugModeUnlocked) return;
 		SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
 		PersistenceMgr.S.isTurboMode = !PersistenceMgr.S.isTurboMode;
 		TurboFlame.Hide(!PersistenceMgr.S.isTurboMode);
@@ -130,17 +132,20 @@ public class OptionsMenu : MonoBehaviour
 
 	public void VictoryNowButtonTapped()
 	{
+		if(!Config.debugModeUnlocked) return;
 		GameMgr.S.isPlayerVictory = true;
 		GameMgr.S.EndCombat();
 	}
 
 	public void FillLibraryButtonTapped()
 	{
+		if(!Config.debugModeUnlocked) return;
 		ShowDialog(FillLibraryDialogGO);
 	}
 
 	public void NukeLibraryButtonTapped()
 	{
+		if(!Config.debugModeUnlocked) return;
 		ShowDialog(NukeLibraryDialogGO);
 	}
 
@@ -149,12 +154,14 @@ public class OptionsMenu : MonoBehaviour
 	/// </summary>
 	public void FillLibraryOkTapped()
 	{
+		if(!Config.debugModeUnlocked) return;
 		The.S.deckMgr.SaveLibrary(new List<string>(CsvMgr.S.cardLookup.Keys));
 		ResetDialogs();
 	}
 
 	public void NukeLibraryOkTapped()
 	{
+		if(!Config.debugModeUnlocked) return;
 		The.S.deckMgr.SaveLibrary(new List<string>());
 		ResetDialogs();
 	}
@@ -177,8 +184,9 @@ public class OptionsMenu : MonoBehaviour
 
 	public void RestartConfirmTapped()
 	{
-		// The deck in use (kept in the prefs), through the menu's battle transition.
-		The.S.battleTransitionMgr.deckNameToLoad = SaveLoad.LoadString(SaveKeys.playeprCurrentDeckName, "deck1");
+		// The deck in play, the tutorial's or the one kept in the prefs, through the menu's battle
+		// transition.
+		The.S.battleTransitionMgr.deckNameToLoad = TutorialManager.ACTIVE ? "tutorial" : SaveLoad.LoadString(SaveKeys.playeprCurrentDeckName, "deck1");
 	}
 
 	public void QuitButtonTapped()

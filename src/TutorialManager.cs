@@ -145,6 +145,9 @@ public class TutorialManager : MonoBehaviour
 		PersistenceMgr.S.tutorialPointsGot = true;
 		PersistenceMgr.S.SavePrefs();
 		ACTIVE = false;
+		// The finished tutorial battle is no longer one to resume.
+		ES2.Delete("Game");
+		SoundMgr.S.RestartLoopedTheme(SoundMgr.SoundName.ThemeMain);
 		Application.LoadLevel("MainMenu");
 	}
 

@@ -22,20 +22,23 @@ public class DebriefTests {
 		int library = The.S.deckMgr.libraryList.Count;
 		BattleMgr.S.CommanderYellow.currentHp = 0;
 		GameMgr.S.CommanderDeathEventHandler(BattleMgr.S.CommanderYellow);
-		string debrief = TestGame.Do("wait 5");
+		string debrief = TestGame.Do("wait 1.2");
 		Assert.Contains("[VICTORY]", debrief);
 		Assert.Contains("PURPLE HEART", debrief);
 		Assert.Contains("FINAL SCORE: 100", debrief);
 		Assert.Contains("XP +120  TOTAL XP: 120", debrief);
-		Assert.Contains("LEVEL 2", debrief);
 		Assert.Contains("LOOT: ", debrief);
-		string menu = TestGame.Do("tap Debrief LevelSelectTapped", "wait 2");
+		Assert.True(SoundMgr.S.themeVictorySource.isPlaying);
+		// Left at once: the loot is in the library all the same.
+		string menu = TestGame.Do("tap Debrief LevelSelectTapped", "wait 4");
+		Assert.True(SoundMgr.S.themeMainSource.isPlaying);
 		Assert.Contains("XP: 120", menu);
 		Assert.Equal(1, MainMenuManager.S.medalsGO.transform.childCount);
 		Assert.DoesNotContain("PURPLE HEART", menu);
 		Assert.Equal(library + 1, The.S.deckMgr.libraryList.Count);
 
 		TestGame.Boot(false);
+		Assert.DoesNotContain("Bootstrap/Reload", TestGame.Do());
 		menu = TestGame.Do("tap Title TitleScreenTapped", "wait 1", "tap MainMenu TitleScreenTapped", "wait 2");
 		Assert.Contains("XP: 120", menu);
 		Assert.Equal(new[] { "purple_heart" }, MedalMgr.S.medalsWon[EnemyCommander.CplKrak]);

@@ -10,15 +10,25 @@ public class OptionsTests {
 	[Fact]
 	public void OptionsKeepVolumeAndTurboAcrossARestartAndQuitToTitle() {
 		Assert.Contains("CREDITS", OpenOptions());
+		TestGame.Do("tap OptionsMenu TurboModeToggleTapped");
+		Assert.False(PersistenceMgr.S.isTurboMode);
+		// Turbo is a debug tool.
+		Config.debugModeUnlocked = true;
 		TestGame.Do("tap MusicVolumeSlider SlideTo 0.3", "tap OptionsMenu TurboModeToggleTapped", "tap OptionsMenu SaveChanges");
-		Assert.Contains("[turbo_flame]", OpenOptions(false));
+		OpenOptions(false);
+		Config.debugModeUnlocked = true;
+		Assert.Contains("[turbo_flame]", TestGame.Do("tap OptionsMenu Refresh"));
 		Assert.True(PersistenceMgr.S.isTurboMode);
 		Assert.Equal(0.3f, Object.FindObjectOfType<OptionsMenu>().MusicVolumeSlider.Value);
 		TestGame.Do("tap OptionsMenu QuitButtonTapped", "tap OptionsMenu QuitConfirmTapped", "wait 1");
 		Assert.Equal("Title", Application.loadedLevelName);
+		Config.debugModeUnlocked = false;
 		Engine.LoadLevel("Battle");
-		Assert.DoesNotContain("VICTORY NOW", TestGame.Do("wait 1"));
-		Assert.Contains("VICTORY NOW", TestGame.Do("tap OptionsMenu Refresh"));
+		Assert.DoesNotContain("RESTART", TestGame.Do("wait 1"));
+		string battleOptions = TestGame.Do("tap OptionsMenu Refresh");
+		Assert.Contains("RESTART", battleOptions);
+		Assert.DoesNotContain("VICTORY NOW", battleOptions);
+		Assert.DoesNotContain("[turbo_flame]", battleOptions);
 	}
 
 	[Fact]
@@ -30,6 +40,7 @@ public class OptionsTests {
 		Assert.Equal(0.4f, SoundMgr.S.themeMainSource.volume);
 		Assert.Equal(0.5f, SoundMgr.S.buttonSource.volume);
 
+		Config.debugModeUnlocked = true;
 		Assert.Contains("EMPTY THE LIBRARY?", TestGame.Do("tap OptionsMenu NukeLibraryButtonTapped"));
 		Assert.DoesNotContain("EMPTY THE LIBRARY?", TestGame.Do("tap OptionsMenu PopupCancelTapped"));
 		TestGame.Do("tap OptionsMenu QuitButtonTapped", "tap OptionsMenu OverlayTapped", "wait 1");
@@ -46,11 +57,18 @@ public class OptionsTests {
 		Assert.Contains("THANK YOU FOR PLAYING", scrolled);
 		Assert.DoesNotContain("THANK YOU", TestGame.Do("wait 10"));
 
-		Ending.S.PlayEnding();
-		string shown = TestGame.Do("wait 1");
+		// The last victory: the ending, then its debrief; nothing is left to resume.
+		TestGame.Do("tap MainMenu TitleScreenTapped", "wait 2", "tap MainMenu HateBitTapped", "wait 2", "tap MainMenu BattleConfirmDeck1Tapped", "wait 5");
+		Config.debugModeUnlocked = true;
+		string shown = TestGame.Do("tap Dashboard OptionTapped", "tap OptionsMenu VictoryNowButtonTapped", "wait 2");
 		Assert.Contains("\"HATE", shown);
 		Assert.DoesNotContain("FREE", shown);
-		Assert.Contains("THANK YOU FOR PLAYING", TestGame.Do("wait 40"));
+		Assert.Contains("THANK YOU FOR PLAYING", TestGame.Do("wait 15"));
+		string debrief = TestGame.Do("wait 5");
+		Assert.Contains("[VICTORY]", debrief);
+		Assert.Contains("LEVEL 2", debrief);
+		TestGame.Boot(false);
+		Assert.DoesNotContain("Bootstrap/Reload", TestGame.Do());
 	}
 
 	[Fact]

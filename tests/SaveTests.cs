@@ -3,11 +3,11 @@ using UnityEngine;
 using Xunit;
 
 public class SaveTests {
-	static string StartBattle(bool emptySave) {
+	static string StartBattle(bool emptySave, string commander = "CplKrak") {
 		TestGame.Boot(emptySave);
 		UnityEngine.Random.seed = 8;
 		return TestGame.Do("tap Title TitleScreenTapped", "wait 1", "tap MainMenu TitleScreenTapped", "wait 2",
-			"tap MainMenu CplKrakTapped", "wait 2", "tap MainMenu BattleConfirmDeck2Tapped", "wait 5");
+			"tap MainMenu " + commander + "Tapped", "wait 2", "tap MainMenu BattleConfirmDeck2Tapped", "wait 5");
 	}
 
 	// Quits, starts again from the same save, and answers the reload prompt.
@@ -51,12 +51,24 @@ public class SaveTests {
 	public void ThePromptGoesOnToTheDebriefOrQuitsToTheTitle() {
 		TestGame.Boot();
 		Assert.DoesNotContain("Bootstrap/Reload", TestGame.Do());
-		// Cut off after a victory, before its debrief; then from a battle in progress.
+		// Cut off after the last victory, in the ending before its debrief: VICTORY only.
+		StartBattle(false, "HateBit");
+		Config.debugModeUnlocked = true;
+		TestGame.Do("tap OptionsMenu VictoryNowButtonTapped", "wait 2");
+		TestGame.Do("quit");
+		TestGame.Boot(false);
+		string prompt = TestGame.Do("tap Bootstrap ReloadContinue", "wait 1");
+		Assert.Contains("Bootstrap/Reload/Victory", prompt);
+		Assert.DoesNotContain("Bootstrap/Reload/Continue", prompt);
+		Assert.Contains("[VICTORY]", TestGame.Do("tap Bootstrap ReloadContinueVictory", "wait 3"));
+		// A battle in progress: CONTINUE only, and VICTORY never wins it.
 		StartBattle(false);
-		TestGame.Do("tap OptionsMenu VictoryNowButtonTapped", "wait 1.2");
-		Assert.Contains("[VICTORY]", Restart("ReloadContinueVictory", 3));
-		StartBattle(false);
-		Assert.Contains("[VICTORY]", Restart("ReloadContinueVictory", 4));
+		TestGame.Do("quit");
+		TestGame.Boot(false);
+		prompt = TestGame.Do("tap Bootstrap ReloadContinueVictory", "wait 1");
+		Assert.Contains("Bootstrap/Reload/Continue", prompt);
+		Assert.DoesNotContain("Bootstrap/Reload/Victory", prompt);
+		Assert.Equal("Title", Application.loadedLevelName);
 		StartBattle(false);
 		string title = Restart("ReloadQuit", 1);
 		Assert.Contains("Menus/Title/Logo: [logo]", title);

@@ -12,6 +12,7 @@ public static class TestGame {
 	public static string saveDir;
 
 	public static void Boot(bool emptySave = true) {
+		Config.debugModeUnlocked = false;
 		if(emptySave || saveDir == null) {
 			saveDir = Path.Combine(Path.GetTempPath(), "cardbattle-test-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(saveDir);

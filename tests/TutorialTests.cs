@@ -41,6 +41,7 @@ public class TutorialTests {
 		Assert.Contains("Menus/MainMenu/CommanderMenu/Fancybot", screen);
 		Assert.False(TutorialManager.ACTIVE);
 		Assert.True(PersistenceMgr.S.tutorialPointsGot);
+		Assert.False(ES2.Exists("Game"));
 	}
 
 	[Fact]
