@@ -5,7 +5,8 @@ public class Overlay : MonoBehaviour
 	private static Overlay _thisInstance;
 	public static Overlay S { get { return _thisInstance; } }
 
-	public void Awake() {
+	public void Awake()
+	{
 		_thisInstance = this;
 		// A tap on the overlay calls the method it was shown with.
 		GetComponent<BTButton>().AddValueChangedDelegate(obj => { if(_script != null) _script.SendMessage(_method); });

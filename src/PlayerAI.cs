@@ -84,8 +84,10 @@ public class PlayerAI : MonoBehaviour
 	IEnumerator _deploy()
 	{
 		CardHandYellow hand = BattleMgr.S.cardHandYellow;
-		foreach(AI.HandPriority priority in GameMgr.S.enemyCommands) {
-			foreach(CombatCardYellow yellowCard in hand.GetComponentsInChildren<CombatCardYellow>()) {
+		foreach(AI.HandPriority priority in GameMgr.S.enemyCommands)
+		{
+			foreach(CombatCardYellow yellowCard in hand.GetComponentsInChildren<CombatCardYellow>())
+			{
 				Card card = yellowCard.card;
 				if(card == null || card.handPriority != priority || card.metaCost > _metaPointsThisTurn || card.role == CardRole.TACTIC) continue;
 				_nextLaneID = card.lanePriorities

@@ -6,7 +6,8 @@ public class TutorialManager : MonoBehaviour
 	private static TutorialManager _thisInstance;
 	public static TutorialManager S { get { return _thisInstance; } }
 
-	public void Awake() {
+	public void Awake()
+	{
 		_thisInstance = this;
 	}
 
@@ -53,7 +54,8 @@ public class TutorialManager : MonoBehaviour
 	/// Advanced), then its arrow (S straight, D at 45 degrees) and where it points. Its line is the
 	/// dialog row of commander Tutorial, situation "step" and its number.
 	/// </summary>
-	static readonly string[] _steps = {
+	static readonly string[] _steps =
+	{
 		"Tap", "Tap D 300 300", "Numeral S -300 -150", "Math:Add D -150 -250", "Numeral S -300 -150", "Clear D -200 -300",
 		"Numeral S -300 -150", "Math:Multiply D -100 -250", "Numeral S -300 -150", "Clear D -200 -300",
 		"Numeral S -300 -150", "Math:Subtract D -125 -250", "Numeral S -300 -150", "Clear D -200 -300",
@@ -130,14 +132,17 @@ public class TutorialManager : MonoBehaviour
 		HideArrows();
 		StopAllCoroutines();
 		DisableAllTroopSpriteTaps();
-		foreach(GameObject cardGO in new[] { _blueGruntCardGO1, _blueGruntCardGO2, _blueGruntCardGO3, _blueGruntCardGO4, _blueGruntCardGO5 }) {
+		foreach(GameObject cardGO in new[] { _blueGruntCardGO1, _blueGruntCardGO2, _blueGruntCardGO3, _blueGruntCardGO4, _blueGruntCardGO5 })
+		{
 			cardGO.GetComponent<CombatCard>().tapEnabled = _step >= 30;
 		}
-		if(_step == 35) {
+		if(_step == 35)
+		{
 			gunnyAI.enabled = true;
 			if(BattleMgr.S.turnMgr.currentTeam == Team.Enemy) gunnyAI.TurnStartedEventHandler();
 		}
-		if(_step < _steps.Length) {
+		if(_step < _steps.Length)
+		{
 			StartCoroutine(_showStep());
 			return;
 		}

@@ -8,7 +8,8 @@ public class XPManager : MonoBehaviour
 	private static XPManager _thisInstance;
 	public static XPManager S { get { return _thisInstance; } }
 
-	public void Awake() {
+	public void Awake()
+	{
 		_thisInstance = this;
 	}
 
@@ -31,7 +32,8 @@ public class XPManager : MonoBehaviour
 	public int xpAdded { get { return _xpAdded; } }
 	public bool isLevelUp { get { return _isLevelUp; } }
 
-	public void Start() {
+	public void Start()
+	{
 		RefreshLevelInfo();
 	}
 	

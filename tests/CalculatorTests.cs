@@ -4,13 +4,13 @@ using Xunit;
 using Slot = Calculator.CardSlot;
 
 public class CalculatorTests {
-	// The battle with its numerals dealt; the first slots' numerals get the values given
+	// A battle against Fancybot with deck 1, started from the menu; the first slots' numerals get
+	// the values given
 	static Calculator Battle(params int[] numerals) {
 		TestGame.Boot();
-		Engine.LoadLevel("Battle");
-		Engine.Step(Scenes.frameStep);
+		TestGame.Do("tap Title TitleScreenTapped", "wait 1", "tap MainMenu TitleScreenTapped", "wait 2",
+			"tap MainMenu FancybotTapped", "wait 2", "tap MainMenu BattleConfirmDeck1Tapped", "wait 5");
 		Calculator calculator = BattleMgr.S.calculator;
-		if(calculator.deck == null) { calculator.Reset(); calculator.Deal(); }
 		for(int i = 0; i < numerals.Length; i++) Numeral(i + 1).card = numerals[i];
 		return calculator;
 	}

@@ -8,12 +8,17 @@ public class DebriefTests {
 			"tap MainMenu CplKrakTapped", "wait 2", "tap MainMenu BattleConfirmDeck2Tapped", "wait 5");
 	}
 
-	static TroopSprite Troop(Team team, LaneID lane, ZoneID zone) {
-		TroopSprite troop = new GameObject("troop").AddComponent<TroopSprite>();
-		troop.team = team;
-		troop.laneID = lane;
-		troop.zoneID = zone;
-		return troop;
+	// A Grunt deployed by the team into the lane: the player's enter at zone Zero, the enemy's
+	// hallway troops at Five and its tube troops at Zero.
+	static TroopSprite Troop(Team team, LaneID lane) {
+		BattleMgr.S.turnMgr.currentTeam = team;
+		Battlefield.S.DeployTroop(CsvMgr.S.cardLookup["Grunt"], lane);
+		BattleMgr.S.turnMgr.currentTeam = Team.Human;
+		return Battlefield.S.ownedTroops[Battlefield.S.ownedTroops.Count - 1];
+	}
+
+	static void Kill(TroopSprite troop) {
+		troop.TakeDamage(troop.healthPoints);
 	}
 
 	[Fact]
@@ -50,13 +55,16 @@ public class DebriefTests {
 	public void EachMedalIsSetByItsCheck() {
 		ToBattle();
 		MedalMgr medals = MedalMgr.S;
-		medals.TroopKilledEventHandler(Troop(Team.Human, LaneID.Tube, ZoneID.Zero));
+		Kill(Troop(Team.Human, LaneID.Tube));
 		Assert.False(medals.isHoplite || medals.isBorderGuard);
-		for(int i = 0; i < 4; i++) medals.TroopKilledEventHandler(Troop(Team.Enemy, LaneID.Hallway, ZoneID.Three));
+		for(int i = 0; i < 4; i++) Kill(Troop(Team.Enemy, LaneID.Hallway));
 		Assert.False(medals.isMasterKiller || medals.isHoplite || medals.isBorderGuard || medals.isInvader);
-		medals.TroopKilledEventHandler(Troop(Team.Enemy, LaneID.Tube, ZoneID.Zero));
+		Kill(Troop(Team.Enemy, LaneID.Tube));
 		Assert.True(medals.isMasterKiller && medals.isHoplite && medals.isBorderGuard);
-		for(int i = 0; i < 4; i++) Troop(Team.Human, LaneID.Tube, ZoneID.One);
+		for(int i = 0; i < 4; i++) Troop(Team.Human, LaneID.Tube);
+		medals.CheckInvader();
+		Assert.False(medals.isInvader);
+		Troop(Team.Human, LaneID.Hallway);
 		medals.CheckInvader();
 		Assert.True(medals.isInvader);
 
@@ -94,10 +102,10 @@ public class DebriefTests {
 	public void OverkillFromTheThirdKillAndPerfectionistScore() {
 		ToBattle();
 		ScoreManager score = ScoreManager.S;
-		for(int i = 0; i < 2; i++) MedalMgr.S.TroopKilledEventHandler(Troop(Team.Enemy, LaneID.Hallway, ZoneID.Three));
+		for(int i = 0; i < 2; i++) Kill(Troop(Team.Enemy, LaneID.Hallway));
 		Assert.Equal(20, score.currentScore);
 		Assert.True(score.overkillSprite.IsHidden());
-		MedalMgr.S.TroopKilledEventHandler(Troop(Team.Enemy, LaneID.Hallway, ZoneID.Three));
+		Kill(Troop(Team.Enemy, LaneID.Hallway));
 		Assert.Equal(32, score.currentScore);
 		Assert.False(score.overkillSprite.IsHidden());
 		SpriteUtil.SpriteTapped(score.overkillSprite.gameObject);

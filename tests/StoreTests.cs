@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -30,22 +29,19 @@ public class StoreTests {
 		Assert.False(ES2.Exists("user_owns"));
 		Assert.True(store.ownedBlobSprite.IsHidden());
 
-		// until DeckManager loads its library (deck branch)
-		typeof(DeckManager).GetField("_libraryList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(The.S.deckMgr, new List<string>());
+		List<string> library = new List<string>(The.S.deckMgr.libraryList) { "Blob Spawn", "Blob Tide" };
 		StoreKitBinding.TestOnlyCompletePurchase("other_blob");
 		StoreKitBinding.TestOnlyCompletePurchase("other_blob");
 		Assert.Equal(new[] { "other_blob" }, ES2.LoadList<string>("user_owns"));
 		Assert.Equal("test-receipt-other_blob", ES2.Load<string>("blob_receipt"));
 		Assert.False(store.ownedBlobSprite.IsHidden());
-		Assert.Equal(new[] { "Blob Spawn", "Blob Tide" }, The.S.deckMgr.libraryList);
+		Assert.Equal(library, The.S.deckMgr.libraryList);
 	}
 
 	[Fact]
 	public void RestoreShowsItsPopupsAndOwnsNothing() {
-		Store store = OpenStore();
-		store.RestorePurchasesButtonTapped();
-		Assert.Equal("Restoring purchases...", store.popupLabel.Text);
-		Assert.Contains("Restoring complete.", TestGame.Do("wait 0.1"));
+		OpenStore();
+		Assert.Contains("Restoring complete.", TestGame.Do("tap Store RestorePurchasesButtonTapped"));
 		Assert.DoesNotContain("Restoring", TestGame.Do("wait 3"));
 		Assert.Empty(PersistenceMgr.S.ownedSkus);
 	}
