@@ -8,8 +8,7 @@ public class DebriefTests {
 			"tap MainMenu CplKrakTapped", "wait 2", "tap MainMenu BattleConfirmDeck2Tapped", "wait 5");
 	}
 
-	// A Grunt deployed by the team into the lane: the player's enter at zone Zero, the enemy's
-	// hallway troops at Five and its tube troops at Zero.
+	// A Grunt the team deploys: the player's at zone Zero, the enemy's at Five (tube: Zero)
 	static TroopSprite Troop(Team team, LaneID lane) {
 		BattleMgr.S.turnMgr.currentTeam = team;
 		Battlefield.S.DeployTroop(CsvMgr.S.cardLookup["Grunt"], lane);
