@@ -529,6 +529,8 @@ public partial class Calculator : MonoBehaviour
 			drawPileIndex = (int)cardSlot;
 			_drawPile[drawPileIndex] = reader.Read<int>( "drawPile-" + drawPileIndex );
 		}
+		// The pile holds what was saved; the next deal refills it, leaving out the locked numerals on the calculator
+		_drawPile.RemoveRange( (int)CardSlot.Length, _drawPile.Count - (int)CardSlot.Length );
 	}
 	#endregion
 
@@ -555,9 +557,12 @@ public partial class Calculator : MonoBehaviour
 	}
 
 
+	// A locked numeral never leaves the calculator: a refill leaves out one on it or still waiting in the pile
 	void CopyDeckAsDrawPile()
 	{
-		_drawPile.AddRange( Enumerable.Range( 0, _deck.Count ).OrderBy( i => UnityEngine.Random.value ) );
+		List<int> lockedOnCalculator = _numerals().Where( n => n.locked ).Select( n => n.card ).ToList();
+		List<int> positions = Enumerable.Range( 0, _deck.Count ).Where( i => i < _deck.Count - _lockedNumerals || !( _drawPile.Contains( i ) || lockedOnCalculator.Remove( Convert.ToInt32( _deck[i] ) ) ) ).ToList();
+		_drawPile.AddRange( positions.OrderBy( i => UnityEngine.Random.value ) );
 	}
 
 
@@ -733,10 +738,12 @@ public partial class Calculator : MonoBehaviour
 	}
 
 
-	// The running value's numerals are spent on the card; spending every numeral dealt is a calculord
+	// The running value's numerals are spent on the card; spending every numeral dealt is a calculord.
+	// A card paid from the points left spends no numerals, so it makes no calculord again.
 	public void CardSuccessfullyUsedEventHandler( Card card )
 	{
 		LogMgr.S.Debugg( "Calculator - CardSuccessfullyUsedEventHandler" );
+		numeralsUsedThisOperation = _numerals( NumeralButton.State.Disabled ).Count;
 		foreach( NumeralButton n in _numerals( NumeralButton.State.Disabled ) ) n.Hide();
 		PurgeAllHiddenNumerals();
 		ClearSelectedNumeral();

@@ -44,18 +44,19 @@ public partial class CardHand : MonoBehaviour
 
 
 	/// <summary>
-	/// Starts the turn's hand: the cards left from the last hand go to the discard pile, and every
-	/// slot gets the next card of the team's draw pile, dealt.
+	/// Starts the turn's hand: the cards of the last hand all go to the discard pile first, so a
+	/// reshuffle while drawing takes them in once; then every slot gets the next card of the team's
+	/// draw pile, dealt.
 	/// </summary>
 	public void Reset()
 	{
 		_cardsUsedThisTurn = 0;
 		_cardHolograms.Clear();
 		List<GameObject> discardPile = BattleMgr.S.cardPileMgr.discardPiles[team];
+		foreach( GameObject oldCardGO in _cardSlotGOs.Values ) if( !discardPile.Contains( oldCardGO ) ) discardPile.Add( oldCardGO );
 		for( int i = 0; i < (int)CardSlot.Length; i++ )
 		{
 			CardSlot cardSlot = (CardSlot)i;
-			if( _cardSlotGOs.ContainsKey( cardSlot ) && !discardPile.Contains( _cardSlotGOs[cardSlot] ) ) discardPile.Add( _cardSlotGOs[cardSlot] );
 			GameObject cardGO = BattleMgr.S.cardPileMgr.DrawCard( team );
 			cardGO.transform.parent = transform;
 			cardGO.name = cardSlot.ToString();

@@ -238,7 +238,7 @@ public class CardHandYellow : MonoBehaviour {
 				.Prop("localRotation", Quaternion.Euler(new Vector3(0, 0, 90)))
 				.OnComplete(() => { 
 
-				go.SetActive(false);
+				go.GetComponent<CombatCardYellow>().Recycle(true);
 				discarded = true;
 			} ));
 

@@ -48,11 +48,11 @@ public class CombatCardYellow : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A unit card leaving the hand is a cleared unit.
+	/// A unit card that the player clears from the hand (not the turn's re-deal) is a cleared unit.
 	/// </summary>
-	public void Recycle() {
+	public void Recycle(bool cleared = false) {
 
-		if (this._card != null && this._card.role == CardRole.UNIT && ClearedUnitEvent != null) ClearedUnitEvent();
+		if (cleared && this._card != null && this._card.role == CardRole.UNIT && ClearedUnitEvent != null) ClearedUnitEvent();
 		this.card = null;
 		this.gameObject.SetActive(false);
 		this.isGimmick = false;

@@ -92,15 +92,15 @@ public class Commander : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Lowers the hit points, not below zero; the enemy commander speaks of it once a turn, or at
-	/// zero of the battle's end, and CommanderDeathEvent is raised.
+	/// Lowers the hit points, below zero by a hit greater than those left; the enemy commander speaks
+	/// of it once a turn, or at zero or below of the battle's end, and CommanderDeathEvent is raised.
 	/// </summary>
 	public void TakeDamage(int damage) {
 
 		// A fallen commander takes no more hits, so its death is raised once.
-		if (this.currentHp == 0) return;
+		if (this.currentHp <= 0) return;
 		this.isTakingDamage = true;
-		this.currentHp = Mathf.Max(0, this.currentHp - damage);
+		this.currentHp -= damage;
 		this.UpdateHpText();
 		this.isTakingDamage = false;
 		if (this.currentHp > 0) {

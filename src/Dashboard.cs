@@ -49,11 +49,13 @@ public class Dashboard : MonoBehaviour {
 
 	/// <summary>
 	/// Listeners are notified before the terrain scene starts loading.
-	/// The player's deployment ends: the hand and the speech go, the buttons wait for the next turn.
+	/// The player's deployment ends: a picked card is put back, the hand and the speech go, the
+	/// buttons wait for the next turn.
 	/// </summary>
 	public void FightTapped() {
 
 		this.DisableAll();
+		BattleMgr.S.deploymentMgr.CancelDeployment();
 		BattleMgr.S.cardHand.DiscardAll();
 		The.S.speechMgr.HideAllSpeech();
 

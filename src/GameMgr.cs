@@ -81,6 +81,7 @@ public partial class GameMgr : MonoBehaviour {
     _allYellowCombatCards.AddRange(GameObject.FindSceneObjectsOfType(typeof(CombatCardYellow)) as CombatCardYellow[]);
     writer.Write(_allYellowCombatCards, typeof(CombatCardYellow[]), "gameMgr._allYellowCombatCards");
     writer.Write(_tutorialIsOffTheRails, typeof(bool), "gameMgr._tutorialIsOffTheRails");
+    writer.Write(_enemyCommands, typeof(AI.HandPriority[]), "gameMgr._enemyCommands");
   }
 
   public void RestoreState(ES2Reader reader) {
@@ -97,6 +98,7 @@ public partial class GameMgr : MonoBehaviour {
     _allYellowCombatCards.AddRange(reader.ReadArray<CombatCardYellow>("gameMgr._allYellowCombatCards"));
 
     _tutorialIsOffTheRails = reader.Read<bool>("gameMgr._tutorialIsOffTheRails");
+    _enemyCommands = new List<AI.HandPriority>(reader.ReadArray<AI.HandPriority>("gameMgr._enemyCommands"));
   }
 
   /// <summary>

@@ -78,8 +78,9 @@ public class PlayerAI : MonoBehaviour
 
 	/// <summary>
 	/// Plays the hand bucket by bucket in the playbook's order (GameMgr.enemyCommands), each card
-	/// the meta points left can pay for, into its highest-priority lane that is open to it; then its
-	/// troops advance. Tactic cards are left to Tactics.
+	/// the meta points left can pay for, into its highest-priority lane that is open to it (a tactic
+	/// with no lane priorities into the hallway; Battlefield hands tactics to Tactics); then its
+	/// troops advance.
 	/// </summary>
 	IEnumerator _deploy()
 	{
@@ -89,11 +90,11 @@ public class PlayerAI : MonoBehaviour
 			foreach(CombatCardYellow yellowCard in hand.GetComponentsInChildren<CombatCardYellow>())
 			{
 				Card card = yellowCard.card;
-				if(card == null || card.handPriority != priority || card.metaCost > _metaPointsThisTurn || card.role == CardRole.TACTIC) continue;
+				if(card == null || card.handPriority != priority || card.metaCost > _metaPointsThisTurn) continue;
 				_nextLaneID = card.lanePriorities
 					.Where(lane => lane[AI.LanePriority.LANE] != "Tube" || Battlefield.S.tubeSeals[Team.Enemy].Count == 0)
 					.OrderBy(lane => (AI.HandPriority)System.Enum.Parse(typeof(AI.HandPriority), lane[AI.LanePriority.PRIORITY]))
-					.Select(lane => (LaneID)System.Enum.Parse(typeof(LaneID), lane[AI.LanePriority.LANE])).DefaultIfEmpty(LaneID.None).First();
+					.Select(lane => (LaneID)System.Enum.Parse(typeof(LaneID), lane[AI.LanePriority.LANE])).DefaultIfEmpty(card.role == CardRole.TACTIC && card.lanePriorities.Count == 0 ? LaneID.Hallway : LaneID.None).First();
 				if(_nextLaneID == LaneID.None) continue;
 				_nextCard = card.cardName;
 				yield return new WaitForSeconds(0.5f);

@@ -48,6 +48,8 @@ public partial class ScoreManager : MonoBehaviour {
   
   public void Reset() {
     _currentScore = 0;
+    // The enemy commander's starting hit points, so a first-turn hit is scored.
+    _enemyHp = CsvMgr.S.commanderDict[GameMgr.S.opposingCommander].hp;
     // The waits are started but not awaited, so the positions below are set at once.
     StartCoroutine(UnityUtil.WaitFor2(gameObject.transform,"IsTweening","==",false));
     StartCoroutine(UnityUtil.WaitFor2(gameObject.transform.GetChild(0),"IsTweening","==",false));

@@ -78,11 +78,26 @@ public class CalculatorTests {
 		calculator.CardSuccessfullyUsedEventHandler(null);
 		Assert.Equal(25, ScoreManager.S.currentScore);
 		Assert.Contains("CALCULORD +25", TestGame.Do("screen"));
+		// A second card from the points left spends no numerals: no second bonus
+		calculator.CardSuccessfullyUsedEventHandler(null);
+		Assert.Equal(25, ScoreManager.S.currentScore);
 		Assert.False(locked.gameObject.activeSelf);
 		calculator.TurnStartedEventHandler();
 		Assert.Equal(9, Object.FindObjectsOfType<NumeralButton>().Length);
 		Assert.Same(locked, Numeral(9));
 		Assert.Equal(NumeralButton.State.Enabled, locked.state);
+	}
+
+	[Fact]
+	public void TurnAfterTurnTheFoesLockedNumeralsAreOnTheCalculatorOnceAtMost() {
+		Calculator calculator = Battle();
+		for(int turn = 0; turn < 12; turn++) {
+			// every numeral spent on a card, then the next turn's deal
+			for(int slot = 0; slot < 9; slot++) { calculator.AddTapped(); Tap(calculator, (Slot)slot); }
+			calculator.CardSuccessfullyUsedEventHandler(null);
+			calculator.TurnStartedEventHandler();
+			Assert.InRange(System.Array.FindAll(Object.FindObjectsOfType<NumeralButton>(), n => n.locked).Length, 0, 2);
+		}
 	}
 
 	[Fact]

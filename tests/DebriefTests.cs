@@ -67,16 +67,18 @@ public class DebriefTests {
 		medals.CheckInvader();
 		Assert.True(medals.isInvader);
 
-		CombatCardYellow yellow = Object.FindObjectOfType<CombatCardYellow>();
-		yellow.card = CsvMgr.S.cardLookup["Grunt"];
-		yellow.Recycle();
-		Assert.Equal(1, medals.squashedUnitsYellowTotal);
-		for(int i = 0; i < 4; i++) medals.ClearTappedEventHandler();
+		// The turn's re-deal of the enemy hand clears nothing
+		BattleMgr.S.cardPileMgr.FinishLoadingYellowDeck();
+		Assert.Equal(0, medals.squashedUnitsYellowTotal);
+		for(int i = 0; i < 5; i++) medals.ClearTappedEventHandler();
 		Assert.True(medals.isCollector && !medals.isEpicCollector);
 		for(int i = 0; i < 5; i++) medals.ClearTappedEventHandler();
 		Assert.True(medals.isEpicCollector);
 
-		BattleMgr.S.calculator.numeralsUsedThisOperation = 5;
+		BattleMgr.S.calculator.numeralsUsedThisOperation = 8;
+		ScoreManager.S.CardSuccessfullyUsedEventHandler(CsvMgr.S.cardLookup["Grunt"]);
+		Assert.False(medals.isTrueCalculord);
+		BattleMgr.S.calculator.numeralsUsedThisOperation = 9;
 		ScoreManager.S.CardSuccessfullyUsedEventHandler(CsvMgr.S.cardLookup["Grunt"]);
 		Assert.True(medals.isTrueCalculord);
 		ScoreManager.S.TurnStartedEventHandler();

@@ -57,6 +57,10 @@ public class PlayCardTests {
 		string screen = TestGame.Do("tap Calculator AddTapped", "tap Calculator NumeralTapped \"Card 2\"", "touch TopLeft", "tap LaneButtonTube Tapped");
 		Assert.Contains("\"Grunt 1/2 Tube Zero\"", screen);
 		Assert.Equal(0, Calculator.S.allocatedPoints);
+		// FIGHT ends the deployment: the picked card is put back
+		TestGame.Do("touch TopCenter", "tap Dashboard FightTapped");
+		Assert.Null(DeploymentManager.S.nextCardToDeploy);
+		Assert.Throws<ArgumentException>(() => Program.Find("LaneButtonHallway"));
 	}
 
 	[Fact]
@@ -79,6 +83,7 @@ public class PlayCardTests {
 		List<string> used = new List<string>();
 		Action<Card> listener = card => used.Add(card.cardName);
 		Tactics.CardSuccessfullyUsedEvent += listener;
+		int units = Array.FindAll(BattleMgr.S.cardHandYellow.GetComponentsInChildren<CombatCardYellow>(), c => c.card != null && c.card.role == CardRole.UNIT).Length;
 		TroopSprite enemyHall = Troop(Team.Enemy, "Shield Bearer", LaneID.Hallway), enemyTube = Troop(Team.Enemy, "Shield Bearer", LaneID.Tube);
 		TroopSprite ownHall = Troop(Team.Human, "Shield Bearer", LaneID.Hallway), ownTube = Troop(Team.Human, "Grunt", LaneID.Tube);
 		foreach(string tactic in new[] { "Strafing Run", "Medic Dispatch", "Orbital Phaser", "Tube Seal", "Psychic Assault", "Unstable Phaser" }) {
@@ -95,6 +100,7 @@ public class PlayCardTests {
 		Assert.Empty(Battlefield.S.tubeSeals[Team.Human]);
 		Assert.True(BattleMgr.fuseBlown);
 		Assert.DoesNotContain("CardHandYellow/", TestGame.Do("screen"));
+		Assert.Equal(units, MedalMgr.S.squashedUnitsYellowTotal);
 		Assert.Equal(6, used.Count);
 	}
 }

@@ -37,7 +37,9 @@ public class SaveTests {
 		Engine.throwExceptions = false;
 		Assert.Contains("CommanderYellow/hpText: \"24\"", before);
 		Assert.Contains("Human Grunt/label: \"Grunt 1/1 Hallway One\"", before);
-		Assert.Contains("SCORE: 30", before);
+		// 30 and the tube Grunt's turn-1 hit on the commander
+		Assert.Contains("SCORE: 35", before);
+		Assert.Equal(EnemyCommandLibrary.mediumCommanderCommands, GameMgr.S.enemyCommands);
 		Assert.Equal(Shown(before), Shown(after));
 		Assert.Equal(piles, new[] { BattleMgr.S.cardPileMgr.discardPiles[Team.Human].Count, BattleMgr.S.turnMgr.currentTurnCounts[(int)Team.Enemy] });
 		// A missing optional tag is skipped: the commander stays as it is.

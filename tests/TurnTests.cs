@@ -33,6 +33,19 @@ public class TurnTests {
 	}
 
 	[Fact]
+	public void TurnAfterTurnEachCardOfTheDeckIsDrawnDiscardedOrInTheHandOnce() {
+		StartBattle();
+		for(int turn = 0; turn < 5; turn++) {
+			TestGame.Do("tap Calculator NumeralTapped \"Card 1\"");
+			for(int i = 2; i <= 9; i++) TestGame.Do("tap Calculator AddTapped", "tap Calculator NumeralTapped \"Card " + i + "\"");
+			// a card played late in the hand, so the deal after it reshuffles before reaching its slot
+			TestGame.Do("touch BottomRight", "tap LaneButtonHallway Tapped", "tap Dashboard FightTapped", "wait 12");
+			int draw = ES2.Load<List<string>>("Game?tag=cardPileMgr._drawPiles-Human").Count;
+			Assert.Equal(20, draw + BattleMgr.S.cardPileMgr.discardPiles[Team.Human].Count + 6);
+		}
+	}
+
+	[Fact]
 	public void TroopsAdvancePushFightAndHitTheCommanders() {
 		StartBattle();
 		BattleMgr.S.AI.enabled = false;
@@ -76,7 +89,9 @@ public class TurnTests {
 		Commander.CommanderDeathEvent -= onDeath;
 		Engine.throwExceptions = false;
 		Assert.Equal(new[] { BattleMgr.S.CommanderYellow }, fallen);
-		Assert.Contains("CommanderYellow/hpText: \"0\"", TestGame.Do("wait 1"));
+		// An overkill hit is no perfectionist's
+		Assert.False(MedalMgr.S.isPerfectionist);
+		Assert.Contains("CommanderYellow/hpText: \"-5\"", TestGame.Do("wait 1"));
 		Assert.Equal("Retreat! Regroup! Report\nto no one!", BattleMgr.S.yellowSpriteText.Text);
 	}
 
@@ -86,16 +101,21 @@ public class TurnTests {
 		List<string> played = new List<string>();
 		System.Action<TroopSprite> onDeploy = t => played.Add(t.name + " " + t.laneID);
 		TroopSprite.FinishedDeployingTroopSpriteEvent += onDeploy;
+		List<string> tactics = new List<string>();
+		System.Action<Card> onTactic = card => tactics.Add(card.cardName);
+		Tactics.CardSuccessfullyUsedEvent += onTactic;
 		foreach(List<AI.HandPriority> playbook in new[] { EnemyCommandLibrary.mediumCommanderCommands, EnemyCommandLibrary.easyCommanderCommands }) {
-			string[] hand = { "Grunt", "Spore Hound", "Sharpshooter", "Reserve Squad" };
+			string[] hand = { "Grunt", "Guerrilla Strike", "Sharpshooter", "Reserve Squad" };
 			for(int i = 0; i < hand.Length; i++) BattleMgr.S.cardHandYellow.transform.GetChild(i).GetComponent<CombatCardYellow>().Configure(hand[i]);
 			GameMgr.S.enemyCommands = playbook;
 			BattleMgr.S.turnMgr.EndCombatPhase();
 			TestGame.Do("wait 10");
 		}
 		TroopSprite.FinishedDeployingTroopSpriteEvent -= onDeploy;
-		// Meta 3 a turn: medium plays its MEDIUM cards first, easy only its LOW ones.
-		Assert.Equal(new[] { "Enemy Spore Hound Tube", "Enemy Grunt Hallway", "Enemy Grunt Hallway", "Enemy Reserve Squad Hallway" }, played);
+		Tactics.CardSuccessfullyUsedEvent -= onTactic;
+		// Meta 3 a turn: medium plays its MEDIUM cards first (a tactic too), easy only its LOW ones.
+		Assert.Equal(new[] { "Enemy Grunt Hallway", "Enemy Grunt Hallway", "Enemy Reserve Squad Hallway" }, played);
+		Assert.Equal(new[] { "Guerrilla Strike" }, tactics);
 	}
 
 	[Fact]
