@@ -10,7 +10,6 @@ public class BannerViewManager {
 	static BannerViewManager _instance;
 	public static BannerViewManager S { get { return _instance ?? (_instance = new BannerViewManager()); } }
 
-	public void ShowBanner() { Debug.Log("BannerViewManager - ShowBanner (no ad)"); }
 	public void HideBanner() { Debug.Log("BannerViewManager - HideBanner"); }
 
 	/// <summary>Loading fails: no ad is ever cached.</summary>

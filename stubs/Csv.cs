@@ -34,13 +34,6 @@ namespace LumenWorks.Framework.IO.Csv {
 			return _headers ?? new string[0];
 		}
 
-		public int FieldCount {
-			get {
-				if(_record != null) return _record.Length;
-				return GetFieldHeaders().Length;
-			}
-		}
-
 		/// <summary>Moves to the next record; false at the end.</summary>
 		public bool ReadNextRecord() {
 			ReadHeaders();
@@ -53,14 +46,6 @@ namespace LumenWorks.Framework.IO.Csv {
 			get {
 				if(_record == null) throw new InvalidOperationException("CsvReader: no current record");
 				return field < _record.Length ? _record[field] : "";
-			}
-		}
-
-		public string this[string header] {
-			get {
-				int field = Array.IndexOf(GetFieldHeaders(), header);
-				if(field < 0) throw new ArgumentException("CsvReader: no field '" + header + "'");
-				return this[field];
 			}
 		}
 

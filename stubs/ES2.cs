@@ -179,16 +179,6 @@ public static class ES2 {
 		return Exists(path) ? Load<List<T>>(path) : null;
 	}
 
-	/// <summary>Null when the file or tag is not there.</summary>
-	public static T[] LoadArray<T>(string path) {
-		return Exists(path) ? Load<T[]>(path) : null;
-	}
-
-	/// <summary>Null when the file or tag is not there.</summary>
-	public static Dictionary<K, V> LoadDictionary<K, V>(string path) {
-		return Exists(path) ? Load<Dictionary<K, V>>(path) : null;
-	}
-
 	public static bool Exists(string path) {
 		string file, tag;
 		ES2Files.Split(path, out file, out tag);
@@ -226,9 +216,6 @@ public class ES2Writer : IDisposable {
 	/// <summary>The value is stored as what it is; the type is only the plug-in's hint.</summary>
 	public void Write(object value, Type type, string tag) { _tags[tag] = ES2Files.ToNode(value); }
 
-	/// <summary>Adds the tags to the file, replacing those of the same name.</summary>
-	public void Save() { Save(true); }
-
 	/// <summary>With false, the file is written afresh with only this writer's tags.</summary>
 	public void Save(bool checkForOverwrite) { ES2Files.Write(_file, _tags, checkForOverwrite); }
 
@@ -256,8 +243,6 @@ public class ES2Reader : IDisposable {
 
 	public T Read<T>(string tag) { return (T)ES2Files.FromElement(ES2Files.Tag(_tags, _file, tag), typeof(T)); }
 	public T[] ReadArray<T>(string tag) { return Read<T[]>(tag); }
-	public List<T> ReadList<T>(string tag) { return Read<List<T>>(tag); }
-	public Dictionary<K, V> ReadDictionary<K, V>(string tag) { return Read<Dictionary<K, V>>(tag); }
 
 	public void Dispose() {}
 }

@@ -156,10 +156,8 @@ namespace UnityEngine {
 		public override bool Equals(object o) { return o is Object ? this == (Object)o : (o == null && destroyed); }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
-		public int GetInstanceID() { return GetHashCode(); }
 
 		public static void Destroy(Object o) { DestroyImmediate(o); }
-		public static void Destroy(Object o, float delay) { DestroyImmediate(o); }
 		public static void DestroyObject(Object o) { DestroyImmediate(o); }
 		public static void DestroyImmediate(Object o) {
 			if(o == null) return;
@@ -268,7 +266,6 @@ namespace UnityEngine {
 		public int layer;
 		readonly Transform _transform;
 
-		public GameObject() : this("New Game Object") {}
 		public GameObject(string name) : this(name, true) {}
 		internal GameObject(string name, bool addToScene) {
 			this.name = name;
@@ -282,7 +279,6 @@ namespace UnityEngine {
 		public Transform transform { get { return _transform; } }
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return _activeSelf; } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public bool activeInHierarchy {
 			get { return _activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
@@ -329,8 +325,6 @@ namespace UnityEngine {
 		}
 
 		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
 		public void SendMessage(string method, object value, SendMessageOptions options) {
 			bool received = false;
 			foreach(var mb in components.OfType<MonoBehaviour>().ToList()) received |= mb.Receive(method, value);
@@ -370,8 +364,6 @@ namespace UnityEngine {
 		public IEnumerable<GameObject> Children() { return transform.children.Select(t => t.gameObject).ToList(); }
 
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 	}
 
 	public class Component : Object {
@@ -390,24 +382,13 @@ namespace UnityEngine {
 		public GameObject gameObject { get { return _gameObject; } }
 		public Transform transform { get { return _gameObject.transform; } }
 		public override string name { get { return _gameObject.name; } set { _gameObject.name = value; } }
-		public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
-		public Animation animation { get { return _gameObject.animation; } }
-		public AudioSource audio { get { return _gameObject.audio; } }
-		public Renderer renderer { get { return _gameObject.renderer; } }
 
 		public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
 		public Component GetComponent(string type) { return _gameObject.GetComponent(type); }
-		public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
-		public Component GetComponentInChildren(Type type) { return _gameObject.GetComponentInChildren(type); }
 		public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
 		public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string method) { _gameObject.SendMessage(method); }
-		public void SendMessage(string method, object value) { _gameObject.SendMessage(method, value); }
-		public void SendMessage(string method, object value, SendMessageOptions options) { _gameObject.SendMessage(method, value, options); }
-		public void BroadcastMessage(string method) { _gameObject.BroadcastMessage(method); }
-		public void BroadcastMessage(string method, object value) { _gameObject.BroadcastMessage(method, value); }
 	}
 
 	public class Behaviour : Component {
@@ -435,7 +416,6 @@ namespace UnityEngine {
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public class WaitForEndOfFrame : YieldInstruction {}
 
 	public class MonoBehaviour : Behaviour {
 		internal bool _awoken, _started, _awakeDeferred;
@@ -601,13 +581,11 @@ namespace UnityEngine {
 			set { localPosition = _parent == null ? value : value - _parent.position; }
 		}
 		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-		public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public void Rotate(Vector3 euler) { localRotation = Quaternion.Euler(localRotation.eulerAngles + euler); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void Translate(Vector3 v) { localPosition += v; }
 		public int childCount { get { return children.Count; } }
-		public Transform root { get { return _parent == null ? this : _parent.root; } }
 		public Transform GetChild(int i) { return children[i]; }
 		public Transform FindChild(string childName) { return Find(childName); }
 		public Transform Find(string childName) {
@@ -621,18 +599,9 @@ namespace UnityEngine {
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 
-	public class Renderer : Component {
-		public bool enabled = true;
-		public Material material = new Material();
-	}
-	public class Material { public Color color = Color.white; }
-
 	public struct Vector2 {
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
-		public static Vector2 zero { get { return new Vector2(0, 0); } }
-		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public override string ToString() { return "(" + x + ", " + y + ")"; }
 	}
@@ -640,16 +609,11 @@ namespace UnityEngine {
 	public struct Vector3 {
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0) {}
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
-		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float f) { return new Vector3(a.x * f, a.y * f, a.z * f); }
-		public static Vector3 operator *(float f, Vector3 a) { return a * f; }
-		public static Vector3 operator /(Vector3 a, float f) { return new Vector3(a.x / f, a.y / f, a.z / f); }
 		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).magnitude < 1e-5f; }
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Vector3 && this == (Vector3)o; }
@@ -657,7 +621,6 @@ namespace UnityEngine {
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 		public static Vector3 Slerp(Vector3 a, Vector3 b, float t) { return Lerp(a, b, t); }
-		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 	}
 
@@ -673,42 +636,20 @@ namespace UnityEngine {
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color(float r, float g, float b) : this(r, g, b, 1) {}
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
-		public static Color black { get { return new Color(0, 0, 0, 1); } }
-		public static Color red { get { return new Color(1, 0, 0, 1); } }
-		public static Color green { get { return new Color(0, 1, 0, 1); } }
-		public static Color yellow { get { return new Color(1, 0.92f, 0.016f, 1); } }
-		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 		public override string ToString() { return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")"; }
 	}
 
-	public struct Rect {
-		public float x, y, width, height;
-		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-	}
-
 	public static class Mathf {
-		public const float PI = (float)Math.PI;
-		public static float Abs(float f) { return Math.Abs(f); }
-		public static int Abs(int i) { return Math.Abs(i); }
-		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static int Min(int a, int b) { return Math.Min(a, b); }
-		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static int Max(int a, int b) { return Math.Max(a, b); }
 		public static float Clamp(float v, float min, float max) { return Math.Max(min, Math.Min(max, v)); }
 		public static int Clamp(int v, int min, int max) { return Math.Max(min, Math.Min(max, v)); }
 		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
-		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-		public static float Round(float f) { return (float)Math.Round(f); }
-		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 	}
 
 	public static class Random {
@@ -725,17 +666,11 @@ namespace UnityEngine {
 		public static float deltaTime;
 		public static float timeScale = 1;
 		public static int frameCount;
-		public static float realtimeSinceStartup { get { return time; } }
 	}
 
 	public static class Debug {
 		public static void Log(object message) { Engine.Log(message == null ? "Null" : message.ToString()); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Log(message); }
-		public static void LogError(object message) { Log(message); }
 	}
-
-	public enum RuntimePlatform { IPhonePlayer, Android, OSXEditor, WindowsEditor, LinuxPlayer }
 
 	public static class Application {
 		/// <summary>The save folder: NC_SAVE_DIR when set, else a folder under the user's data.</summary>
@@ -747,14 +682,10 @@ namespace UnityEngine {
 				return dir;
 			}
 		}
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static string loadedLevelName { get { return Engine.loadedLevelName; } }
 		public static void LoadLevel(string name) { Engine.LoadLevel(name); }
 		public static void OpenURL(string url) { Debug.Log("Application - OpenURL: " + url); }
-		public static void Quit() { Debug.Log("Application - Quit"); }
 	}
 
 	public struct Resolution { public int width, height; }
@@ -782,23 +713,18 @@ namespace UnityEngine {
 			}
 			return null;
 		}
-		public static Object Load(string path, Type type) { return Load(path); }
 	}
 
 	public class Camera : Behaviour {
-		public float orthographicSize = 384;
 		public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
 	}
 
-	public class AudioClip : Object {
-		public float length = 1;
-	}
+	public class AudioClip : Object {}
 
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
 		public float volume = 1;
 		public bool loop;
-		public bool mute;
 		bool _playing, _paused;
 		public bool isPlaying { get { return _playing && !_paused; } }
 		public bool isPaused { get { return _paused; } }
@@ -806,32 +732,22 @@ namespace UnityEngine {
 		public void Stop() { _playing = false; _paused = false; }
 		public void Pause() { _paused = true; }
 		public void PlayOneShot(AudioClip c) { Debug.Log("AudioSource - PlayOneShot: " + (c == null ? name : c.name)); }
-		public void PlayOneShot(AudioClip c, float v) { PlayOneShot(c); }
 	}
 
 	public class AnimationState {
 		public string name;
 		public float length = 1;
-		public float time;
 	}
 
-	public class Animation : Behaviour, IEnumerable {
+	public class Animation : Behaviour {
 		readonly Dictionary<string, AnimationState> _states = new Dictionary<string, AnimationState>();
 		public string current;
-		public AnimationClip clip;
-		public bool isPlaying { get { return current != null; } }
 		public AnimationState this[string name] {
 			get {
 				if(!_states.ContainsKey(name)) _states[name] = new AnimationState { name = name };
 				return _states[name];
 			}
 		}
-		public bool Play() { current = clip == null ? "default" : clip.name; return true; }
-		public bool Play(string name) { current = name; return true; }
 		public void CrossFade(string name) { current = name; }
-		public void Stop() { current = null; }
-		public bool IsPlaying(string name) { return current == name; }
-		public IEnumerator GetEnumerator() { return _states.Values.ToList().GetEnumerator(); }
 	}
-	public class AnimationClip : Object {}
 }

@@ -40,11 +40,7 @@ public class SpriteRoot : MonoBehaviour, IUIObject {
 	public void SetColor(Color c) { color = c; }
 
 	public void AddInputDelegate(EZInputDelegate del) { _inputDelegate += del; }
-	public void SetInputDelegate(EZInputDelegate del) { _inputDelegate = del; }
-	public void RemoveInputDelegate(EZInputDelegate del) { _inputDelegate -= del; }
 	public void AddValueChangedDelegate(EZValueChangedDelegate del) { _changeDelegate += del; }
-	public void SetValueChangedDelegate(EZValueChangedDelegate del) { _changeDelegate = del; }
-	public void RemoveValueChangedDelegate(EZValueChangedDelegate del) { _changeDelegate -= del; }
 
 	/// <summary>
 	/// Hook for the start program and tests: one pointer event to this object's input delegates, as
@@ -86,7 +82,6 @@ public class PackedSprite : SpriteRoot {
 	public string GetSpriteName() { return spriteName; }
 
 	public UVAnimation CurrAnimation { get { return new UVAnimation(_animName); } }
-	public bool IsAnimating() { return _playing; }
 
 	public void PlayAnim(string name) {
 		_animName = name;
@@ -94,9 +89,6 @@ public class PackedSprite : SpriteRoot {
 		currAnimationTimer = 0;
 	}
 	public void Play(string name) { PlayAnim(name); }
-	/// <summary>Plays the animation unless it is already playing.</summary>
-	public void DoAnim(string name) { if(!_playing || _animName != name) PlayAnim(name); }
-	public void StopAnim() { _playing = false; }
 	/// <summary>Shows the named frame and stops there.</summary>
 	public void GotoAndStop(string name) {
 		_animName = name;
@@ -116,7 +108,6 @@ public class SpriteText : SpriteRoot {
 	public float MaxWidth;
 
 	public string Text { get { return _text; } set { _text = value ?? ""; } }
-	public string text { get { return Text; } set { Text = value; } }
 	public void SetText(string value) { Text = value; }
 	public Color Color { get { return color; } set { color = value; } }
 
@@ -141,8 +132,6 @@ public class SpriteText : SpriteRoot {
 public class ControlBase : SpriteRoot {
 	string _text = "";
 	public string Text { get { return _text; } set { _text = value ?? ""; } }
-	public string text { get { return Text; } set { Text = value; } }
-	public void SetText(string value) { Text = value; }
 }
 
 public class BTButton : ControlBase {
@@ -160,14 +149,6 @@ public class UIStateToggleBtn : ControlBase {
 	public string[] stateNames = { "On", "Off" };
 	int _state;
 
-	public int StateNum { get { return _state; } }
-	public string StateName { get { return stateNames[_state]; } }
-
-	public void SetToggleState(int s) { _state = Mathf.Clamp(s, 0, stateNames.Length - 1); }
-	public void SetToggleState(string name) {
-		int i = Array.IndexOf(stateNames, name);
-		if(i >= 0) _state = i;
-	}
 	public void ToggleState() { _state = (_state + 1) % stateNames.Length; }
 
 	/// <summary>A tap moves the toggle to its next state and tells the value-changed delegates.</summary>
@@ -198,20 +179,11 @@ public class UISlider : ControlBase {
 	}
 }
 
-public class UITextField : ControlBase {
-	public int maxLength;
-
-	/// <summary>Hook for the start program and tests: the player types this text and commits it.</summary>
-	public void TypeText(string value) {
-		Text = maxLength > 0 && value.Length > maxLength ? value.Substring(0, maxLength) : value;
-		ValueChanged();
-	}
-}
+public class UITextField : ControlBase {}
 
 /// <summary>One row of a scroll list; its pointer events go on to the list, and a tap is a click on it.</summary>
 public class UIListItemContainer : ControlBase {
 	internal UIScrollList list;
-	public int Index { get { return list == null ? -1 : list.IndexOf(this); } }
 
 	protected override void OnPointer(POINTER_INFO.INPUT_EVENT evt) {
 		if(list != null) list.ItemPointer(this, evt);
@@ -233,7 +205,6 @@ public class UIScrollList : ControlBase {
 
 	public int Count { get { return _items.Count; } }
 	public UIListItemContainer GetItem(int index) { return _items[index]; }
-	internal int IndexOf(UIListItemContainer item) { return _items.IndexOf(item); }
 
 	/// <summary>Makes a copy of the prefab and adds it at the end.</summary>
 	public UIListItemContainer CreateItem(GameObject prefab) {
@@ -267,20 +238,9 @@ public class UIScrollList : ControlBase {
 		PositionItems();
 	}
 
-	public void RemoveItem(UIListItemContainer item, bool destroy) {
-		int index = _items.IndexOf(item);
-		if(index >= 0) RemoveItem(index, destroy);
-	}
-
 	public void ClearList(bool destroy) {
 		while(_items.Count > 0) RemoveItem(_items.Count - 1, destroy);
 		ScrollPosition = 0;
-	}
-
-	/// <summary>Scrolls to a point between the first (0) and last (1) item.</summary>
-	public void ScrollListTo(float pos) {
-		ScrollPosition = Mathf.Clamp01(pos);
-		PositionItems();
 	}
 
 	public void PositionItems() {

@@ -26,10 +26,7 @@ public class StoreKitTransaction {
 	public override string ToString() { return "<StoreKitTransaction> ID: " + productIdentifier + ", quantity: " + quantity + ", transactionIdentifier: " + transactionIdentifier; }
 }
 
-public class StoreKitDownload {
-	public string contentIdentifier;
-	public StoreKitTransaction transaction;
-}
+public class StoreKitDownload {}
 
 public class StoreKitManager : MonoBehaviour {
 	public static event Action<List<StoreKitProduct>> productListReceivedEvent;
@@ -40,7 +37,6 @@ public class StoreKitManager : MonoBehaviour {
 	public static event Action<string> purchaseCancelledEvent;
 	public static event Action<string> restoreTransactionsFailedEvent;
 	public static event Action restoreTransactionsFinishedEvent;
-	public static event Action<List<StoreKitDownload>> paymentQueueUpdatedDownloadsEvent;
 
 	static StoreKitManager _instance;
 	readonly List<Action> _pending = new List<Action>();

@@ -13,17 +13,6 @@ public class tk2dSpriteCollectionData : MonoBehaviour {
 		base.PrepareClone();
 		spriteNames = new List<string>(spriteNames);
 	}
-
-	public int GetSpriteIdByName(string name) {
-		int id = spriteNames.IndexOf(name);
-		if(id >= 0) return id;
-		spriteNames.Add(name);
-		return spriteNames.Count - 1;
-	}
-}
-
-public class tk2dSpriteDefinition {
-	public string name;
 }
 
 public class tk2dBaseSprite : MonoBehaviour {
@@ -32,24 +21,11 @@ public class tk2dBaseSprite : MonoBehaviour {
 	public Color color = Color.white;
 	public Vector3 scale = Vector3.one;
 
-	public tk2dSpriteDefinition CurrentSprite { get { return new tk2dSpriteDefinition { name = spriteName }; } }
-
-	public int spriteId {
-		get { return Collection == null ? -1 : Collection.GetSpriteIdByName(spriteName); }
-		set { spriteName = Collection != null && value >= 0 && value < Collection.spriteNames.Count ? Collection.spriteNames[value] : value.ToString(); }
-	}
-
 	public void SetSprite(string name) { spriteName = name; }
-	public void SetSprite(int id) { spriteId = id; }
 
 	public void SwitchCollectionAndSprite(tk2dSpriteCollectionData collection, string name) {
 		Collection = collection;
 		spriteName = name;
-	}
-
-	public void SwitchCollectionAndSprite(tk2dSpriteCollectionData collection, int id) {
-		Collection = collection;
-		spriteId = id;
 	}
 }
 
@@ -66,18 +42,12 @@ public class tk2dAnimatedSprite : tk2dSprite {
 
 public class tk2dTextMesh : MonoBehaviour {
 	string _text = "";
-	public Color color = Color.white;
-	public Vector3 scale = Vector3.one;
 
 	public string text { get { return _text; } set { _text = value ?? ""; } }
-
-	/// <summary>The text shows as soon as it is set, so there is nothing more to build.</summary>
-	public void Commit() {}
 }
 
 public class tk2dSpriteAnimationClip {
 	public string name;
-	public float fps = 30;
 	public tk2dSpriteAnimationClip(string name) { this.name = name; }
 }
 
@@ -85,11 +55,8 @@ public class tk2dSpriteAnimationClip {
 public class tk2dSpriteAnimator : MonoBehaviour {
 	public tk2dSpriteAnimationClip DefaultClip;
 	tk2dSpriteAnimationClip _current;
-	bool _playing;
 
 	public tk2dSpriteAnimationClip CurrentClip { get { return _current; } }
-	public bool Playing { get { return _playing; } }
-	public bool IsPlaying(string name) { return _playing && _current != null && _current.name == name; }
 
 	public tk2dSpriteAnimationClip GetClipByName(string name) { return new tk2dSpriteAnimationClip(name); }
 
@@ -98,12 +65,10 @@ public class tk2dSpriteAnimator : MonoBehaviour {
 	public void Play(string name) { Play(GetClipByName(name)); }
 	public void Play(tk2dSpriteAnimationClip clip) {
 		_current = clip;
-		_playing = clip != null;
 	}
 
 	public void Stop() {
 		_current = null;
-		_playing = false;
 	}
 }
 

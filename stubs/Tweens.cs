@@ -35,12 +35,6 @@ public class GoTween {
 		Finish();
 	}
 
-	/// <summary>Stops where it is, with no completion.</summary>
-	public void destroy() {
-		isComplete = true;
-		TweenRunner.Remove(this);
-	}
-
 	internal bool TargetGone() {
 		var o = target as UnityEngine.Object;
 		return (!ReferenceEquals(o, null) && o == null) || (!ReferenceEquals(owner, null) && owner == null);
@@ -228,12 +222,6 @@ static class EaseCurves {
 
 /// <summary>Ease functions, used as an iTween "easetype" value.</summary>
 public static class Easing {
-	public static class Linear {
-		public static readonly Func<float, float> None = t => t;
-	}
-	public static class Quadratic {
-		public static readonly Func<float, float> In = EaseCurves.In("quad"), Out = EaseCurves.Out("quad"), InOut = EaseCurves.InOut("quad");
-	}
 	public static class Cubic {
 		public static readonly Func<float, float> In = EaseCurves.In("cubic"), Out = EaseCurves.Out("cubic"), InOut = EaseCurves.InOut("cubic");
 	}
@@ -259,20 +247,11 @@ public class iTween {
 		return h;
 	}
 
-	/// <summary>To "position" (world, or local with "islocal").</summary>
-	public static void MoveTo(GameObject target, Hashtable args) {
-		args = Clean(args);
-		bool local = args.ContainsKey("islocal") && (bool)args["islocal"];
-		Start(target, target.transform, local ? "localPosition" : "position", Vec(args["position"], false), false, args);
-	}
-
 	/// <summary>By "amount", in the object's own space.</summary>
 	public static void MoveAdd(GameObject target, Hashtable args) {
 		args = Clean(args);
 		Start(target, target.transform, "localPosition", args["amount"], true, args);
 	}
-
-	public static void MoveBy(GameObject target, Hashtable args) { MoveAdd(target, args); }
 
 	/// <summary>To "scale"; without one the scale stays as it is.</summary>
 	public static void ScaleTo(GameObject target, Hashtable args) {
@@ -281,21 +260,10 @@ public class iTween {
 		Start(target, target.transform, "localScale", scale, false, args);
 	}
 
-	/// <summary>To "rotation" (euler angles).</summary>
-	public static void RotateTo(GameObject target, Hashtable args) {
-		args = Clean(args);
-		object rotation = args["rotation"] is Transform ? ((Transform)args["rotation"]).eulerAngles : args["rotation"];
-		Start(target, target.transform, "localEulerAngles", rotation, false, args);
-	}
-
 	/// <summary>Stops the object's tweens where they are, with no completion.</summary>
 	public static void Stop(GameObject target) {
 		if(target == null) return;
 		TweenRunner.RemoveAll(t => t is ITweenTween && t.owner == target);
-	}
-
-	public static void Stop() {
-		TweenRunner.RemoveAll(t => t is ITweenTween);
 	}
 
 	class ITweenTween : GoTween {}
@@ -376,10 +344,6 @@ namespace Holoville.HOTween {
 	public static class HOTween {
 		public static Tweener To(object target, float duration, string propName, object endVal) {
 			return To(target, duration, new TweenParms().Prop(propName, endVal));
-		}
-
-		public static Tweener To(object target, float duration, string propName, object endVal, bool isRelative) {
-			return To(target, duration, new TweenParms().Prop(propName, endVal, isRelative));
 		}
 
 		public static Tweener To(object target, float duration, string propName, object endVal, bool isRelative, EaseType easeType, float delay) {
