@@ -1,5 +1,5 @@
-// Stand-in for the ad network (BannerViewManager): nothing is ever shown; banner calls go to the
-// log, and an interstitial asked for answers at once with its load-failed (and closed) events.
+// Stand-in for the ad network (BannerViewManager): nothing is ever shown; hiding the banner goes to
+// the log, and an interstitial asked for answers at once with its load-failed (and closed) events.
 using System;
 using UnityEngine;
 

@@ -1,5 +1,5 @@
 // Stand-in for the CSV reader (LumenWorks.Framework.IO.Csv): reads records one at a time, by field
-// number or header name; the parsing itself is done by the CsvHelper package.
+// number; the parsing itself is done by the CsvHelper package.
 using System;
 using System.Globalization;
 using System.IO;

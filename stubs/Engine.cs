@@ -14,7 +14,6 @@ namespace UnityEngine {
 		public static readonly List<GameObject> objects = new List<GameObject>();
 		public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		public static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
-		public static event Action<string> LogEvent;
 		public static string loadedLevelName = "";
 		static string _pendingLevel;
 		static readonly List<MonoBehaviour> _awakePending = new List<MonoBehaviour>();
@@ -44,7 +43,6 @@ namespace UnityEngine {
 
 		public static void Log(string line) {
 			Console.WriteLine(line);
-			if(LogEvent != null) LogEvent(line);
 		}
 
 		/// <summary>Clears every object and static clock; a test starts from here.</summary>

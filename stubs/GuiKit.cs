@@ -10,7 +10,6 @@ public struct POINTER_INFO {
 	public enum INPUT_EVENT { NO_CHANGE, PRESS, RELEASE, TAP, MOVE, MOVE_OFF, RELEASE_OFF, DRAG }
 	public INPUT_EVENT evt;
 	public IUIObject targetObj;
-	public Vector3 devicePos;
 }
 
 public interface IUIObject {
@@ -48,7 +47,7 @@ public class SpriteRoot : MonoBehaviour, IUIObject {
 	/// </summary>
 	public bool SendPointer(POINTER_INFO.INPUT_EVENT evt) {
 		if(this == null || !enabled || !gameObject.activeInHierarchy || _hidden || !Touchable()) return false;
-		POINTER_INFO ptr = new POINTER_INFO { evt = evt, targetObj = this, devicePos = transform.position };
+		POINTER_INFO ptr = new POINTER_INFO { evt = evt, targetObj = this };
 		CallInputDelegate(ref ptr);
 		OnPointer(ptr.evt);
 		return true;
@@ -194,13 +193,11 @@ public class UIScrollList : ControlBase {
 	/// <summary>Items are laid out left to right this far apart (local x).</summary>
 	public float itemSpacing = 100;
 	List<UIListItemContainer> _items = new List<UIListItemContainer>();
-	public UIListItemContainer LastClickedControl;
 	public float ScrollPosition;
 
 	internal override void PrepareClone() {
 		base.PrepareClone();
 		_items = new List<UIListItemContainer>();
-		LastClickedControl = null;
 	}
 
 	public int Count { get { return _items.Count; } }
@@ -252,10 +249,9 @@ public class UIScrollList : ControlBase {
 	}
 
 	internal void ItemPointer(UIListItemContainer item, POINTER_INFO.INPUT_EVENT evt) {
-		POINTER_INFO ptr = new POINTER_INFO { evt = evt, targetObj = item, devicePos = item.transform.position };
+		POINTER_INFO ptr = new POINTER_INFO { evt = evt, targetObj = item };
 		CallInputDelegate(ref ptr);
 		if(evt != POINTER_INFO.INPUT_EVENT.TAP) return;
-		LastClickedControl = item;
 		ValueChanged();
 	}
 }

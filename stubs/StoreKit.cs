@@ -9,9 +9,6 @@ public class StoreKitProduct {
 	public string productIdentifier;
 	public string title;
 	public string description;
-	public string price;
-	public string currencySymbol;
-	public string currencyCode;
 	public string formattedPrice;
 
 	public override string ToString() { return "<StoreKitProduct> ID: " + productIdentifier + ", title: " + title + ", price: " + formattedPrice; }
@@ -74,7 +71,7 @@ public static class StoreKitBinding {
 			string title = System.Globalization.CultureInfo.InvariantCulture.TextInfo.ToTitleCase(sku.Replace('_', ' '));
 			products.Add(new StoreKitProduct {
 				productIdentifier = sku, title = title, description = title,
-				price = "0.99", currencySymbol = "$", currencyCode = "USD", formattedPrice = "$0.99"
+				formattedPrice = "$0.99"
 			});
 		}
 		StoreKitManager.Later(() => StoreKitManager.ProductListReceived(products));

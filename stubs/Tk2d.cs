@@ -5,14 +5,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>A sprite sheet: sprite ids are positions in its name list (unknown names are added).</summary>
+/// <summary>A sprite sheet, held by the sprites that switch to it.</summary>
 public class tk2dSpriteCollectionData : MonoBehaviour {
-	public List<string> spriteNames = new List<string>();
-
-	internal override void PrepareClone() {
-		base.PrepareClone();
-		spriteNames = new List<string>(spriteNames);
-	}
 }
 
 public class tk2dBaseSprite : MonoBehaviour {
@@ -74,19 +68,17 @@ public class tk2dSpriteAnimator : MonoBehaviour {
 
 public class tk2dUIItem : MonoBehaviour {
 	public event Action OnDown;
-	public event Action OnUp;
 	public event Action OnClick;
 
 	internal override void PrepareClone() {
 		base.PrepareClone();
-		OnDown = null; OnUp = null; OnClick = null;
+		OnDown = null; OnClick = null;
 	}
 
 	/// <summary>Hook for the start program and tests: a press and release on the item, as a tap.</summary>
 	public bool SimulateClick() {
 		if(this == null || !enabled || !gameObject.activeInHierarchy) return false;
 		if(OnDown != null) OnDown();
-		if(OnUp != null) OnUp();
 		if(OnClick != null) OnClick();
 		return true;
 	}
