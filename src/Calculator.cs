@@ -561,7 +561,8 @@ public partial class Calculator : MonoBehaviour
 	void CopyDeckAsDrawPile()
 	{
 		List<int> lockedOnCalculator = _numerals().Where( n => n.locked ).Select( n => n.card ).ToList();
-		List<int> positions = Enumerable.Range( 0, _deck.Count ).Where( i => i < _deck.Count - _lockedNumerals || !( _drawPile.Contains( i ) || lockedOnCalculator.Remove( Convert.ToInt32( _deck[i] ) ) ) ).ToList();
+		List<int> positions = Enumerable.Range( 0, _deck.Count ).ToList();
+		positions.RemoveAll( i => i >= _deck.Count - _lockedNumerals && ( _drawPile.Contains( i ) || lockedOnCalculator.Remove( Convert.ToInt32( _deck[i] ) ) ) );
 		_drawPile.AddRange( positions.OrderBy( i => UnityEngine.Random.value ) );
 	}
 

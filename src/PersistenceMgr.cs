@@ -120,14 +120,10 @@ public class PersistenceMgr : MonoBehaviour {
     Calculator.S.SaveState(writer);
     GameMgr.S.SaveState(writer);
     BattleMgr.S.CommanderYellow.SaveState(writer);
-    GameMgr.S.SaveState(writer);
-    BattleMgr.S.CommanderYellow.SaveState(writer);
     MedalMgr.S.SaveState(writer);
     ScoreManager.S.SaveState(writer);
-    DeploymentManager.S.SaveState(writer);
     Battlefield.S.SaveState(writer);
     TutorialManager.S.SaveState(writer);
-    GameMgr.S.SaveState(writer);
     XPManager.S.SaveState(writer);
     BattleMgr battle = BattleMgr.S;
     battle.CommanderBlue.SaveState(writer);
