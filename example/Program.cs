@@ -8,7 +8,8 @@ using UnityEngine;
 /// <summary>
 /// The start: does the engine's part. It builds the scenes (Scenes), loads the title, then steps
 /// frames and reads typed commands from standard input:
-///   tap OBJECT METHOD [ARG]   a button's message to a component on that object
+///   tap OBJECT METHOD [ARG]   a button's message to a component on that object (no text: the
+///                             ARG is an object's name, a number or an enum value)
 ///   touch OBJECT              a pointer PRESS then TAP to that object's input delegates
 ///   wait SECONDS              runs frames
 ///   screen                    prints the texts and sprite names now visible, object by object
@@ -79,12 +80,13 @@ public static class Program {
 
 	/// <summary>
 	/// Calls the method on the first component of the object that has it, as a button's message
-	/// does; a coroutine is started on that component.
+	/// does; a coroutine is started on that component. A method taking a string is no button's
+	/// message and is not found.
 	/// </summary>
 	public static void Tap(GameObject go, string method, string arg) {
 		foreach(MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) {
 			MethodInfo m = mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1) && (arg == null || x.GetParameters()[0].ParameterType != typeof(string)));
 			if(m == null) continue;
 			object[] args = null;
 			if(arg != null) {
