@@ -86,7 +86,7 @@ public static class Program {
 	public static void Tap(GameObject go, string method, string arg) {
 		foreach(MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) {
 			MethodInfo m = mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1) && (arg == null || x.GetParameters()[0].ParameterType != typeof(string)));
+				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1) && !x.GetParameters().Any(p => p.ParameterType == typeof(string)));
 			if(m == null) continue;
 			object[] args = null;
 			if(arg != null) {
