@@ -9,7 +9,8 @@ using UnityEngine;
 /// The start: does the engine's part. It builds the scenes (Scenes), loads the title, then steps
 /// frames and reads typed commands from standard input:
 ///   tap OBJECT METHOD [ARG]   a button's message to a component on that object (no text: the
-///                             ARG is an object's name, a number or an enum value)
+///                             ARG is an object's name, a number or an enum value; none is
+///                             sent where all the object's buttons are untouchable)
 ///   touch OBJECT              a pointer PRESS then TAP to that object's input delegates
 ///   wait SECONDS              runs frames
 ///   screen                    prints the texts and sprite names now visible, object by object
@@ -81,9 +82,11 @@ public static class Program {
 	/// <summary>
 	/// Calls the method on the first component of the object that has it, as a button's message
 	/// does; a coroutine is started on that component. A method taking a string is no button's
-	/// message and is not found.
+	/// message and is not found. Where the object has buttons and none is touchable, no message is sent.
 	/// </summary>
 	public static void Tap(GameObject go, string method, string arg) {
+		BTButton[] buttons = go.GetComponentsInChildren<BTButton>(true);
+		if(buttons.Length > 0 && !buttons.Any(b => b.isTouchable)) throw new ArgumentException(go.name + "'s buttons are untouchable");
 		foreach(MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) {
 			MethodInfo m = mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1) && !x.GetParameters().Any(p => p.ParameterType == typeof(string)));

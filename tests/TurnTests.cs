@@ -22,7 +22,10 @@ public class TurnTests {
 		StartBattle();
 		Deploy("Grunt", LaneID.Hallway, Team.Human);
 		Deploy("Grunt", LaneID.Tube, Team.Human);
-		string screen = TestGame.Do("tap Dashboard FightTapped", "wait 10");
+		// FIGHT typed twice: the dashboard's buttons are untouchable after the first, so one turn each
+		string screen = TestGame.Do("tap Dashboard FightTapped", "tap Dashboard FightTapped", "wait 10");
+		Assert.Equal(1, BattleMgr.S.turnMgr.currentTurnCounts[(int)Team.Human]);
+		Assert.Equal(1, BattleMgr.S.turnMgr.currentTurnCounts[(int)Team.Enemy]);
 		Assert.Contains("Human Grunt/label: \"Grunt 1/2 Hallway One\"", screen);
 		Assert.Contains("CommanderYellow/hpText: \"24\"", screen);
 		Assert.Matches("Enemy [^/]+/label: \"[^\"]+ Hallway (Four|Three)\"", screen);
