@@ -9,8 +9,8 @@ using UnityEngine;
 /// The start: does the engine's part. It builds the scenes (Scenes), loads the title, then steps
 /// frames and reads typed commands from standard input:
 ///   tap OBJECT METHOD [ARG]   a button's message to a component on that object (no text: the
-///                             ARG is an object's name, a number or an enum value; none is
-///                             sent where all the object's buttons are untouchable)
+///                             ARG is an object's name, a number or an enum value; an object
+///                             whose buttons are all untouchable gets no message)
 ///   touch OBJECT              a pointer PRESS then TAP to that object's input delegates
 ///   wait SECONDS              runs frames
 ///   screen                    prints the texts and sprite names now visible, object by object
