@@ -132,8 +132,6 @@ public partial class DebriefMgr : MonoBehaviour {
       lootGO.GetComponent<SpriteText>().Text = "LOOT: " + string.Join(", ", _droppedCardNames.ToArray());
     }
     foreach(string cardName in _droppedCardNames) The.S.deckMgr.AddCardToLibrary(cardName);
-    // AddCardToLibrary keeps no count, so the library is saved whole.
-    if(_droppedCardNames.Count > 0) The.S.deckMgr.SaveLibrary(new List<string>(The.S.deckMgr.libraryList));
     // The victory is wholly handed out: no longer one to continue after a restart.
     ES2.Delete("Victory");
     SoundMgr.S.RestartLoopedTheme(_isVictory ? SoundMgr.SoundName.ThemeVictory : SoundMgr.SoundName.ThemeDefeat);

@@ -125,23 +125,32 @@ public class DeckManager : MonoBehaviour {
   }
 
   /// <summary>
-  /// Saves to the bare library tag, not to an indexed card tag, and does not update the count or
-  /// the dictionaries.
+  /// Adds the card to the list and its copy counts, and writes the whole list with its count, so a
+  /// library not saved before is kept too.
   /// </summary>
   public void AddCardToLibrary(string cardName) {
-    ES2.Save(cardName, DeckEditor.S.libraryDeckEditorTag);
     _libraryList.Add(cardName);
+    Card card = CsvMgr.S.cardLookup[cardName];
+    _libraryCardDict[card] = _libraryCardDict.ContainsKey(card) ? _libraryCardDict[card] + 1 : 1;
+    _libraryDict[cardName] = _libraryCardDict[card];
+    for(int i = 0; i < _libraryList.Count; i ++) ES2.Save(_libraryList[i], DeckEditor.S.libraryDeckEditorTag + "?tag=card-" + i);
+    ES2.Save<int>(_libraryList.Count, DeckEditor.S.libraryDeckEditorTag + "?tag=_count");
   }
 
   public void AddCardToNumeralLibrary(string numeral) {
-    ES2.Save(numeral, DeckEditor.S.libraryDeckEditorNumeralTag);
     _libraryNumeralList.Add(numeral);
+    _libraryNumeralDict[numeral] = 1;
+    _libraryNumeralIntDict[Convert.ToInt32(numeral)] = 1;
+    for(int i = 0; i < _libraryNumeralList.Count; i ++) ES2.Save(_libraryNumeralList[i], DeckEditor.S.libraryDeckEditorNumeralTag + "?tag=numeral-" + i);
+    ES2.Save<int>(_libraryNumeralList.Count, DeckEditor.S.libraryDeckEditorNumeralTag + "?tag=_count");
   }
 
   /// <summary>
   /// Clears every cache before refilling, so a reader during the coroutine sees a partial library.
   /// </summary>
   private IEnumerator SubSaveLibrary(List<string> cardNames) {
+    // A copy, so the cached list handed back in is not cleared before it is read.
+    cardNames = new List<string>(cardNames);
     _libraryList.Clear();
     _libraryDict.Clear();
     _libraryCardDict.Clear();
@@ -166,6 +175,7 @@ public class DeckManager : MonoBehaviour {
   }
 
   private IEnumerator SubSaveLibraryNumerals(List<string> cardNames) {
+    cardNames = new List<string>(cardNames);
     _libraryNumeralList.Clear();
     _libraryNumeralDict.Clear();
     _libraryNumeralIntDict.Clear();

@@ -19,6 +19,10 @@ public class DeckEditorTests {
 		screen = TestGame.Do("tap DeckEditor LoadDeckButtonTapped", "tap DeckEditor LoadDeck1ButtonTapped", "tap DeckEditor LoadChosenDeckOKTapped");
 		Assert.Contains("Library/Grunt: \"x3\"", screen);
 		Assert.Contains("Deck/Grunt: \"x5\"", screen);
+		int cards = The.S.deckMgr.libraryList.Count;
+		The.S.deckMgr.libraryList = The.S.deckMgr.libraryList;
+		TestGame.Do("wait 3");
+		Assert.Equal(cards, The.S.deckMgr.libraryList.Count);
 	}
 
 	[Fact]

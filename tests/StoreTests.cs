@@ -36,6 +36,8 @@ public class StoreTests {
 		Assert.Equal("test-receipt-other_blob", ES2.Load<string>("blob_receipt"));
 		Assert.False(store.ownedBlobSprite.IsHidden());
 		Assert.Equal(library, The.S.deckMgr.libraryList);
+		The.S.deckMgr.LoadLibrary();
+		Assert.Equal(library, The.S.deckMgr.libraryList);
 		TestGame.Do("tap The AddCardToLibrary \"Traxx Rider\"");
 		Assert.DoesNotContain("Traxx Rider", The.S.deckMgr.libraryList);
 	}
