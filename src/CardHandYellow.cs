@@ -157,17 +157,18 @@ public class CardHandYellow : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Each deal starts at the hand object's own position and grows back to full scale.
+	/// Each deal starts at the hand object's own position and grows to full scale. The slot's
+	/// position is read first, as the card dealt is the slot's own object.
 	/// </summary>
 	private IEnumerator DealCardCoroutine(GameObject cardGO, CardHandYellow.CardSlot cardSlot, bool trapped = false) {
 
+		Vector3 destPos = this._cardSlotGOs[cardSlot].transform.localPosition;
 		cardGO.transform.localPosition = this.gameObject.transform.localPosition;
 		cardGO.transform.localRotation = Quaternion.Euler(Vector3.zero);
-		cardGO.transform.localScale = Vector3.one;
+		cardGO.transform.localScale = Vector3.zero;
 
 		cardGO.SetActive(true);
 
-		Vector3 destPos = this._cardSlotGOs[cardSlot].transform.localPosition;
 		bool dealt = false;
 
 		// The three tweens share one duration, so waiting on the scale tween's completion covers

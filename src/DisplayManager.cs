@@ -17,7 +17,7 @@ public class DisplayManager : MonoBehaviour {
       // For example, 640 wide by 1136 tall (ratio 1.775) becomes 640 by 960.
       Screen.SetResolution(currentScreenWidth, Mathf.RoundToInt(currentScreenWidth * aspectRatio), true);
     } else if((float)currentScreenWidth / (float)currentScreenHeight > aspectRatio) {
-      Screen.SetResolution(Mathf.RoundToInt(currentScreenHeight / aspectRatio), currentScreenHeight, true);
+      Screen.SetResolution(Mathf.RoundToInt(currentScreenHeight * aspectRatio), currentScreenHeight, true);
     }
   }
 }

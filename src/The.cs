@@ -101,12 +101,13 @@ public class The : MonoBehaviour {
 				DontDestroyOnLoad(this.gameObject);
 				_instance = this;
 			} else {
-				// This message reads NetMgr from the duplicate's own object, so it only runs
-				// cleanly when that component and its player are present.
+				// This message reads NetMgr from the duplicate's own object, when that component and
+				// its player are present.
+				NetMgr netMgr = gameObject.GetComponent<NetMgr>();
 				print("already have instance, destroying c/pstate:" 
-					+ gameObject.GetComponent<NetMgr>().player.character + "|" 
-					+ gameObject.GetComponent<NetMgr>().player.piloting + "|"
-					+ this.gameObject.GetComponent("NetMgr").ToString() );
+					+ ( netMgr != null && netMgr.player != null ? netMgr.player.character + "|" 
+					+ netMgr.player.piloting + "|"
+					+ netMgr.ToString() : "" ) );
 				// Destroyed immediately so the duplicate's components never reach Start or Update
 				// alongside the kept instance.
 				DestroyImmediate(this.gameObject);

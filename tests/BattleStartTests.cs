@@ -20,6 +20,13 @@ public class BattleStartTests {
 		Assert.Contains("SCORE: 0", screen);
 		Assert.Equal(7, Object.FindObjectsOfType<Zone>().Length);
 
+		GameObject enemyCard = Program.Find("CardHandYellow/TopLeft");
+		enemyCard.transform.localPosition = new Vector3(-100, 0, 0);
+		BattleMgr.S.cardHandYellow.DealCard(enemyCard, CardHandYellow.CardSlot.TopLeft);
+		TestGame.Do("wait 1");
+		Assert.Equal(new Vector3(-100, 0, 0), enemyCard.transform.localPosition);
+		Assert.Equal(Vector3.one, enemyCard.transform.localScale);
+
 		BattleMgr.S.cardHand.Reset();
 		Assert.Equal(6, BattleMgr.S.cardPileMgr.discardPiles[Team.Human].Count);
 	}

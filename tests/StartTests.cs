@@ -6,7 +6,13 @@ using Xunit;
 public class StartTests {
 	[Fact]
 	public void StartLoadsTablesPrefsAndShowsTheTitle() {
+		Screen.width = 1200;
+		Screen.height = 600;
 		TestGame.Boot();
+		int width = Screen.width;
+		Screen.width = 1024;
+		Screen.height = 768;
+		Assert.Equal(900, width);
 		string screen = TestGame.Do("wait 1");
 		Assert.Contains("A MATH WAR", screen);
 		Assert.Equal(7, CsvMgr.S.commanderDict.Count);
@@ -19,6 +25,8 @@ public class StartTests {
 		TestGame.Do("tap Title TitleScreenTapped", "wait 1");
 		Assert.Single(Object.FindObjectsOfType<The>());
 		Assert.Same(hub, The.S);
+		new GameObject("The").AddComponent<The>();
+		Assert.Single(Object.FindObjectsOfType<The>());
 		Assert.NotNull(Object.FindObjectOfType<MainMenuManager>());
 	}
 
