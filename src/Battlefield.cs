@@ -258,8 +258,8 @@ public partial class Battlefield : MonoBehaviour
 
 	public void SaveState( ES2Writer writer )
 	{
-		// Stores the opposite of the debug flag under "speedState".
-		writer.Write( !Config.debugModeUnlocked, "speedState" );
+		// Stores the opposite of the speed state, which RestoreState toggles back.
+		writer.Write( !BattleMgr.speedStateEnabled, "speedState" );
 		List<TroopSprite> troops = _ownedTroops.FindAll( t => t != null );
 		writer.Write( troops.ConvertAll( t => t.card.cardName ), "battlefield.troopCards" );
 		writer.Write( troops.ConvertAll( t => new[] { (int)t.team, (int)t.laneID, (int)t.zoneID, t.attackPoints, t.healthPoints } ), "battlefield.troops" );
@@ -342,7 +342,7 @@ public partial class Battlefield : MonoBehaviour
 		
 				// Create and show a seal over the tube entrace
 				GameObject tubeSealGO = StandardInstantiate( tubeSealPrefab, _zonesContainerGO.scrollablesGO );
-				float resizedPositionY = -460 + ( (826 / 2 ) * ( 2 / 3 ) );
+				float resizedPositionY = -460 + ( (826 / 2 ) * ( 2 / 3f ) );
 				tubeSealGO.transform.localPosition = new Vector3( 0, resizedPositionY, -0.3f );
 				tubeSealGO.transform.localRotation = Quaternion.Euler( 0, 0, 180 );
 	

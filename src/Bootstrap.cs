@@ -66,7 +66,7 @@ public class Bootstrap : MonoBehaviour {
 		float journeyTime = 0.25f;
 		float startTime = Time.time;
 		
-		while( frontPanelGO.transform.localPosition.z != targetPosition.z )
+		while( frontPanelGO.transform.localPosition != targetPosition )
 		{
 			// The fraction reaches 1 after 0.25 s. Vector3.Slerp clamps values above 1 to the
 			// target.

@@ -243,7 +243,7 @@ public partial class Calculator : MonoBehaviour
 		}
 		
 		_numeralPrefab = ResourceCache.ResourceWith( "Numerals/sprt_numeral" );
-		tk2dSprite numeralSprite = ( _numeralPrefab as GameObject ).FindChild( "sprite" ).GetComponent<tk2dSprite>();
+		tk2dSprite numeralSprite;
 		
 		int drawPileIndex = 0;
 		for( int i = 0; i < (int)CardSlot.Length; i++ )
@@ -258,6 +258,8 @@ public partial class Calculator : MonoBehaviour
 				_cardSlotGOs[cardSlot] = numeralButtonGO;
 				numeralButtonGO.transform.parent = _numberSpaceGO.transform;
 				numeralButtonGO.transform.position = position;
+				// The skin recolours this numeral's own sprite, not the prefab's
+				numeralSprite = numeralButtonGO.FindChild( "sprite" ).GetComponent<tk2dSprite>();
 				
 				// Load the properties of the NumeralButton
 				NumeralButton numeralButton = numeralButtonGO.GetComponent<NumeralButton>();

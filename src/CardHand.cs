@@ -271,24 +271,22 @@ public partial class CardHand : MonoBehaviour
 			tk2dAnimatedSprite animatedSprite = cardGO.GetComponent<tk2dAnimatedSprite>();
 			animatedSprite.spriteAnimator.Play( "anim_card_hand_discard" );
 		
-			// Cards with no multi mode play both single discard clips. The second clip replaces
-			// the first on the same animator.
+			// The flashback plays the discard clip of the card's lane.
 			if( card.multiMode == Card.MultiMode.None ) // No match!
 			{
-				animatedSprite.spriteAnimator.Play( "anim_card_hand_flashback_single_flank_discard" );
-				animatedSprite.spriteAnimator.Play( "anim_card_hand_flashback_single_front_discard" );
+				if( card.laneIDs.Contains( LaneID.Flank ) ) combatCard.flashbackAnimator.Play( "anim_card_hand_flashback_single_flank_discard" );
+				else combatCard.flashbackAnimator.Play( "anim_card_hand_flashback_single_front_discard" );
 			}
 			else if( card.multiMode == Card.MultiMode.Duplex ) // Some matches...
 			{
-				// For Duplex cards the flank clip wins whenever any lane is not Flank. The front
-				// clip is used only when every lane is Flank and some lane is not Front.
-				if( card.laneIDs.Exists( v => v != LaneID.Flank ) )
+				// For Duplex cards the flank clip wins whenever any lane is Flank.
+				if( card.laneIDs.Exists( v => v == LaneID.Flank ) )
 				{
-					animatedSprite.spriteAnimator.Play( "anim_card_hand_flashback_single_flank_discard" );
+					combatCard.flashbackAnimator.Play( "anim_card_hand_flashback_single_flank_discard" );
 				}
-				else if( card.laneIDs.Exists( v => v != LaneID.Front ) )
+				else if( card.laneIDs.Exists( v => v == LaneID.Front ) )
 				{
-					animatedSprite.spriteAnimator.Play( "anim_card_hand_flashback_single_front_discard" );
+					combatCard.flashbackAnimator.Play( "anim_card_hand_flashback_single_front_discard" );
 				}
 			}
 		}

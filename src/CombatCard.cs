@@ -738,14 +738,13 @@ public partial class CombatCard : MonoBehaviour {
 		this.cardNameText.Text = "";
 		this.tacticText.Text = "";
 
-		this.ap.SetActive(false);
-		// ap and hp have just been deactivated, so these clears run only if activeSelf still
-		// reports them as active.
+		// The texts of an active ap or hp panel are cleared before the panel is deactivated.
 		if (this.ap.gameObject.activeSelf)
 			this.apText.Text = "";
-		this.hp.SetActive(false);
+		this.ap.SetActive(false);
 		if (this.hp.gameObject.activeSelf)
 			this.hpText.Text = "";
+		this.hp.SetActive(false);
 		if (this.tacticTextPanel.activeSelf)
 			this.tacticText.Text = "";
 

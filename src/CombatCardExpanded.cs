@@ -112,14 +112,15 @@ public class CombatCardExpanded : MonoBehaviour {
 			this._abilityGOs.Add(abilityGO);
 		}
 
-		// With no tactic text, the method returns here, so the wait overlay below is never shown.
-		if (card.tacticTextBig == "") return;
+		// Only a card with tactic text gets the tactic tile; the wait overlay below is for every card.
+		if (card.tacticTextBig != "") {
 
-		GameObject tacticAbilityGO = (GameObject)Resources.Load("AbilityCard");
-		tacticAbilityGO = (GameObject)Instantiate(tacticAbilityGO);
-		CombatCardAbility tacticAbility = (CombatCardAbility)tacticAbilityGO.GetComponent(typeof(CombatCardAbility));
-		tacticAbility.RedrawTactic(card.tacticTextBig);
-		this._abilityGOs.Add(tacticAbilityGO);
+			GameObject tacticAbilityGO = (GameObject)Resources.Load("AbilityCard");
+			tacticAbilityGO = (GameObject)Instantiate(tacticAbilityGO);
+			CombatCardAbility tacticAbility = (CombatCardAbility)tacticAbilityGO.GetComponent(typeof(CombatCardAbility));
+			tacticAbility.RedrawTactic(card.tacticTextBig);
+			this._abilityGOs.Add(tacticAbilityGO);
+		}
 
 		if (showOverlay){
 
@@ -134,8 +135,7 @@ public class CombatCardExpanded : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Destroys the tiles but keeps them in the list, so a later Hide will pass the same references
-	/// to Destroy again.
+	/// Destroys the tiles and empties their list.
 	/// </summary>
 	public void Hide() {
 
@@ -149,6 +149,7 @@ public class CombatCardExpanded : MonoBehaviour {
 
 			Destroy(abilityGO);
 		}
+		this._abilityGOs.Clear();
 	}
 
 	public void InputDelegate(ref POINTER_INFO ptr) {

@@ -83,13 +83,11 @@ public class CombatCardListItem : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Destroys only leaf objects. A parent is destroyed only if it has no children at the moment
-	/// it is checked.
+	/// Destroys every object under the transform, parents as well as leaves, and keeps the
+	/// transform itself.
 	/// </summary>
 	public void RemoveChildrenRecursively(Transform transform) {
 
-		if (transform.childCount == 0) Object.Destroy(transform.gameObject);
-		
 		for (int i = 0; i < transform.childCount; i++) {
 			
 			Transform childTransform;
@@ -97,6 +95,7 @@ public class CombatCardListItem : MonoBehaviour {
 			if ((childTransform = transform.GetChild(i)) != null) {
 				
 				RemoveChildrenRecursively(childTransform);
+				Object.Destroy(childTransform.gameObject);
 			}
 		}
 	}

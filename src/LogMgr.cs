@@ -38,7 +38,8 @@ public class LogMgr : MonoBehaviour {
     if(string.IsNullOrEmpty(_currentGameLogPath)) _currentGameLogPath = Path.Combine(Application.persistentDataPath, "match.log");
   }
 
-  public void Start() {
+  // The streams closed when disabled open again when enabled.
+  public void OnEnable() {
     OpenStreams();
   }
 

@@ -96,7 +96,6 @@ public partial class MainMenuManager : MonoBehaviour {
   }
 
   public void BattleConfirmStartBattle() {
-    SoundMgr.S.PlayOneShot(SoundMgr.SoundName.Button);
     Hide();
     StartCoroutine(TransitionManager.S.AnimateConfirmMenuToBattle());
   }

@@ -97,10 +97,16 @@ public class PlayCardTests {
 		Assert.True(enemyTube == null && ownTube == null);
 		Assert.True((enemyHall == null) == (ownHall == null));
 		Assert.Single(Battlefield.S.tubeSeals[Team.Enemy]);
+		Assert.Equal(-184.67f, Battlefield.S.tubeSeals[Team.Enemy][0].transform.localPosition.y, 2);
 		Assert.Empty(Battlefield.S.tubeSeals[Team.Human]);
 		Assert.True(BattleMgr.fuseBlown);
 		Assert.DoesNotContain("CardHandYellow/", TestGame.Do("screen"));
 		Assert.Equal(units, MedalMgr.S.squashedUnitsYellowTotal);
 		Assert.Equal(6, used.Count);
+
+		CombatCard[] hand = BattleMgr.S.cardHand.GetComponentsInChildren<CombatCard>();
+		BattleMgr.S.tactics.Play(CsvMgr.S.cardLookup["Psychic Assault"], LaneID.Hallway, Team.Enemy);
+		Assert.All(hand, c => Assert.Equal("anim_card_hand_discard", c.GetComponent<tk2dAnimatedSprite>().spriteAnimator.CurrentClip.name));
+		Assert.All(hand, c => Assert.StartsWith("anim_card_hand_flashback_single_", c.flashbackAnimator.CurrentClip.name));
 	}
 }
