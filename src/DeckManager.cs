@@ -6,7 +6,7 @@ using System.Linq;
 
 /// <summary>
 /// Holds the card library and numeral library in memory and persists them and decks through Easy
-/// Save, one entry per frame.
+/// Save: the Save methods write one entry per frame, an added card or numeral is written at once.
 /// </summary>
 public class DeckManager : MonoBehaviour {
   public List<string> libraryList {
