@@ -243,7 +243,6 @@ public partial class Calculator : MonoBehaviour
 		}
 		
 		_numeralPrefab = ResourceCache.ResourceWith( "Numerals/sprt_numeral" );
-		tk2dSprite numeralSprite;
 		
 		int drawPileIndex = 0;
 		for( int i = 0; i < (int)CardSlot.Length; i++ )
@@ -259,7 +258,7 @@ public partial class Calculator : MonoBehaviour
 				numeralButtonGO.transform.parent = _numberSpaceGO.transform;
 				numeralButtonGO.transform.position = position;
 				// The skin recolours this numeral's own sprite, not the prefab's
-				numeralSprite = numeralButtonGO.FindChild( "sprite" ).GetComponent<tk2dSprite>();
+				tk2dSprite numeralSprite = numeralButtonGO.FindChild( "sprite" ).GetComponent<tk2dSprite>();
 				
 				// Load the properties of the NumeralButton
 				NumeralButton numeralButton = numeralButtonGO.GetComponent<NumeralButton>();
