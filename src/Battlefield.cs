@@ -104,7 +104,7 @@ public partial class Battlefield : MonoBehaviour
 		Card card;
 		// The card is processed only when one was actually used; a turn with no used card does
 		// nothing here.
-		if( get_cardThatWasUsed( out card ) == true )
+		if( takeCardThatWasUsed( out card ) )
 		{
 			// Process the card
 			processCard( card );
@@ -188,7 +188,7 @@ public partial class Battlefield : MonoBehaviour
 
 				// The speed flag is saved before the tube entrance move starts.
 				SaveLoad.SaveBool( "speedState", true );
-				StartCoroutine( _moveToTubeEntrace( zone, troopSpriteGO.GetComponent<TroopSprite>() ) );
+				StartCoroutine( _moveToTubeEntrance( zone, troopSpriteGO.GetComponent<TroopSprite>() ) );
 			}
 		}
 		
@@ -367,7 +367,7 @@ public partial class Battlefield : MonoBehaviour
 				// Analytics (uninitialized analytics tracker issue was causing this to crash)
 				try
 				{
-					P31RestKit.Analytics.CharacterMetric.CharacterEliminatedCharacterMetric( zone.homeAffinity.ToString(), zone.troopSpriteGO.GetComponent<TroopSprite>().type.ToString(), laneID, zone.troopSpriteGO.GetComponent<TroopSprite>().eulaIdentificationNumber, "none", "trap", laneID, "tax audit trap circuit" );
+					P31RestKit.Analytics.CharacterMetric.CharacterEliminatedCharacterMetric( zone.homeAffinity.ToString(), zone.troopSpriteGO.GetComponent<TroopSprite>().type.ToString(), laneID, zone.troopSpriteGO.GetComponent<TroopSprite>().identificationNumber, "none", "trap", laneID, "tax audit trap circuit" );
 				}
 				catch {}
 				break;
@@ -449,7 +449,7 @@ public partial class Battlefield : MonoBehaviour
 	/// <summary>
 	/// Places the tube's troop marker at the tube entrance once the zone is laid out.
 	/// </summary>
-	System.Collections.IEnumerator _moveToTubeEntrace( Zone zone, TroopSprite troopSprite )
+	System.Collections.IEnumerator _moveToTubeEntrance( Zone zone, TroopSprite troopSprite )
 	{
 		yield return null;
 		if( zone.troopSpriteGO != null )
@@ -521,7 +521,7 @@ public partial class Battlefield : MonoBehaviour
 	/// <summary>
 	/// The card deployed since the last turn start, if any; asking clears it.
 	/// </summary>
-	bool get_cardThatWasUsed( out Card card )
+	bool takeCardThatWasUsed( out Card card )
 	{
 		card = _cardThatWasUsed;
 		_cardThatWasUsed = null;

@@ -25,7 +25,7 @@ public partial class Calculator : MonoBehaviour
 
 
 	bool _isCalculord;
-	bool _isMultiCalculord;
+	bool _isDoubleCalculord;
 	bool _isOverloaded;
 	int _numeralsUsedThisOperation;
 	int _numeralsUsedThisTurn;
@@ -102,7 +102,7 @@ public partial class Calculator : MonoBehaviour
 	
 	public bool isDoubleCalculord
 	{
-		set { _isMultiCalculord = value; }
+		set { _isDoubleCalculord = value; }
 	}
 	
 	
@@ -173,7 +173,7 @@ public partial class Calculator : MonoBehaviour
 	public void Reset()
 	{
 		// Load the current deck
-		string deckName = SaveLoad.LoadString( SaveKeys.playeprCurrentDeckName, DefaultDeckName );
+		string deckName = SaveLoad.LoadString( SaveKeys.playerprCurrentDeckName, DefaultDeckName );
 		LoadPlayerPrefDeck( deckName );
 		Debug.Log( "DECK CALCULATOR: " + Time.time );
 		
@@ -518,8 +518,8 @@ public partial class Calculator : MonoBehaviour
 				}
 
 				// Select the the ith card slot to indicate which one is selected
-				int ithCardSlot = reader.Read<int>( "selectedNumeralGO" );
-				if( ithCardSlot == i )
+				int savedSelectedSlot = reader.Read<int>( "selectedNumeralGO" );
+				if( savedSelectedSlot == i )
 				{
 					selectedNumeralGO = numeralButtonGO;
 				}
@@ -755,7 +755,7 @@ public partial class Calculator : MonoBehaviour
 		{
 			isDoubleCalculord = _isCalculord;
 			isCalculord = true;
-			BattleMgr.S.bonusMgr.doubleCalculordBonus = _isMultiCalculord;
+			BattleMgr.S.bonusMgr.doubleCalculordBonus = _isDoubleCalculord;
 			BattleMgr.S.bonusMgr.ShowCalculordBonus();
 		}
 	}

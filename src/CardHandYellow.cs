@@ -30,7 +30,7 @@ public class CardHandYellow : MonoBehaviour {
 
 	public Team team;
 
-	private float _dealSpeed;
+	private float _dealDuration;
 	private Dictionary<CardSlot, GameObject> _cardSlotGOs;
 	private Dictionary<AI.HandPriority, List<CombatCardYellow>> _cardHandBuckets;
 
@@ -41,7 +41,7 @@ public class CardHandYellow : MonoBehaviour {
 	public void Awake() {
 
 		// Deal tweens last half a second.
-		this._dealSpeed = 1.0f / 2f;
+		this._dealDuration = 0.5f;
 
 		// Each slot is the hand's child named after it, holding a CombatCardYellow.
 		this._cardSlotGOs = new Dictionary<CardSlot, GameObject>();
@@ -173,9 +173,9 @@ public class CardHandYellow : MonoBehaviour {
 
 		// The three tweens share one duration, so waiting on the scale tween's completion covers
 		// all three.
-		HOTween.To(cardGO.transform, this._dealSpeed, "localPosition", destPos, false, EaseType.Linear, 0);
-		HOTween.To(cardGO.transform, this._dealSpeed, "localEulerAngles", Vector3.zero);
-		HOTween.To(cardGO.transform, this._dealSpeed, new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.EaseOutCubic).OnComplete(
+		HOTween.To(cardGO.transform, this._dealDuration, "localPosition", destPos, false, EaseType.Linear, 0);
+		HOTween.To(cardGO.transform, this._dealDuration, "localEulerAngles", Vector3.zero);
+		HOTween.To(cardGO.transform, this._dealDuration, new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.EaseOutCubic).OnComplete(
 			() => { dealt = true; }));
 
 		while (dealt == false)

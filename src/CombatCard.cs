@@ -676,11 +676,11 @@ public partial class CombatCard : MonoBehaviour {
 
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP) {
 
-			float doubleTapTime = Time.time;
+			float tapTime = Time.time;
 
 			// Two taps closer together than DOUBLE_TAP_THRESHOLD flip the card by 180 degrees,
 			// unless the table is walking back to its rotation.
-			if (doubleTapTime - this._lastClickTime < DOUBLE_TAP_THRESHOLD && this._doubleTapEnabled) {
+			if (tapTime - this._lastClickTime < DOUBLE_TAP_THRESHOLD && this._doubleTapEnabled) {
 
 				// DOUBLE TAP
 				if (TutorialManager.ACTIVE == false) {
@@ -703,7 +703,7 @@ public partial class CombatCard : MonoBehaviour {
 			}
 			else {
 
-				if (doubleTapTime - this._mouseDownTime > LONG_TAP_THRESHOLD) {
+				if (tapTime - this._mouseDownTime > LONG_TAP_THRESHOLD) {
 
 					// LONG TAP
 				}
@@ -803,10 +803,10 @@ public partial class CombatCard : MonoBehaviour {
 			GameObject cardBackGO = this._cardBackGO;
 			// The poll interval is 1 to 2 elevenths of a second, for example 1.5 / 11, which is
 			// about 0.14 s.
-			float fpsSpeed = (UnityEngine.Random.Range(1.0f, 2.0f) / 11.0f);
+			float pollInterval = (UnityEngine.Random.Range(1.0f, 2.0f) / 11.0f);
 
 			while (cardBack.currAnimationTimer < cardBackGO.animation[cardBack.CurrAnimation.name].length)
-				yield return new WaitForSeconds(fpsSpeed);
+				yield return new WaitForSeconds(pollInterval);
 
 			skullScale = this._skullGO.transform.localScale;
 			skullScale.x = 1.0f;

@@ -98,7 +98,7 @@ public class DeckEditor : MonoBehaviour {
     /// <summary>
     /// The deck in use, kept in the player prefs for the calculator's numeral deck.
     /// </summary>
-    public string currentDataTag { get { return _currentDataTag; } set { _currentDataTag = value; SaveLoad.SaveString(SaveKeys.playeprCurrentDeckName, value); } }
+    public string currentDataTag { get { return _currentDataTag; } set { _currentDataTag = value; SaveLoad.SaveString(SaveKeys.playerprCurrentDeckName, value); } }
 
     private string _currentDataTag = "deck1";
 

@@ -100,8 +100,8 @@ public class DeckManager : MonoBehaviour {
     StartCoroutine(SubSaveLibrary(cardNames));
   }
 
-  public void SaveLibraryNumerals(List<string> cardNames) {
-    StartCoroutine(SubSaveLibraryNumerals(cardNames));
+  public void SaveLibraryNumerals(List<string> numerals) {
+    StartCoroutine(SubSaveLibraryNumerals(numerals));
   }
 
   public void SaveDeck(List<string> cardNames, string deckName) {
@@ -174,19 +174,19 @@ public class DeckManager : MonoBehaviour {
     }
   }
 
-  private IEnumerator SubSaveLibraryNumerals(List<string> cardNames) {
-    cardNames = new List<string>(cardNames);
+  private IEnumerator SubSaveLibraryNumerals(List<string> numerals) {
+    numerals = new List<string>(numerals);
     _libraryNumeralList.Clear();
     _libraryNumeralDict.Clear();
     _libraryNumeralIntDict.Clear();
     ES2.Save<int>(0, DeckEditor.S.libraryDeckEditorNumeralTag + "?tag=_count");
-    for(int i = 0; i < cardNames.Count; i ++) {
-      _libraryNumeralList.Add(cardNames[i]);
-      if(!_libraryNumeralDict.ContainsKey(cardNames[i])) _libraryNumeralDict[cardNames[i]] = 1;
+    for(int i = 0; i < numerals.Count; i ++) {
+      _libraryNumeralList.Add(numerals[i]);
+      if(!_libraryNumeralDict.ContainsKey(numerals[i])) _libraryNumeralDict[numerals[i]] = 1;
       // Each numeral string must parse as an int or Convert.ToInt32 throws; duplicates are
       // recorded only once.
-      if(!_libraryNumeralIntDict.ContainsKey(Convert.ToInt32(cardNames[i]))) _libraryNumeralIntDict[Convert.ToInt32(cardNames[i])] = 1;
-      ES2.Save(cardNames[i], DeckEditor.S.libraryDeckEditorNumeralTag + "?tag=numeral-" + i);
+      if(!_libraryNumeralIntDict.ContainsKey(Convert.ToInt32(numerals[i]))) _libraryNumeralIntDict[Convert.ToInt32(numerals[i])] = 1;
+      ES2.Save(numerals[i], DeckEditor.S.libraryDeckEditorNumeralTag + "?tag=numeral-" + i);
       ES2.Save<int>(i + 1, DeckEditor.S.libraryDeckEditorNumeralTag + "?tag=_count");
       yield return null;
     }

@@ -66,8 +66,7 @@ public partial class GameMgr : MonoBehaviour {
   /// </summary>
   public void SaveState(ES2Writer writer) {
     writer.Write(_overkillPoints, typeof(int), "gameMgr._overkillPoints");
-    // The commander is written only when set; RestoreState checks the tag before reading it.
-    if(_opposingCommander != null) writer.Write(_opposingCommander, "gameMgr._opposingCommander");
+    writer.Write(_opposingCommander, "gameMgr._opposingCommander");
 
     _allTroopSprites = new List<TroopSprite>();
     _allTroopSprites.AddRange(GameObject.FindSceneObjectsOfType(typeof(TroopSprite)) as TroopSprite[]);

@@ -150,7 +150,7 @@ public partial class MainMenuManager : MonoBehaviour {
     } else {
       foreach(GameObject childGO in medalsGOs) {
         // The coroutine is started but not awaited, so Destroy runs at once.
-        StartCoroutine(UnityUtil.WaitFor2(childGO.transform, "IsTweening", "==", false));
+        StartCoroutine(UnityUtil.WaitFor(childGO.transform, "IsTweening", "==", false));
         Destroy(childGO);
       }
       medalsGOs = new List<GameObject>();
@@ -158,8 +158,8 @@ public partial class MainMenuManager : MonoBehaviour {
 
     int i = 0;
     // Each commander with at least one medal gets a box, spaced 50 units further left.
-    foreach(EnemyCommander medalKey in MedalMgr.S.medalsWon.Keys) {
-      if(MedalMgr.S.medalsWon[medalKey].Count > 0) {
+    foreach(EnemyCommander commander in MedalMgr.S.medalsWon.Keys) {
+      if(MedalMgr.S.medalsWon[commander].Count > 0) {
         GameObject unlockBoxGO = Instantiate(unlockBoxPrefab) as GameObject;
         medalsGOs.Add(unlockBoxGO);
         unlockBoxGO.transform.parent = medalsGO.transform;

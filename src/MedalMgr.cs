@@ -63,7 +63,7 @@ public partial class MedalMgr : MonoBehaviour {
     DeploymentManager.CardSuccessfullyUsedEvent += CardSuccessfullyUsedEventHandler;
     TroopSprite.FinishedDeployingTroopSpriteEvent += FinishedDeployingTroopSpriteEventHandler;
     TroopSprite.TroopKilledEvent += TroopKilledEventHandler;
-    CombatCardYellow.ClearedUnitEvent += ClearTappedEventHandler;
+    CombatCardYellow.ClearedUnitEvent += ClearedUnitEventHandler;
     CombatCardYellow.TappedYellowCombatCardEvent += TappedYellowCombatCardEventHandler;
     Commander.CommanderDeathEvent += CommanderDeathEventHandler;
   }
@@ -72,7 +72,7 @@ public partial class MedalMgr : MonoBehaviour {
     DeploymentManager.CardSuccessfullyUsedEvent -= CardSuccessfullyUsedEventHandler;
     TroopSprite.FinishedDeployingTroopSpriteEvent -= FinishedDeployingTroopSpriteEventHandler;
     TroopSprite.TroopKilledEvent -= TroopKilledEventHandler;
-    CombatCardYellow.ClearedUnitEvent -= ClearTappedEventHandler;
+    CombatCardYellow.ClearedUnitEvent -= ClearedUnitEventHandler;
     CombatCardYellow.TappedYellowCombatCardEvent -= TappedYellowCombatCardEventHandler;
     Commander.CommanderDeathEvent -= CommanderDeathEventHandler;
   }
@@ -313,9 +313,9 @@ public partial class MedalMgr : MonoBehaviour {
   /// <summary>
   /// Each cleared unit adds one to the running total before the collector checks run.
   /// </summary>
-  public void ClearTappedEventHandler() {
+  public void ClearedUnitEventHandler() {
     if(true) {
-      LogMgr.S.Debugg("MedalMgr - ClearTappedEventHandler");
+      LogMgr.S.Debugg("MedalMgr - ClearedUnitEventHandler");
       _squashedUnitsYellowTotal += 1;
       CheckCollector();
       CheckEpicCollector();

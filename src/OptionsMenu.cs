@@ -186,7 +186,7 @@ public class OptionsMenu : MonoBehaviour
 	{
 		// The deck in play, the tutorial's or the one kept in the prefs, through the menu's battle
 		// transition.
-		The.S.battleTransitionMgr.deckNameToLoad = TutorialManager.ACTIVE ? "tutorial" : SaveLoad.LoadString(SaveKeys.playeprCurrentDeckName, "deck1");
+		The.S.battleTransitionMgr.deckNameToLoad = TutorialManager.ACTIVE ? "tutorial" : SaveLoad.LoadString(SaveKeys.playerprCurrentDeckName, "deck1");
 	}
 
 	public void QuitButtonTapped()

@@ -5,7 +5,7 @@ public static class SaveKeys {
 	/// <summary>
 	/// The deck the player goes into battle with, whose numerals the calculator deals.
 	/// </summary>
-	public const string playeprCurrentDeckName = "currentDeckName";
+	public const string playerprCurrentDeckName = "currentDeckName";
 	/// <summary>
 	/// Colour mask of the numeral card skin (BattleMgr.SkinCardMulticolorMask).
 	/// </summary>

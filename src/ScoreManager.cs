@@ -51,8 +51,8 @@ public partial class ScoreManager : MonoBehaviour {
     // The enemy commander's starting hit points, so a first-turn hit is scored.
     _enemyHp = CsvMgr.S.commanderDict[GameMgr.S.opposingCommander].hp;
     // The waits are started but not awaited, so the positions below are set at once.
-    StartCoroutine(UnityUtil.WaitFor2(gameObject.transform,"IsTweening","==",false));
-    StartCoroutine(UnityUtil.WaitFor2(gameObject.transform.GetChild(0),"IsTweening","==",false));
+    StartCoroutine(UnityUtil.WaitFor(gameObject.transform,"IsTweening","==",false));
+    StartCoroutine(UnityUtil.WaitFor(gameObject.transform.GetChild(0),"IsTweening","==",false));
     gameObject.transform.GetChild(0).transform.position = new Vector3(0, 0, 10);
     gameObject.transform.position = new Vector3(-380, 185, 1);
     scoreSpriteText.Text = "SCORE: 0";

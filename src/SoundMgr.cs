@@ -152,11 +152,11 @@ public class SoundMgr : MonoBehaviour
 		return (AudioSource)GetType().GetField(name + "Source", BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance).GetValue(this);
 	}
 
-	public void PlayOneShot(SoundName sourceName)
+	public void PlayOneShot(SoundName soundName)
 	{
 		if(!sfxEnabled) return;
-		LogMgr.S.Debugg("SoundMgr - PlayOneShot: " + sourceName);
-		AudioSource source = Source(sourceName);
+		LogMgr.S.Debugg("SoundMgr - PlayOneShot: " + soundName);
+		AudioSource source = Source(soundName);
 		source.PlayOneShot(source.clip);
 	}
 

@@ -24,10 +24,10 @@ public partial class Tactics : MonoBehaviour
 	private static Action<Card> _cardSuccessfullyUsedEvent;
 	public static event Action<Card> CardSuccessfullyUsedEvent { add { _cardSuccessfullyUsedEvent += value; } remove { _cardSuccessfullyUsedEvent -= value; } }
 
-	private GameObject _battleTimeGO = null;	
-	private GameObject _ctrlGO = null;
-	private GameObject _gnydoGO = null;
-	private GameObject _uberGO = null;
+	private GameObject _quantumGO = null;	
+	private GameObject _unstable1GO = null;
+	private GameObject _unstable2GO = null;
+	private GameObject _unstable3GO = null;
 	
 	private static Dictionary<string,int> _currentAutoSays;
 	private Card _cardInPlay;
@@ -84,7 +84,7 @@ public partial class Tactics : MonoBehaviour
 	{
 		set
 		{
-			_ctrlGO = value;
+			_unstable1GO = value;
 		}
 	}
 
@@ -93,7 +93,7 @@ public partial class Tactics : MonoBehaviour
 	{
 		set
 		{
-			_gnydoGO = value;
+			_unstable2GO = value;
 		}
 	}
 
@@ -102,7 +102,7 @@ public partial class Tactics : MonoBehaviour
 	{
 		set
 		{
-			_uberGO = value;
+			_unstable3GO = value;
 		}
 	}
 	
@@ -111,7 +111,7 @@ public partial class Tactics : MonoBehaviour
 	{
 		set
 		{
-			_battleTimeGO = value;
+			_quantumGO = value;
 		}
 	}
 	#endregion

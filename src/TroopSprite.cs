@@ -22,7 +22,7 @@ public class TroopSprite : MonoBehaviour {
 	public int healthPoints;
 	public LaneID laneID;
 	public ZoneID zoneID;
-	public int eulaIdentificationNumber;
+	public int identificationNumber;
 
 	private static int _lastIdentificationNumber;
 
@@ -37,7 +37,7 @@ public class TroopSprite : MonoBehaviour {
 		type = troopType;
 		size = troopSize;
 		team = homeAffinity;
-		eulaIdentificationNumber = ++_lastIdentificationNumber;
+		identificationNumber = ++_lastIdentificationNumber;
 		if(sprite != null) sprite.SetSprite(team + "_" + type);
 	}
 

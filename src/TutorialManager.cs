@@ -118,7 +118,7 @@ public class TutorialManager : MonoBehaviour
 	/// </summary>
 	public void Continue()
 	{
-		_on("Tap");
+		_continueOn("Tap");
 	}
 
 	/// <summary>
@@ -173,7 +173,7 @@ public class TutorialManager : MonoBehaviour
 	/// <summary>
 	/// Moves on when the current step waits for what the player just did.
 	/// </summary>
-	void _on(string done)
+	void _continueOn(string done)
 	{
 		if(ACTIVE && _step >= 0 && _steps[_step].Split(' ')[0] == done) ContinueWithoutTapping();
 	}
@@ -223,17 +223,17 @@ public class TutorialManager : MonoBehaviour
 
 	public void NumeralTappedEventHandler(NumeralButton numeralButton)
 	{
-		_on("Numeral");
+		_continueOn("Numeral");
 	}
 
 	public void CombatCardSingleTapEventHandler(CombatCard combatCard)
 	{
-		_on("Card:" + combatCard.card.cardName);
+		_continueOn("Card:" + combatCard.card.cardName);
 	}
 
 	public void LaneButtonTapEventHandler()
 	{
-		_on("Lane");
+		_continueOn("Lane");
 	}
 
 	/// <summary>
@@ -242,12 +242,12 @@ public class TutorialManager : MonoBehaviour
 	public void FinishedDeployingTroopSpriteEventHandler(TroopSprite troopSprite)
 	{
 		if(_step == 31 && troopSprite.team == Team.Human && troopSprite.card.cardName == "Grunt") _gruntsDeployedOnStep31++;
-		if(_gruntsDeployedOnStep31 == 5) _on("Troop");
+		if(_gruntsDeployedOnStep31 == 5) _continueOn("Troop");
 	}
 
 	public void MathButtonTappedEventHandler(UIStateToggleBtn button)
 	{
-		_on("Math:" + button.name);
+		_continueOn("Math:" + button.name);
 	}
 
 	/// <summary>
@@ -256,22 +256,22 @@ public class TutorialManager : MonoBehaviour
 	public void ClearTappedEventHandler()
 	{
 		if(_step == 18 && ++_clearsTappedOnStep18 < 3) return;
-		_on("Clear");
+		_continueOn("Clear");
 	}
 
 	public void AdvancementPhaseFinishedEventHandler()
 	{
-		_on("Advanced");
+		_continueOn("Advanced");
 	}
 
 	public void CardSuccessfullyUsedEventHandler(Card card)
 	{
-		_on("Used:" + card.cardName);
+		_continueOn("Used:" + card.cardName);
 	}
 
 	public void FightButtonTappedEventHandler()
 	{
-		_on("Fight");
+		_continueOn("Fight");
 	}
 
 	public string GetRandomProtip()

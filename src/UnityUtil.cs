@@ -12,7 +12,7 @@ public static class UnityUtil {
 	/// the target or one of its components) compares to the value with the operator ("==" or "!=").
 	/// A member that cannot be found ends the wait.
 	/// </summary>
-	public static IEnumerator WaitFor2(object target, string member, string op, object value) {
+	public static IEnumerator WaitFor(object target, string member, string op, object value) {
 		while(true) {
 			object current = null;
 			bool found = false;

@@ -105,7 +105,7 @@ public class CalculatorTests {
 		Calculator calculator = Battle();
 		Assert.Equal(20, calculator.deck.Count);
 		The.S.deckMgr.SaveDeck(new List<string> { "7", "8" }, "deck2Numerals");
-		SaveLoad.SaveString(SaveKeys.playeprCurrentDeckName, "deck2");
+		SaveLoad.SaveString(SaveKeys.playerprCurrentDeckName, "deck2");
 		TestGame.Do("wait 1");
 		calculator.Reset();
 		Assert.Equal(new[] { "7", "8", "1", "2" }, calculator.deck);

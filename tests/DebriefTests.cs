@@ -70,9 +70,9 @@ public class DebriefTests {
 		// The turn's re-deal of the enemy hand clears nothing
 		BattleMgr.S.cardPileMgr.FinishLoadingYellowDeck();
 		Assert.Equal(0, medals.squashedUnitsYellowTotal);
-		for(int i = 0; i < 5; i++) medals.ClearTappedEventHandler();
+		for(int i = 0; i < 5; i++) medals.ClearedUnitEventHandler();
 		Assert.True(medals.isCollector && !medals.isEpicCollector);
-		for(int i = 0; i < 5; i++) medals.ClearTappedEventHandler();
+		for(int i = 0; i < 5; i++) medals.ClearedUnitEventHandler();
 		Assert.True(medals.isEpicCollector);
 
 		BattleMgr.S.calculator.numeralsUsedThisOperation = 8;
