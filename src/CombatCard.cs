@@ -64,9 +64,12 @@ public partial class CombatCard : MonoBehaviour {
 	private float _lastClickTime;
 	private float _mouseDownTime;
 
-	private static Action<CombatCard> _combatCardTapEvent;
-	private static Action<Card> _cardSuccessfullyUsedEvent;
-	private static Action<CombatCard> _combatCardDeckEditorTapEvent;
+	/// <summary>
+	/// Static events shared by every card. A subscriber stays attached until it removes itself.
+	/// </summary>
+	public static event Action<CombatCard> CombatCardSingleTapEvent;
+	public static event Action<Card> CardSuccessfullyUsedEvent;
+	public static event Action<CombatCard> CombatCardDeckEditorTapEvent;
 
 	private bool _isHologramming;
 	private GameObject _skullGO;
@@ -78,48 +81,6 @@ public partial class CombatCard : MonoBehaviour {
 	private bool _deckEditor;
 	private bool _isSurplus;
 	private int _surplusValue;
-
-	/// <summary>
-	/// Static events shared by every card. A subscriber stays attached until it removes itself.
-	/// </summary>
-	public static event Action<CombatCard> CombatCardSingleTapEvent {
-
-		add {
-
-			_combatCardTapEvent = (Action<CombatCard>)Delegate.Combine(_combatCardTapEvent, value);
-		}
-
-		remove {
-
-			_combatCardTapEvent = (Action<CombatCard>)Delegate.Remove(_combatCardTapEvent, value);
-		}
-	}
-
-	public static event Action<Card> CardSuccessfullyUsedEvent {
-
-		add {
-
-			_cardSuccessfullyUsedEvent = (Action<Card>)Delegate.Combine(_cardSuccessfullyUsedEvent, value);
-		}
-
-		remove {
-
-			_cardSuccessfullyUsedEvent = (Action<Card>)Delegate.Remove(_cardSuccessfullyUsedEvent, value);
-		}
-	}
-
-	public static event Action<CombatCard> CombatCardDeckEditorTapEvent {
-
-		add {
-
-			_combatCardDeckEditorTapEvent = (Action<CombatCard>)Delegate.Combine(_combatCardDeckEditorTapEvent, value);
-		}
-
-		remove {
-
-			_combatCardDeckEditorTapEvent = (Action<CombatCard>)Delegate.Remove(_combatCardDeckEditorTapEvent, value);
-		}
-	}
 
 	public bool isHologramming {
 		set { _isHologramming = value; }
@@ -711,11 +672,11 @@ public partial class CombatCard : MonoBehaviour {
 					// SINGLE TAP
 					if (this._tapEnabled) {
 						
-						if (_combatCardTapEvent != null)
-							_combatCardTapEvent(this);
+						if (CombatCardSingleTapEvent != null)
+							CombatCardSingleTapEvent(this);
 					}
-					else if (_combatCardDeckEditorTapEvent != null)
-						_combatCardDeckEditorTapEvent(this);
+					else if (CombatCardDeckEditorTapEvent != null)
+						CombatCardDeckEditorTapEvent(this);
 				}
 			}
 

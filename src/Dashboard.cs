@@ -5,20 +5,7 @@ using System;
 
 public class Dashboard : MonoBehaviour {
 
-	static Action _fightButtonTappedEvent;
-
-	public static event Action FightButtonTappedEvent {
-		
-		add {
-			
-			_fightButtonTappedEvent = (Action)Delegate.Combine(_fightButtonTappedEvent, value);
-		}
-
-		remove {
-			
-			_fightButtonTappedEvent = (Action)Delegate.Remove(_fightButtonTappedEvent, value);
-		}
-	}
+	public static event Action FightButtonTappedEvent;
 
 	public void OnEnable() {} 
 	
@@ -59,8 +46,8 @@ public class Dashboard : MonoBehaviour {
 		BattleMgr.S.cardHand.DiscardAll();
 		The.S.speechMgr.HideAllSpeech();
 
-		if (_fightButtonTappedEvent != null)
-			_fightButtonTappedEvent();
+		if (FightButtonTappedEvent != null)
+			FightButtonTappedEvent();
 		
 		this.TurnStartedEventHandler();
 	}

@@ -21,8 +21,7 @@ public partial class Tactics : MonoBehaviour
 	public GameObject orbitalPhaserPrefab;
 	private PackedSprite _orbitalPhaserSprite = null;
 
-	private static Action<Card> _cardSuccessfullyUsedEvent;
-	public static event Action<Card> CardSuccessfullyUsedEvent { add { _cardSuccessfullyUsedEvent += value; } remove { _cardSuccessfullyUsedEvent -= value; } }
+	public static event Action<Card> CardSuccessfullyUsedEvent;
 
 	private GameObject _quantumGO = null;	
 	private GameObject _unstable1GO = null;
@@ -240,6 +239,6 @@ public partial class Tactics : MonoBehaviour
 
 	void _used()
 	{
-		if( _cardSuccessfullyUsedEvent != null ) _cardSuccessfullyUsedEvent( _cardInPlay );
+		if( CardSuccessfullyUsedEvent != null ) CardSuccessfullyUsedEvent( _cardInPlay );
 	}
 }
