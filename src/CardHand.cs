@@ -112,7 +112,7 @@ public partial class CardHand : MonoBehaviour
 		CombatCard combatCard = _cardSlotGOs[cardSlot].GetComponent<CombatCard>();
 		combatCard.blindCard.Deal();
 		
-		if( animate == true )
+		if( animate )
 		{
 			// Animate the deal
 			combatCard.blindCard.PlayDealSFX();
@@ -131,7 +131,6 @@ public partial class CardHand : MonoBehaviour
 			}
 
 			// LUG FIX: fixing card deal anim to mask card positions
-			tk2dSprite sprite = animator.gameObject.GetComponent<tk2dSprite>();
 			// Resets the animator to the slot's origin before playing, so the deal starts from the
 			// masked card position.
 			animator.gameObject.transform.localPosition = new Vector3( 0, 0, 0);
@@ -184,11 +183,8 @@ public partial class CardHand : MonoBehaviour
 
 		// The first pass starts every discard animation at once. Cards are hidden only after the
 		// wait below.
-		Dictionary<CardSlot, GameObject>.Enumerator enumerator = _cardSlotGOs.GetEnumerator();
-		while( enumerator.MoveNext() == true )
+		foreach( GameObject cardGO in _cardSlotGOs.Values )
 		{
-			KeyValuePair<CardSlot, GameObject> pair = enumerator.Current;
-			GameObject cardGO = pair.Value;
 			if( cardGO != null )
 			{
 				// Discard that cardGO!
@@ -214,11 +210,8 @@ public partial class CardHand : MonoBehaviour
 		float seconds = 1.3f; // (30 frames / 23 fps = 1.3s) + a 100 ms buffer, because we played in slow motion.
 		yield return StartCoroutine( _pause( seconds ) );
 		
-		enumerator = _cardSlotGOs.GetEnumerator();
-		while( enumerator.MoveNext() == true )
+		foreach( GameObject cardGO in _cardSlotGOs.Values )
 		{
-			KeyValuePair<CardSlot, GameObject> pair = enumerator.Current;
-			GameObject cardGO = pair.Value;
 			if( cardGO != null )
 			{
 				// Cards are deactivated only after the wait, so the discard animations are not cut
@@ -241,11 +234,8 @@ public partial class CardHand : MonoBehaviour
 	public void EnableAllCards()
 	{
 		// Every slot must hold a card here; an empty slot would fail on GetComponent.
-		Dictionary<CardSlot, GameObject>.Enumerator enumerator = _cardSlotGOs.GetEnumerator();
-		while( enumerator.MoveNext() == true )
+		foreach( GameObject cardGO in _cardSlotGOs.Values )
 		{
-			KeyValuePair<CardSlot, GameObject> pair = enumerator.Current;
-			GameObject cardGO = pair.Value;
 			
 			tk2dUIItem button = cardGO.GetComponent<tk2dUIItem>();
 			button.enabled = true;
@@ -256,11 +246,8 @@ public partial class CardHand : MonoBehaviour
 	public void PsychicAssault()
 	{
 		// Discard that cardGO!
-		Dictionary<CardSlot, GameObject>.Enumerator enumerator = _cardSlotGOs.GetEnumerator();
-		while( enumerator.MoveNext() == true )
+		foreach( GameObject cardGO in _cardSlotGOs.Values )
 		{
-			KeyValuePair<CardSlot, GameObject> pair = enumerator.Current;
-			GameObject cardGO = pair.Value;
 		
 			CombatCard combatCard = cardGO.GetComponent<CombatCard>();
 			Card card = combatCard.blindCard.card;

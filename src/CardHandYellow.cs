@@ -178,7 +178,7 @@ public class CardHandYellow : MonoBehaviour {
 		HOTween.To(cardGO.transform, this._dealDuration, new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.EaseOutCubic).OnComplete(
 			() => { dealt = true; }));
 
-		while (dealt == false)
+		while (!dealt)
 			yield return null;
 
 		// Only untrapped deals clear the gimmick flag once they land, so a trapped deal keeps the
@@ -243,7 +243,7 @@ public class CardHandYellow : MonoBehaviour {
 				discarded = true;
 			} ));
 
-			while (false == discarded)
+			while (!discarded)
 				yield return null;
 		}
 	}

@@ -295,31 +295,24 @@ public partial class MedalMgr : MonoBehaviour {
   }
 
   public void CardSuccessfullyUsedEventHandler(Card card) {
-    // Always true, so each used card is counted.
-    if (true) {
-      _cardsUsedThisTurn += 1;
-      LogMgr.S.Debugg("MedalMgr - CardSuccessfullyUsedEventHandler. cardsUsedThisturn:" + _cardsUsedThisTurn);
-    }
+    _cardsUsedThisTurn += 1;
+    LogMgr.S.Debugg("MedalMgr - CardSuccessfullyUsedEventHandler. cardsUsedThisturn:" + _cardsUsedThisTurn);
     if(card.role == CardRole.TACTIC) _isTactician = true;
   }
   
   public void FinishedDeployingTroopSpriteEventHandler(TroopSprite troopSprite) {
-    if(true) {
-      LogMgr.S.Debugg("MedalMgr - FinishedDeployingTroopSpriteEventHandler");
-      CheckInvader();
-    }
+    LogMgr.S.Debugg("MedalMgr - FinishedDeployingTroopSpriteEventHandler");
+    CheckInvader();
   }
 
   /// <summary>
   /// Each cleared unit adds one to the running total before the collector checks run.
   /// </summary>
   public void ClearedUnitEventHandler() {
-    if(true) {
-      LogMgr.S.Debugg("MedalMgr - ClearedUnitEventHandler");
-      _squashedUnitsYellowTotal += 1;
-      CheckCollector();
-      CheckEpicCollector();
-    }
+    LogMgr.S.Debugg("MedalMgr - ClearedUnitEventHandler");
+    _squashedUnitsYellowTotal += 1;
+    CheckCollector();
+    CheckEpicCollector();
   }
 
   /// <summary>
