@@ -154,7 +154,7 @@ public partial class Battlefield : MonoBehaviour
 			if( laneID == LaneID.Hallway )
 			{
 				// Create the Hallway zones
-				for( int j = 0; j < 6; j++ )
+				for( int j = 0; j < (int)ZoneID.Length; j++ )
 				{
 					ZoneID zoneID = (ZoneID)j;
 					Zone zone = _makeZone( laneID, zoneID, zonePrefab, _zonesContainerGO.scrollablesGO ).GetComponent<Zone>();
@@ -162,7 +162,7 @@ public partial class Battlefield : MonoBehaviour
 					_updateHallwayZoneOrderFor( laneID, zoneID );
 
 					// Temporary indented debugging code
-					if( Config.debugModeUnlocked == true ) zone.gameObject.FindChild( "Health Zone Text" ).GetComponent<tk2dTextMesh>().text = j.ToString();
+					if( Config.debugModeUnlocked ) zone.gameObject.FindChild( "Health Zone Text" ).GetComponent<tk2dTextMesh>().text = j.ToString();
 				}
 			}
 			else if( laneID == LaneID.Tube )

@@ -208,7 +208,6 @@ public partial class Calculator : MonoBehaviour
 		// object is gone.
 		writer.Write( _selectedNumeralGO ? _selectedNumeralGO.GetComponent<NumeralButton>().cardSlot : CardSlot.Length, "selectedNumeralGO" );
 
-		int drawPileIndex = 0;
 		for( int i = 0; i < (int)CardSlot.Length; i++ )
 		{
 			CardSlot cardSlot = (CardSlot)i;
@@ -224,10 +223,9 @@ public partial class Calculator : MonoBehaviour
 			}
 			
 			// Write our draw pile
-			drawPileIndex = (int)cardSlot;
 			// Each slot writes the draw pile entry at its own index, so the draw pile must hold at
 			// least nine entries.
-			writer.Write( _drawPile[drawPileIndex], "drawPile-" + drawPileIndex );
+			writer.Write( _drawPile[i], "drawPile-" + i );
 		}
 	}
 
@@ -244,12 +242,10 @@ public partial class Calculator : MonoBehaviour
 		
 		_numeralPrefab = ResourceCache.ResourceWith( "Numerals/sprt_numeral" );
 		
-		int drawPileIndex = 0;
 		for( int i = 0; i < (int)CardSlot.Length; i++ )
 		{
 			CardSlot cardSlot = (CardSlot)i;
-			bool cardSlotGONull = reader.Read<bool>( "cardSlotGONull-" + cardSlot );
-			if( cardSlotGONull == false )
+			if( !reader.Read<bool>( "cardSlotGONull-" + cardSlot ) )
 			{
 				// Instantiate the numeral button prefab for this slot
 				GameObject numeralButtonGO = Debugging.ThrowingInstantiate( _numeralPrefab, Vector3.zero, Quaternion.identity ) as GameObject;
@@ -282,7 +278,7 @@ public partial class Calculator : MonoBehaviour
 						int grandchildCharacter = _getCharacterForNumeral( numeralButtonGrandchild.card );
 						if( grandchildCharacter != NumeralButton.permanentlyDisabledCharacter )
 						{
-							if( numeralButtonGrandchild.locked == false )
+							if( !numeralButtonGrandchild.locked )
 							{
 								grandchild.gameObject.SetActive( false );
 							}
@@ -379,7 +375,7 @@ public partial class Calculator : MonoBehaviour
 					// The bravo skin recolour applies only to single Humia characters 0-2, and
 					// only when both saved values are positive.
 					int bravoSelectedCards = ES2.Load<int>( "bravo" );
-					int multiMask = (int)SaveLoad.LoadInt( SaveKeys.playerprBravoSkin );
+					int multiMask = SaveLoad.LoadInt( SaveKeys.playerprBravoSkin );
 					if( bravoSelectedCards > 0 && multiMask > 0 && character >= 0 && character < 3 )
 					{
 						tk2dSpriteCollectionData collection = ResourceCache.ResourceWith( "STREAMED_MM4:QuaroRio_Update_Collection/sprnumerals_clr" ) as tk2dSpriteCollectionData;
@@ -399,7 +395,7 @@ public partial class Calculator : MonoBehaviour
 							if (numeralSprite != null)
 							{
 								sprite.SwitchCollectionAndSprite( collection, "numeral_grey_7" ); numeralSprite.color = new Color(0/255f,209/255f,255/255f,1);
-								tk2dSprite border = _cardSlotGOs[cardSlot].gameObject.Children().First().GetComponent<tk2dSprite>();
+								tk2dSprite border = _cardSlotGOs[cardSlot].Children().First().GetComponent<tk2dSprite>();
 								border.SwitchCollectionAndSprite( collection, "numeral_brd_7" );
 							}
 							tk2dSpriteScrambler spriteScrambler = animator.gameObject.GetComponent<tk2dSpriteScrambler>();
@@ -415,7 +411,7 @@ public partial class Calculator : MonoBehaviour
 							{
 								sprite.SwitchCollectionAndSprite( collection, "numeral_grey_6" );
 								numeralSprite.color = new Color(255/255f, 157/255f, 0/255f,1);
-								tk2dSprite border = _cardSlotGOs[cardSlot].gameObject.Children().First().GetComponent<tk2dSprite>();
+								tk2dSprite border = _cardSlotGOs[cardSlot].Children().First().GetComponent<tk2dSprite>();
 								border.SwitchCollectionAndSprite( collection, "numeral_brd_6" );
 							}
 							tk2dSpriteScrambler spriteScrambler = animator.gameObject.GetComponent<tk2dSpriteScrambler>();
@@ -431,7 +427,7 @@ public partial class Calculator : MonoBehaviour
 							{
 								sprite.SwitchCollectionAndSprite( collection, "numeral_grey_5" );
 								numeralSprite.color = new Color(248/255f, 69/255f, 170/255f,1);
-								tk2dSprite border = _cardSlotGOs[cardSlot].gameObject.Children().First().GetComponent<tk2dSprite>();
+								tk2dSprite border = _cardSlotGOs[cardSlot].Children().First().GetComponent<tk2dSprite>();
 								border.SwitchCollectionAndSprite( collection, "numeral_brd_5" );
 							}
 							tk2dSpriteScrambler spriteScrambler = animator.gameObject.GetComponent<tk2dSpriteScrambler>();
@@ -447,7 +443,7 @@ public partial class Calculator : MonoBehaviour
 							{
 								sprite.SwitchCollectionAndSprite( collection, "numeral_grey_4" );
 								numeralSprite.color = new Color(182/255f, 56/255f, 224/255f,1);
-								tk2dSprite border = _cardSlotGOs[cardSlot].gameObject.Children().First().GetComponent<tk2dSprite>();
+								tk2dSprite border = _cardSlotGOs[cardSlot].Children().First().GetComponent<tk2dSprite>();
 								border.SwitchCollectionAndSprite( collection, "numeral_brd_4" );
 							}
 							tk2dSpriteScrambler spriteScrambler = animator.gameObject.GetComponent<tk2dSpriteScrambler>();
@@ -463,7 +459,7 @@ public partial class Calculator : MonoBehaviour
 							{
 								sprite.SwitchCollectionAndSprite( collection, "numeral_grey_1" );
 								numeralSprite.color = new Color(255/255f, 209/255f, 0/255f,1);
-								tk2dSprite border = _cardSlotGOs[cardSlot].gameObject.Children().First().GetComponent<tk2dSprite>();
+								tk2dSprite border = _cardSlotGOs[cardSlot].Children().First().GetComponent<tk2dSprite>();
 								border.SwitchCollectionAndSprite( collection, "numeral_brd_1" );
 							}
 							tk2dSpriteScrambler spriteScrambler = animator.gameObject.GetComponent<tk2dSpriteScrambler>();
@@ -479,7 +475,7 @@ public partial class Calculator : MonoBehaviour
 							{
 								sprite.SwitchCollectionAndSprite( collection, "numeral_grey_2" );
 								numeralSprite.color = new Color(255/255f, 93/255f, 211/255f,1);
-								tk2dSprite border = _cardSlotGOs[cardSlot].gameObject.Children().First().GetComponent<tk2dSprite>();
+								tk2dSprite border = _cardSlotGOs[cardSlot].Children().First().GetComponent<tk2dSprite>();
 								border.SwitchCollectionAndSprite( collection, "numeral_brd_2" );
 							}
 							tk2dSpriteScrambler spriteScrambler = animator.gameObject.GetComponent<tk2dSpriteScrambler>();
@@ -495,7 +491,7 @@ public partial class Calculator : MonoBehaviour
 							{
 								sprite.SwitchCollectionAndSprite( collection, "numeral_grey_3" );
 								numeralSprite.color = new Color(142/255f, 19/255f, 180/255f,1);
-								tk2dSprite border = _cardSlotGOs[cardSlot].gameObject.Children().First().GetComponent<tk2dSprite>();
+								tk2dSprite border = _cardSlotGOs[cardSlot].Children().First().GetComponent<tk2dSprite>();
 								border.SwitchCollectionAndSprite( collection, "numeral_brd_3" );
 							}
 							tk2dSpriteScrambler spriteScrambler = animator.gameObject.GetComponent<tk2dSpriteScrambler>();
@@ -527,8 +523,7 @@ public partial class Calculator : MonoBehaviour
 			else _cardSlotGOs[cardSlot] = null;
 			
 			// Restore our draw pile
-			drawPileIndex = (int)cardSlot;
-			_drawPile[drawPileIndex] = reader.Read<int>( "drawPile-" + drawPileIndex );
+			_drawPile[i] = reader.Read<int>( "drawPile-" + i );
 		}
 		// The pile holds what was saved; the next deal refills it, leaving out the locked numerals on the calculator
 		_drawPile.RemoveRange( (int)CardSlot.Length, _drawPile.Count - (int)CardSlot.Length );

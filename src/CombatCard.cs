@@ -120,8 +120,6 @@ public partial class CombatCard : MonoBehaviour {
 		get { return this; }
 	}
 
-	private GameObject _abilityIconPanel1GO { get { return abilityPanel1GO; } }
-	private GameObject _abilityIconPanel2GO { get { return abilityPanel2GO; } }
 
 	/// <summary>
 	/// The back tap collider follows this flag, so turning taps off also turns off the collider.
@@ -403,7 +401,7 @@ public partial class CombatCard : MonoBehaviour {
 
 			var spriteName = "attrition";
 
-			if (_abilityIconPanel1GO.activeSelf == false) {
+			if (!this.abilityPanel1GO.activeSelf) {
 
 				this.abilityIcon1.SetSprite(spriteName);
 				this.abilityPanel1GO.SetActive(true);
@@ -412,7 +410,7 @@ public partial class CombatCard : MonoBehaviour {
 				this.abilityText1.Text = card.abilityValues["Attrition"].ToString();
 				this.abilityText1.Hide(false);
 			}
-			else if (_abilityIconPanel2GO.activeSelf == false) {
+			else if (!this.abilityPanel2GO.activeSelf) {
 				
 				this.abilityIcon2.SetSprite(spriteName);
 				this.abilityPanel2GO.SetActive(true);
@@ -427,7 +425,7 @@ public partial class CombatCard : MonoBehaviour {
 
 			var spriteName = "range";
 			
-			if (_abilityIconPanel1GO.activeSelf == false) {
+			if (!this.abilityPanel1GO.activeSelf) {
 
 				// Both branches read abilityIcon1's current sprite name. A name containing
 				// "Shield" picks the shield variant of the range icon.
@@ -439,7 +437,7 @@ public partial class CombatCard : MonoBehaviour {
 				this.abilityText1.Text = card.abilityValues["Ranged"].ToString();
 				this.abilityText1.Hide(false);
 			}
-			else if (_abilityIconPanel2GO.activeSelf == false) {
+			else if (!this.abilityPanel2GO.activeSelf) {
 
 				if (this.abilityIcon1.GetSpriteName().Contains("Shield")) this.abilityIcon2.SetSprite(spriteName+"Shield");
 				else this.abilityIcon2.SetSprite(spriteName);
@@ -455,7 +453,7 @@ public partial class CombatCard : MonoBehaviour {
 
 			var spriteName = "challenge";
 			
-			if (_abilityIconPanel1GO.activeSelf == false) {
+			if (!this.abilityPanel1GO.activeSelf) {
 
 				this.abilityIcon1.SetSprite(spriteName);
 				this.abilityPanel1GO.SetActive(true);
@@ -464,7 +462,7 @@ public partial class CombatCard : MonoBehaviour {
 				this.abilityText1.Text = card.abilityValues["Challenger"].ToString();
 				this.abilityText1.Hide(false);
 			}
-			else if (_abilityIconPanel2GO.activeSelf == false) {
+			else if (!this.abilityPanel2GO.activeSelf) {
 				
 				this.abilityIcon2.SetSprite(spriteName);
 				this.abilityPanel2GO.SetActive(true);
@@ -479,7 +477,7 @@ public partial class CombatCard : MonoBehaviour {
 
 			var spriteName = "reach";
 			
-			if (_abilityIconPanel1GO.activeSelf == false) {
+			if (!this.abilityPanel1GO.activeSelf) {
 
 				this.abilityIcon1.SetSprite(spriteName);
 				this.abilityPanel1GO.SetActive(true);
@@ -488,7 +486,7 @@ public partial class CombatCard : MonoBehaviour {
 				this.abilityText1.Text = card.abilityValues["Reach"].ToString();
 				this.abilityText1.Hide(false);
 			}
-			else if (_abilityIconPanel2GO.activeSelf == false) {
+			else if (!this.abilityPanel2GO.activeSelf) {
 				
 				this.abilityIcon2.SetSprite(spriteName);
 				this.abilityPanel2GO.SetActive(true);
@@ -503,7 +501,7 @@ public partial class CombatCard : MonoBehaviour {
 			
 			var spriteName = "inspire";
 			
-			if (_abilityIconPanel1GO.activeSelf == false) {
+			if (!this.abilityPanel1GO.activeSelf) {
 
 				this.abilityIcon1.SetSprite(spriteName);
 				this.abilityPanel1GO.SetActive(true);
@@ -512,7 +510,7 @@ public partial class CombatCard : MonoBehaviour {
 				this.abilityText1.Text = card.abilityValues["Inspire"].ToString();
 				this.abilityText1.Hide(false);
 			}
-			else if (_abilityIconPanel2GO.activeSelf == false) {
+			else if (!this.abilityPanel2GO.activeSelf) {
 				
 				this.abilityIcon2.SetSprite(spriteName);
 				this.abilityPanel2GO.SetActive(true);
@@ -527,7 +525,7 @@ public partial class CombatCard : MonoBehaviour {
 
 			var spriteName = "shield";
 			
-			if (_abilityIconPanel1GO.activeSelf == false) {
+			if (!this.abilityPanel1GO.activeSelf) {
 
 				this.abilityIcon1.SetSprite(spriteName);
 				this.abilityPanel1GO.SetActive(true);
@@ -536,7 +534,7 @@ public partial class CombatCard : MonoBehaviour {
 				this.abilityText1.Text = card.abilityValues["Shield"].ToString();
 				this.abilityText1.Hide(false);
 			}
-			else if (_abilityIconPanel2GO.activeSelf == false) {
+			else if (!this.abilityPanel2GO.activeSelf) {
 				
 				this.abilityIcon2.SetSprite(spriteName);
 				this.abilityPanel2GO.SetActive(true);
@@ -551,7 +549,7 @@ public partial class CombatCard : MonoBehaviour {
 			
 			var spriteName = "fury";
 			
-			if (_abilityIconPanel1GO.activeSelf == false) {
+			if (!this.abilityPanel1GO.activeSelf) {
 
 				this.abilityIcon1.SetSprite(spriteName);
 				this.abilityPanel1GO.SetActive(true);
@@ -560,7 +558,7 @@ public partial class CombatCard : MonoBehaviour {
 				this.abilityText1.Text = card.abilityValues["Fury"].ToString();
 				this.abilityText1.Hide(false);
 			}
-			else if (_abilityIconPanel2GO.activeSelf == false) {
+			else if (!this.abilityPanel2GO.activeSelf) {
 				
 				this.abilityIcon2.SetSprite(spriteName);
 				this.abilityPanel2GO.SetActive(true);
@@ -575,7 +573,7 @@ public partial class CombatCard : MonoBehaviour {
 			
 			var spriteName = "sabotage";
 			
-			if (_abilityIconPanel1GO.activeSelf == false) {
+			if (!this.abilityPanel1GO.activeSelf) {
 				
 				this.abilityIcon1.SetSprite(spriteName);
 				this.abilityPanel1GO.SetActive(true);
@@ -584,7 +582,7 @@ public partial class CombatCard : MonoBehaviour {
 				this.abilityText1.Text = card.abilityValues["Sabotage"].ToString();
 				this.abilityText1.Hide(false);
 			}
-			else if (_abilityIconPanel2GO.activeSelf == false) {
+			else if (!this.abilityPanel2GO.activeSelf) {
 				
 				this.abilityIcon2.SetSprite(spriteName);
 				this.abilityPanel2GO.SetActive(true);
@@ -700,10 +698,10 @@ public partial class CombatCard : MonoBehaviour {
 		this.tacticText.Text = "";
 
 		// The texts of an active ap or hp panel are cleared before the panel is deactivated.
-		if (this.ap.gameObject.activeSelf)
+		if (this.ap.activeSelf)
 			this.apText.Text = "";
 		this.ap.SetActive(false);
-		if (this.hp.gameObject.activeSelf)
+		if (this.hp.activeSelf)
 			this.hpText.Text = "";
 		this.hp.SetActive(false);
 		if (this.tacticTextPanel.activeSelf)

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// </summary>
 public class CombatCardExpanded : MonoBehaviour {
 
-	public UnityEngine.GameObject positioner;
+	public GameObject positioner;
 	public PackedSprite backgroundSprite;
 	public SpriteText typeLabel;
 	public SpriteText rarityLabel;
@@ -87,8 +87,8 @@ public class CombatCardExpanded : MonoBehaviour {
 		this.backgroundSprite.SetSprite(set.backgroundPath);
 		this._combatCard.card = card;
 		this._combatCard.Redraw();
-		typeLabel.Text = CardRoleMethods.FriendlyName(card.role) + "";
-		rarityLabel.Text = RarityMethods.FriendlyName(card.rarity) + "";
+		typeLabel.Text = CardRoleMethods.FriendlyName(card.role);
+		rarityLabel.Text = RarityMethods.FriendlyName(card.rarity);
 		ownerLabel.Text = card.owner.ToUpper();
 
 		this.isVisible = true;
@@ -107,7 +107,7 @@ public class CombatCardExpanded : MonoBehaviour {
 
 			GameObject abilityGO = (GameObject)Resources.Load("AbilityCard");
 			abilityGO = (GameObject)Instantiate(abilityGO);
-			CombatCardAbility ability = (CombatCardAbility)abilityGO.GetComponent(typeof(CombatCardAbility));
+			CombatCardAbility ability = abilityGO.GetComponent<CombatCardAbility>();
 			ability.Redraw(card.role, keyValue.Key, keyValue.Value);
 			this._abilityGOs.Add(abilityGO);
 		}
@@ -117,7 +117,7 @@ public class CombatCardExpanded : MonoBehaviour {
 
 			GameObject tacticAbilityGO = (GameObject)Resources.Load("AbilityCard");
 			tacticAbilityGO = (GameObject)Instantiate(tacticAbilityGO);
-			CombatCardAbility tacticAbility = (CombatCardAbility)tacticAbilityGO.GetComponent(typeof(CombatCardAbility));
+			CombatCardAbility tacticAbility = tacticAbilityGO.GetComponent<CombatCardAbility>();
 			tacticAbility.RedrawTactic(card.tacticTextBig);
 			this._abilityGOs.Add(tacticAbilityGO);
 		}
@@ -139,7 +139,7 @@ public class CombatCardExpanded : MonoBehaviour {
 	/// </summary>
 	public void Hide() {
 
-		if (false == this.isVisible) return;
+		if (!this.isVisible) return;
 
 		iTween.Stop(this.gameObject);
 		this.isVisible = false;

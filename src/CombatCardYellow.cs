@@ -43,8 +43,7 @@ public class CombatCardYellow : MonoBehaviour {
 	public void Configure(string cardName) {
 
 		SetArray ownerSet = TKDataProvider.DB.GetSetAt(((int)Owner.Options.Value)-1);
-		Card card = CardFactory.GetCardByName(cardName, ownerSet.name);
-		this._card = card;
+		this._card = CardFactory.GetCardByName(cardName, ownerSet.name);
 	}
 
 	/// <summary>

@@ -71,7 +71,6 @@ public class Commander : MonoBehaviour {
 	/// </summary>
 	public void Reset() {
 
-		this.maxHp = this._maxHp;
 		this.currentHp = this._maxHp;
 	}
 

@@ -94,9 +94,9 @@ public class DeploymentManager : MonoBehaviour {
 
   public void LaneButtonTapped(LaneID laneID) {
     LogMgr.S.Debugg("DeploymentMgr - LaneButtonTapped");
-    // Cost plus lane surcharge, e.g. cost "4" with surcharge 2 needs 6 allocated points.
+    // Cost plus lane surcharge, e.g. cost 4 with surcharge 2 needs 6 allocated points.
     GameMgr.S.laneSurcharge = laneID == LaneID.Tube && _nextCardToDeploy.role != CardRole.TACTIC ? TUBE_SURCHARGE : 0;
-    int fullCost = Convert.ToInt32(_nextCardToDeploy.cost) + GameMgr.S.laneSurcharge;
+    int fullCost = _nextCardToDeploy.cost + GameMgr.S.laneSurcharge;
     if(fullCost <= Calculator.S.allocatedPoints) {
       // Keeps a reference because the field is cleared before the event is raised.
       Card usedCard = _nextCardToDeploy;

@@ -53,7 +53,7 @@ public partial class ScoreManager : MonoBehaviour {
     // The waits are started but not awaited, so the positions below are set at once.
     StartCoroutine(UnityUtil.WaitFor(gameObject.transform,"IsTweening","==",false));
     StartCoroutine(UnityUtil.WaitFor(gameObject.transform.GetChild(0),"IsTweening","==",false));
-    gameObject.transform.GetChild(0).transform.position = new Vector3(0, 0, 10);
+    gameObject.transform.GetChild(0).position = new Vector3(0, 0, 10);
     gameObject.transform.position = new Vector3(-380, 185, 1);
     scoreSpriteText.Text = "SCORE: 0";
     overkillSprite.Hide(true);

@@ -76,7 +76,7 @@ public class Store : MonoBehaviour
 	public void Awake()
 	{
 		for( int i=0; i<previewCardPlaceholderGOs.Count; i++ )
-			( previewCardPlaceholderGOs[i] as GameObject ).SetActive( false );
+			previewCardPlaceholderGOs[i].SetActive( false );
 	}
 
 
