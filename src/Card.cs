@@ -128,9 +128,6 @@ public class Card {
 	}
 
 	/// <summary>
-	/// Replaces the value of an ability that is already present. A missing value is stored as -1.
-	/// </summary>
-	/// <summary>
 	/// The lanes named in the card's lane priorities.
 	/// </summary>
 	public List<LaneID> laneIDs {
@@ -147,6 +144,9 @@ public class Card {
 		get { return this.laneIDs.Count > 1 ? MultiMode.Duplex : MultiMode.None; }
 	}
 
+	/// <summary>
+	/// Replaces the value of an ability that is already present. A missing value is stored as -1.
+	/// </summary>
 	public void AddAbility(string abilityName, int abilityValue = -1) {
 
 		if (this._abilityValues.ContainsKey(abilityName)) {

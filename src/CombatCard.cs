@@ -150,9 +150,9 @@ public partial class CombatCard : MonoBehaviour {
 
 			_deckEditor = value;
 
-			var go = this.gameObject.transform.FindChild("SkullSprite");
+			var skull = this.gameObject.transform.FindChild("SkullSprite");
 
-			if (go) go.gameObject.SetActive(!value);
+			if (skull) skull.gameObject.SetActive(!value);
 		}
 	}
 

@@ -2,6 +2,4 @@
 /// Base type for rows read from the spreadsheet files.
 /// </summary>
 public class Csv : ICsv {
-
-	public Csv() {}
 }

@@ -5,6 +5,4 @@ public class CsvAbility : Csv {
 	
 	public string name;
 	public string big_card;
-
-	public CsvAbility() {}
 }

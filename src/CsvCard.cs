@@ -22,6 +22,4 @@ public class CsvCard : Csv {
 	public string ability1param;
 	public string ability2;
 	public string ability2param;
-
-	public CsvCard() {}
 }

@@ -16,6 +16,4 @@ public class CsvCommander : Csv {
 	public string meta_t7;
 	public string meta_t8;
 	public string meta_t9;
-
-	public CsvCommander() {}
 }

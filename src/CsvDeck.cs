@@ -6,6 +6,4 @@ public class CsvDeck : Csv {
 	public string deck_name;
 	public string card;
 	public string qty;
-
-	public CsvDeck() {}
 }

@@ -6,6 +6,4 @@ public class CsvDialog : Csv {
 	public string commander;
 	public string situation;
 	public string quote;
-
-	public CsvDialog() {}
 }

@@ -18,5 +18,4 @@ public class CsvLevel : Csv {
 	public string mult_COSBLAST;
 	public string mult_URACILLON;
 	public string mult_HATE_BIT;
-	public CsvLevel() {}
 }

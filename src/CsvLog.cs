@@ -6,6 +6,4 @@ public class CsvLog : Csv {
 	public string timestamp;
 	public string level;
 	public string message;
-
-	public CsvLog() {}
 }

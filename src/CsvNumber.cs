@@ -6,6 +6,4 @@ public class CsvNumber : Csv {
 	public string number;
 	public string commander;
 	public string rarity;
-
-	public CsvNumber() {}
 }

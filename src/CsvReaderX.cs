@@ -2,6 +2,4 @@
 /// Has no members.
 /// </summary>
 public class CsvReaderX {
-
-	public CsvReaderX() {}
 }

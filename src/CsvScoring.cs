@@ -5,6 +5,4 @@ public class CsvScoring : Csv {
 
 	public string event_name;
 	public string amount;
-
-	public CsvScoring() {}
 }

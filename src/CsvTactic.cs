@@ -6,6 +6,4 @@ public class CsvTactic : Csv {
 	public string name;
 	public string small_card;
 	public string big_card;
-
-	public CsvTactic() {}
 }

@@ -1,9 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Placeholder component with only an empty constructor.
+/// Placeholder component with no members.
 /// </summary>
 public class InAppStore : MonoBehaviour {
-    public InAppStore() {
-    }
 }

@@ -9,16 +9,6 @@ public class SoundMgr : MonoBehaviour
 	public static SoundMgr S { get { return _thisInstance; } }
 
 	/// <summary>
-	/// Unity builds MonoBehaviours itself, so this constructor only sets the defaults that both
-	/// flags start with: sound effects and music on.
-	/// </summary>
-	public SoundMgr()
-	{
-		sfxEnabled = true;
-		musicEnabled = true;
-	}
-
-	/// <summary>
 	/// Members are sorted by name. Their integer values follow that order, so inserting a name
 	/// shifts every later value.
 	/// </summary>
@@ -107,8 +97,8 @@ public class SoundMgr : MonoBehaviour
 	public AudioSource themeVictorySource;
 	public AudioSource unstablePhaserSource;
 
-	public bool sfxEnabled;
-	public bool musicEnabled;
+	public bool sfxEnabled = true;
+	public bool musicEnabled = true;
 
 	/// <summary>
 	/// Keyed by source, so two names sharing one AudioSource would also share one maximum volume.
