@@ -81,12 +81,6 @@ public static class Scenes {
 		return c;
 	}
 
-	static T Prefab<T>(string path) where T : Component {
-		T component = null;
-		Engine.MakePrefab(path, go => component = go.AddComponent<T>());
-		return component;
-	}
-
 	/// <summary>
 	/// The prefabs that the scripts load by path or hold in their fields.
 	/// </summary>
@@ -157,8 +151,7 @@ public static class Scenes {
 		BattleTransitionParts(go);
 		foreach(FieldInfo field in typeof(The).GetFields()) {
 			if(field.FieldType != typeof(Pooler)) continue;
-			Pooler pooler = Make<Pooler>(field.Name, go);
-			field.SetValue(the, pooler);
+			field.SetValue(the, Make<Pooler>(field.Name, go));
 		}
 		return the;
 	}

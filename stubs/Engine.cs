@@ -209,7 +209,7 @@ namespace UnityEngine {
 				var mb = pair.Value as MonoBehaviour;
 				if(mb != null) Engine.Added(mb);
 			}
-			return original is Component ? (Object)map[original] : clone;
+			return original is Component ? map[original] : clone;
 		}
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
 			var o = Instantiate(original);
